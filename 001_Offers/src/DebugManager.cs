@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class DebugManager : BaseGenericSingleton<DebugManager>
+{
+    [SerializeField]
+    protected string[] debugPrefabs;
+}

@@ -1,0 +1,20 @@
+using System;
+
+namespace Offers
+{
+	public class PrefabData : IEquatable<PrefabData>
+	{
+		public string aseetBundleUrl;
+		public int aseetBundleVersion;
+		public string prefabName;
+
+		/// <summary>
+		/// Only the bundle URL is compared; version and prefab name are ignored, and a null URL on
+		/// this side throws.
+		/// </summary>
+		public bool Equals(PrefabData other)
+		{
+			return aseetBundleUrl.Equals(other.aseetBundleUrl);
+		}
+	}
+}
