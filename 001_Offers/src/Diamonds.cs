@@ -120,7 +120,7 @@ public class Diamonds
     {
         foreach (var rec in NextLevelBonus)
         {
-            if (rec.type == GameBonusType.Coins)
+            if (rec.type == GameClassBonus.cbCoins)
             {
                 fee.stop(fee.startCoins(rec.value));
             }

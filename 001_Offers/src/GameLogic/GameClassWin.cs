@@ -1,0 +1,19 @@
+// SKELETON (generated from gaps.md; to be replaced)
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+namespace GameLogic
+{
+    public enum GameClassWin
+    {
+        cwBig,
+        cwExtraBig,
+        cwUltraBig,
+        cw5OfKind,
+        cwFreeSpin,
+        cwAdvertise,
+    }
+}

@@ -1,0 +1,15 @@
+// SKELETON (generated from gaps.md; to be replaced)
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+namespace Facebook.Unity
+{
+    public enum HttpMethod
+    {
+        GET,
+        POST,
+    }
+}

@@ -1,0 +1,13 @@
+// SKELETON (generated from gaps.md; to be replaced)
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+namespace Facebook.Unity
+{
+    public interface ILoginResult : IResult
+    {
+    }
+}

@@ -1,0 +1,17 @@
+// SKELETON (generated from gaps.md; to be replaced)
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+namespace Facebook.Unity
+{
+    public interface IResult
+    {
+        string Error { get; }
+        bool Cancelled { get; }
+        IDictionary<string, object> ResultDictionary { get; }
+        string RawResult { get; }
+    }
+}

@@ -1,0 +1,11 @@
+// SKELETON (generated from gaps.md; to be replaced)
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+public class OSNotificationPayload
+{
+    public Dictionary<string, object> additionalData;
+}

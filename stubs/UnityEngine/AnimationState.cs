@@ -1,0 +1,15 @@
+// SKELETON (generated from gaps.md; to be replaced)
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+    public class AnimationState
+    {
+        public float length { get; }
+        public AnimationClip clip { get; }
+        public float time { get; set; }
+    }
+}

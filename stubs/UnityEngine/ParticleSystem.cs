@@ -1,0 +1,13 @@
+// SKELETON (generated from gaps.md; to be replaced)
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+    public class ParticleSystem : Component
+    {
+        public void Play(bool withChildren) { }
+    }
+}
