@@ -1,19 +1,89 @@
-// SKELETON (generated from gaps.md; to be replaced)
-using System;
 using System.Collections;
-using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 
-public class BonusGamePopup : MonoBehaviour
+/// <summary>
+/// A popup that promotes another game of ours: it shows the game synced from the tag config and its install
+/// button opens the game's store page.
+/// </summary>
+public class BonusGamePopup : Popup
 {
+    public const string SYNC_GAME_INFO_TAG = "SyncGameInfo";
+
+    [SerializeField]
+    protected UIButton closeButton;
+
+    [SerializeField]
+    protected UIButton installButton;
+
+    [SerializeField]
     protected Animation tryNewSlot;
-    protected virtual void Start() { }
-    public virtual void Show() { }
-    public void Hide() { }
-    protected virtual void OnCloseButtonClick() { }
-    protected virtual void OnInstallButtonClick() { }
-    protected IEnumerator AnimateAndShow(Animation animation, string clipName) { throw new System.NotImplementedException(); }
-    protected IEnumerator AnimateAndHide(Animation animation, string clipName) { throw new System.NotImplementedException(); }
-    protected void SetSyncInfo() { }
+
+    [SerializeField]
+    protected UILabel gameNameLabel;
+
+    [SerializeField]
+    protected Texture2D defaultIcon;
+
+    [SerializeField]
+    protected Texture2D defaultSplash;
+
+    protected SyncGameInfo syncInfo;
+
+    protected override void Start()
+    {
+        base.Start();
+        GameObjectUtility.SetEventDelegate(closeButton, OnCloseButtonClick);
+        GameObjectUtility.SetEventDelegate(installButton, OnInstallButtonClick);
+    }
+
+    public override void Show()
+    {
+        base.Show();
+        SetSyncInfo();
+        StartCoroutine(AnimateAndShow(tryNewSlot, "Open"));
+    }
+
+    protected virtual void OnCloseButtonClick()
+    {
+        Hide();
+    }
+
+    protected virtual void OnInstallButtonClick()
+    {
+        if (syncInfo != null)
+        {
+            Application.OpenURL("https://play.google.com/store/apps/details?id=" + syncInfo.id);
+        }
+    }
+
+    protected IEnumerator AnimateAndShow(Animation animation, string clipName)
+    {
+        animation.gameObject.SetActive(true);
+        animation.Play(clipName);
+        yield return new WaitForSeconds(animation[clipName].length);
+    }
+
+    protected IEnumerator AnimateAndHide(Animation animation, string clipName)
+    {
+        animation.Play(clipName);
+        yield return new WaitForSeconds(animation[clipName].length);
+        animation.gameObject.SetActive(false);
+    }
+
+    /// <summary>
+    /// Shows the promoted game and starts loading its pictures; an earlier load is stopped.
+    /// </summary>
+    protected void SetSyncInfo()
+    {
+        if (syncInfo != null)
+        {
+            syncInfo.Dispose();
+        }
+        syncInfo = ResourcesManager.Instance.GetObjectByTag<SyncGameInfo>(SYNC_GAME_INFO_TAG);
+        if (syncInfo != null)
+        {
+            gameNameLabel.text = syncInfo.name;
+            syncInfo.Load(this, defaultIcon, defaultSplash);
+        }
+    }
 }

@@ -1,12 +1,21 @@
-// SKELETON (generated from gaps.md; to be replaced)
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 
+/// <summary>
+/// A popup that shows by activating its object and hides by deactivating it.
+/// </summary>
 public class Popup : MonoBehaviour
 {
-    protected virtual void Start() { }
-    public void Hide() { }
+    protected virtual void Start()
+    {
+    }
+
+    public virtual void Show()
+    {
+        gameObject.SetActive(true);
+    }
+
+    public void Hide()
+    {
+        gameObject.SetActive(false);
+    }
 }

@@ -1,0 +1,152 @@
+// Stand-in for the Facebook SDK for Unity (Facebook.Unity): init, publish login, app activation and a small
+// in-memory Graph API with the games.victory / games.celebrate objects the game shares. Nothing goes to a network.
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+namespace Facebook.Unity
+{
+    public delegate void InitDelegate();
+
+    public delegate void FacebookDelegate<T>(T result);
+
+    public enum HttpMethod
+    {
+        GET,
+        POST,
+    }
+
+    // How the user (or the graph) answers the next requests; a test may set it.
+    public enum Answer
+    {
+        Accept,
+        Refuse,
+        Cancel,
+    }
+
+    public interface IResult
+    {
+        string Error { get; }
+        bool Cancelled { get; }
+        IDictionary<string, object> ResultDictionary { get; }
+        string RawResult { get; }
+    }
+
+    public interface IGraphResult : IResult
+    {
+    }
+
+    public interface ILoginResult : IResult
+    {
+    }
+
+    public static class FB
+    {
+        // The name the user signs in with.
+        public static string UserName;
+        // How the login dialog is answered.
+        public static Answer LoginAnswer;
+        // How graph requests are answered.
+        public static Answer GraphAnswer;
+        // ActivateApp calls made.
+        public static int ActivateAppCount;
+
+        private static readonly HashSet<string> victories = new HashSet<string>();
+        private static int lastId;
+
+        static FB()
+        {
+            Engine.OnReset(Reset);
+            Reset();
+        }
+
+        public static bool IsLoggedIn { get; private set; }
+
+        public static bool IsInitialized { get; private set; }
+
+        public static void Init(InitDelegate onInitComplete)
+        {
+            IsInitialized = true;
+            onInitComplete();
+        }
+
+        public static void ActivateApp()
+        {
+            ActivateAppCount++;
+        }
+
+        public static void LogInWithPublishPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
+        {
+            IsLoggedIn = IsLoggedIn || LoginAnswer == Answer.Accept;
+            callback(MakeResult(LoginAnswer, "Login refused", new Dictionary<string, object> { { "permissions", string.Join(",", permissions) } }));
+        }
+
+        public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback, IDictionary<string, string> formData = null)
+        {
+            Dictionary<string, object> answer = null;
+            string victory;
+            if (IsLoggedIn && method == HttpMethod.GET && query == "/me?fields=first_name")
+            {
+                answer = new Dictionary<string, object> { { "first_name", UserName } };
+            }
+            else if (IsLoggedIn && method == HttpMethod.POST && query == "/me/objects/games.victory" && formData != null && formData.ContainsKey("object"))
+            {
+                victory = (++lastId).ToString();
+                victories.Add(victory);
+                answer = new Dictionary<string, object> { { "id", victory } };
+            }
+            else if (IsLoggedIn && method == HttpMethod.POST && query == "/me/games.celebrate" && formData != null
+                && formData.TryGetValue("victory", out victory) && victories.Contains(victory))
+            {
+                answer = new Dictionary<string, object> { { "id", (++lastId).ToString() } };
+            }
+            callback(MakeResult(answer == null ? Answer.Refuse : GraphAnswer, IsLoggedIn ? "Unsupported request: " + query : "An active access token is required", answer));
+        }
+
+        private static Result MakeResult(Answer answer, string error, Dictionary<string, object> result)
+        {
+            if (answer == Answer.Cancel)
+            {
+                return new Result { Cancelled = true, RawResult = "{\"cancelled\":true}" };
+            }
+            if (answer == Answer.Refuse)
+            {
+                return new Result { Error = error, RawResult = "{\"error\":{\"message\":\"" + error + "\"}}" };
+            }
+            return new Result
+            {
+                ResultDictionary = result,
+                RawResult = "{" + string.Join(",", result.Select(p => "\"" + p.Key + "\":\"" + p.Value + "\"")) + "}",
+            };
+        }
+
+        private static void Reset()
+        {
+            UserName = "Player";
+            LoginAnswer = Answer.Accept;
+            GraphAnswer = Answer.Accept;
+            ActivateAppCount = 0;
+            IsLoggedIn = false;
+            IsInitialized = false;
+            victories.Clear();
+            lastId = 0;
+        }
+
+        private class Result : IGraphResult, ILoginResult
+        {
+            public string Error { get; set; }
+            public bool Cancelled { get; set; }
+            public IDictionary<string, object> ResultDictionary { get; set; }
+            public string RawResult { get; set; }
+        }
+    }
+}
+
+namespace Facebook.Unity.Settings
+{
+    // The app's settings as the SDK's settings asset holds them.
+    public class FacebookSettings
+    {
+        public static string AppId { get; set; }
+    }
+}
