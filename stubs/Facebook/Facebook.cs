@@ -51,7 +51,9 @@ namespace Facebook.Unity
         // ActivateApp calls made.
         public static int ActivateAppCount;
 
-        private static readonly HashSet<string> victories = new HashSet<string>();
+        // The games.victory objects posted: id -> the object's JSON.
+        public static readonly Dictionary<string, string> Victories = new Dictionary<string, string>();
+
         private static int lastId;
 
         static FB()
@@ -78,29 +80,38 @@ namespace Facebook.Unity
         public static void LogInWithPublishPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
         {
             IsLoggedIn = IsLoggedIn || LoginAnswer == Answer.Accept;
-            callback(MakeResult(LoginAnswer, "Login refused", new Dictionary<string, object> { { "permissions", string.Join(",", permissions) } }));
+            var result = MakeResult(LoginAnswer, "Login refused", new Dictionary<string, object> { { "permissions", string.Join(",", permissions) } });
+            Debug.Log("Facebook login as " + UserName + ": " + result.RawResult);
+            callback(result);
         }
 
         public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback, IDictionary<string, string> formData = null)
         {
             Dictionary<string, object> answer = null;
             string victory;
-            if (IsLoggedIn && method == HttpMethod.GET && query == "/me?fields=first_name")
+            var error = IsLoggedIn ? "Unsupported request: " + query : "An active access token is required";
+            if (GraphAnswer != Answer.Accept || !IsLoggedIn)
+            {
+                error = IsLoggedIn ? "Request refused" : error;
+            }
+            else if (method == HttpMethod.GET && query == "/me?fields=first_name")
             {
                 answer = new Dictionary<string, object> { { "first_name", UserName } };
             }
-            else if (IsLoggedIn && method == HttpMethod.POST && query == "/me/objects/games.victory" && formData != null && formData.ContainsKey("object"))
+            else if (method == HttpMethod.POST && query == "/me/objects/games.victory" && formData != null && formData.ContainsKey("object"))
             {
                 victory = (++lastId).ToString();
-                victories.Add(victory);
+                Victories[victory] = formData["object"];
                 answer = new Dictionary<string, object> { { "id", victory } };
             }
-            else if (IsLoggedIn && method == HttpMethod.POST && query == "/me/games.celebrate" && formData != null
-                && formData.TryGetValue("victory", out victory) && victories.Contains(victory))
+            else if (method == HttpMethod.POST && query == "/me/games.celebrate" && formData != null
+                && formData.TryGetValue("victory", out victory) && Victories.ContainsKey(victory))
             {
                 answer = new Dictionary<string, object> { { "id", (++lastId).ToString() } };
             }
-            callback(MakeResult(answer == null ? Answer.Refuse : GraphAnswer, IsLoggedIn ? "Unsupported request: " + query : "An active access token is required", answer));
+            var result = MakeResult(answer == null && GraphAnswer != Answer.Cancel ? Answer.Refuse : GraphAnswer, error, answer);
+            Debug.Log("Facebook " + method + " " + query + ": " + result.RawResult);
+            callback(result);
         }
 
         private static Result MakeResult(Answer answer, string error, Dictionary<string, object> result)
@@ -128,7 +139,7 @@ namespace Facebook.Unity
             ActivateAppCount = 0;
             IsLoggedIn = false;
             IsInitialized = false;
-            victories.Clear();
+            Victories.Clear();
             lastId = 0;
         }
 
