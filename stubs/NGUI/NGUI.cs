@@ -1,0 +1,94 @@
+// Stand-in for NGUI (the UI kit): labels print their text to the console, buttons are clicked by the host (Engine.Click).
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UILabel : MonoBehaviour
+{
+    string mText;
+
+    // A change is printed as "NAME: text" while the label is shown.
+    public string text
+    {
+        get { return mText; }
+        set
+        {
+            if (value == mText)
+            {
+                return;
+            }
+            mText = value;
+            if (gameObject.activeInHierarchy)
+            {
+                Engine.Output.WriteLine(name + ": " + value);
+            }
+        }
+    }
+}
+
+public class UIButton : MonoBehaviour
+{
+    public List<EventDelegate> onClick = new List<EventDelegate>();
+    bool mEnabled = true;
+
+    public bool isEnabled
+    {
+        get { return mEnabled; }
+        set { mEnabled = value; }
+    }
+}
+
+public class UIToggle : MonoBehaviour
+{
+    public bool value { get; set; }
+}
+
+public class EventDelegate
+{
+    public delegate void Callback();
+
+    readonly Callback mCallback;
+
+    public EventDelegate(Callback callback)
+    {
+        mCallback = callback;
+    }
+
+    public void Execute()
+    {
+        if (mCallback != null)
+        {
+            mCallback();
+        }
+    }
+
+    // Replaces the list's delegates with one for the callback.
+    public static EventDelegate Set(List<EventDelegate> list, Callback callback)
+    {
+        var del = new EventDelegate(callback);
+        list.Clear();
+        list.Add(del);
+        return del;
+    }
+
+    public static void Execute(List<EventDelegate> list)
+    {
+        foreach (var del in list.ToArray())
+        {
+            del.Execute();
+        }
+    }
+}
+
+public static class NGUITools
+{
+    // A copy of the prefab (named as it) under parent; it wakes once it is active in the scene.
+    public static GameObject AddChild(GameObject parent, GameObject prefab)
+    {
+        return Object.Clone(prefab, parent.transform, prefab.name);
+    }
+
+    public static void SetActive(GameObject go, bool state)
+    {
+        go.SetActive(state);
+    }
+}
