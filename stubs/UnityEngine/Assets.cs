@@ -77,12 +77,8 @@ namespace UnityEngine
     {
         public Texture2D(int width, int height)
         {
-            this.width = width;
-            this.height = height;
         }
 
-        public int width { get; private set; }
-        public int height { get; private set; }
         public byte[] bytes { get; private set; }
 
         public bool LoadImage(byte[] data)
@@ -257,11 +253,6 @@ namespace UnityEngine
         {
             isPlaying = true;
         }
-
-        public void Stop()
-        {
-            isPlaying = false;
-        }
     }
 
     // A real GET in the background (http/https with HttpClient; file:// URLs and plain paths read from disk).
@@ -318,11 +309,6 @@ namespace UnityEngine
         public bool isDone
         {
             get { return done; }
-        }
-
-        public float progress
-        {
-            get { return done ? 1f : 0f; }
         }
 
         public string error

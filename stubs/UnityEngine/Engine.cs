@@ -158,26 +158,17 @@ namespace UnityEngine
                 var info = type.GetField(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
                 if (info != null)
                 {
-                    info.SetValue(target, Convert(value, info.FieldType));
+                    info.SetValue(target, value);
                     return;
                 }
                 var property = type.GetProperty(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
                 if (property != null)
                 {
-                    property.SetValue(target, Convert(value, property.PropertyType));
+                    property.SetValue(target, value);
                     return;
                 }
             }
             throw new MissingFieldException(target.GetType().Name, field);
-        }
-
-        static object Convert(object value, Type type)
-        {
-            if (value is IConvertible && !type.IsInstanceOfType(value) && !type.IsEnum)
-            {
-                return System.Convert.ChangeType(value, type);
-            }
-            return value;
         }
 
         // Sends OnApplicationPause(paused) to every component.

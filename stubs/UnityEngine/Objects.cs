@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -31,7 +30,7 @@ namespace UnityEngine
 
         public override bool Equals(object other)
         {
-            return other is Object ? this == (Object)other : base.Equals(other);
+            return ReferenceEquals(this, other);
         }
 
         public override int GetHashCode()
