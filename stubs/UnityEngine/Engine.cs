@@ -27,7 +27,7 @@ namespace UnityEngine
         internal static readonly Dictionary<string, AssetBundle> bundles = new Dictionary<string, AssetBundle>();
         internal static int frame;
         static readonly List<Action> resetActions = new List<Action>();
-        static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         static readonly Dictionary<Type, FieldInfo[]> fields = new Dictionary<Type, FieldInfo[]>();
 
         // A fresh world: destroys every object, time 0, timeScale 1, Resources read from resourcesPath,
@@ -359,7 +359,7 @@ namespace UnityEngine
 
         static MethodInfo FindMethod(Type type, string name, int argCount)
         {
-            string key = type.FullName + ":" + name + ":" + argCount;
+            var key = (type, name, argCount);
             MethodInfo found;
             if (!methods.TryGetValue(key, out found))
             {
