@@ -134,7 +134,7 @@ namespace UnityEngine
             return done();
         }
 
-        // Clicks the UIButton on the active object with that name (runs its onClick); false when there is none.
+        // Clicks the UIButton on the active object with that name (runs its onClick; an exception is logged, as the engine does); false when there is none.
         public static bool Click(string objectName)
         {
             foreach (var go in objects.ToArray())
@@ -143,7 +143,14 @@ namespace UnityEngine
                 if (button != null && button.isEnabled)
                 {
                     Output.WriteLine("click " + objectName);
-                    EventDelegate.Execute(button.onClick);
+                    try
+                    {
+                        EventDelegate.Execute(button.onClick);
+                    }
+                    catch (Exception e)
+                    {
+                        Debug.LogException(e);
+                    }
                     return true;
                 }
             }
