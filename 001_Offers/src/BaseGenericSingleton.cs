@@ -1,12 +1,34 @@
-// SKELETON (generated from gaps.md; to be replaced)
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 
-public class BaseGenericSingleton<T> : MonoBehaviour
+/// <summary>
+/// Keeps the first instance of T as Instance; a later duplicate destroys its own object.
+/// </summary>
+public class BaseGenericSingleton<T> : MonoBehaviour where T : MonoBehaviour
 {
-    public static T Instance { get; }
-    protected virtual void UniqueAwake() { }
+    public static T Instance { get; private set; }
+
+    protected void Awake()
+    {
+        if (Instance == null)
+        {
+            Instance = this as T;
+            UniqueAwake();
+        }
+        else if (Instance != this)
+        {
+            Destroy(gameObject);
+        }
+    }
+
+    protected virtual void UniqueAwake()
+    {
+    }
+
+    protected void OnDestroy()
+    {
+        if (Instance == this)
+        {
+            Instance = null;
+        }
+    }
 }

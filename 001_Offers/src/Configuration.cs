@@ -1,13 +1,13 @@
-// SKELETON (generated from gaps.md; to be replaced)
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
+using Newtonsoft.Json;
 using UnityEngine;
 
+/// <summary>
+/// The application's settings, read once from Resources/Configuration.json. Server addresses are settings too.
+/// </summary>
 public class Configuration
 {
-    public static Configuration Instance { get; }
+    private static Configuration instance;
+
     public string bundleIdentifier;
     public string applicationNameForDialogs;
     public string applicationVersion;
@@ -19,4 +19,17 @@ public class Configuration
     public string applovinSdkKey;
     public string vungleId;
     public AndroidPlatform androidPlatform;
+    public string oneSignalAppId;
+
+    public static Configuration Instance
+    {
+        get
+        {
+            if (instance == null)
+            {
+                instance = JsonConvert.DeserializeObject<Configuration>(Resources.Load<TextAsset>("Configuration").text);
+            }
+            return instance;
+        }
+    }
 }

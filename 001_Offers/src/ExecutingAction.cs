@@ -1,13 +1,30 @@
-// SKELETON (generated from gaps.md; to be replaced)
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.IO;
-using UnityEngine;
 
+/// <summary>
+/// A step that runs and, once finished, runs the actions queued after it.
+/// </summary>
 public abstract class ExecutingAction
 {
-    protected ExecutingAction() { }
-    public virtual void Execute() { }
-    protected void InvokeNextActions() { }
+    private readonly List<ExecutingAction> nextActions = new List<ExecutingAction>();
+
+    public bool Finished { get; private set; }
+
+    public virtual void Execute()
+    {
+        InvokeNextActions();
+    }
+
+    public void AddNextAction(ExecutingAction action)
+    {
+        nextActions.Add(action);
+    }
+
+    protected void InvokeNextActions()
+    {
+        Finished = true;
+        foreach (var action in nextActions.ToArray())
+        {
+            action.Execute();
+        }
+    }
 }

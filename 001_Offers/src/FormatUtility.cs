@@ -1,18 +1,33 @@
-// SKELETON (generated from gaps.md; to be replaced)
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using UnityEngine;
 
 public static class FormatUtility
 {
-    public static int ToInt(bool value) { throw new System.NotImplementedException(); }
-    public static string FormatToTime(int seconds, FormatUtility.TimeFormat format) { throw new System.NotImplementedException(); }
     public enum TimeFormat
     {
         HMS,
         MS,
         S,
+    }
+
+    public static int ToInt(bool value)
+    {
+        return value ? 1 : 0;
+    }
+
+    /// <summary>
+    /// HMS "h:mm:ss", MS "m:ss" (minutes past an hour count on), S the seconds alone.
+    /// </summary>
+    public static string FormatToTime(int seconds, TimeFormat format)
+    {
+        var time = TimeSpan.FromSeconds(seconds);
+        switch (format)
+        {
+            case TimeFormat.HMS:
+                return string.Format("{0}:{1:00}:{2:00}", (int)time.TotalHours, time.Minutes, time.Seconds);
+            case TimeFormat.MS:
+                return string.Format("{0}:{1:00}", (int)time.TotalMinutes, time.Seconds);
+            default:
+                return seconds.ToString();
+        }
     }
 }

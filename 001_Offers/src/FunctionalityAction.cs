@@ -1,11 +1,20 @@
-// SKELETON (generated from gaps.md; to be replaced)
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using UnityEngine;
 
+/// <summary>
+/// Runs a function and goes on at once.
+/// </summary>
 public class FunctionalityAction : ExecutingAction
 {
-    public FunctionalityAction(Action action) { }
+    private readonly Action action;
+
+    public FunctionalityAction(Action action)
+    {
+        this.action = action;
+    }
+
+    public override void Execute()
+    {
+        action();
+        InvokeNextActions();
+    }
 }

@@ -1,11 +1,28 @@
-// SKELETON (generated from gaps.md; to be replaced)
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using UnityEngine;
-
+/// <summary>
+/// Runs its actions in order, each after the previous one has finished.
+/// </summary>
 public class LinearMultyAction : ExecutingAction
 {
-    public LinearMultyAction(params ExecutingAction[] actions) { }
+    private readonly ExecutingAction[] actions;
+
+    public LinearMultyAction(params ExecutingAction[] actions)
+    {
+        this.actions = actions;
+    }
+
+    public override void Execute()
+    {
+        ExecuteFrom(0);
+    }
+
+    private void ExecuteFrom(int index)
+    {
+        if (index == actions.Length)
+        {
+            InvokeNextActions();
+            return;
+        }
+        actions[index].AddNextAction(new FunctionalityAction(() => ExecuteFrom(index + 1)));
+        actions[index].Execute();
+    }
 }

@@ -1,15 +1,32 @@
-// SKELETON (generated from gaps.md; to be replaced)
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 
+/// <summary>
+/// Saved values of the game, kept in PlayerPrefs.
+/// </summary>
 public static class PersistenceManager
 {
-    public static int GetInt(string key, int defaultValue = 0) { throw new System.NotImplementedException(); }
-    public static void SetInt(string key, int value) { }
-    public static string GetString(string key, string defaultValue) { throw new System.NotImplementedException(); }
-    public static void SetString(string key, string value) { }
-    public static void Save() { }
+    public static int GetInt(string key, int defaultValue = 0)
+    {
+        return PlayerPrefs.GetInt(key, defaultValue);
+    }
+
+    public static void SetInt(string key, int value)
+    {
+        PlayerPrefs.SetInt(key, value);
+    }
+
+    public static string GetString(string key, string defaultValue)
+    {
+        return PlayerPrefs.GetString(key, defaultValue);
+    }
+
+    public static void SetString(string key, string value)
+    {
+        PlayerPrefs.SetString(key, value);
+    }
+
+    public static void Save()
+    {
+        PlayerPrefs.Save();
+    }
 }

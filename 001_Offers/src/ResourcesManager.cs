@@ -1,16 +1,47 @@
-// SKELETON (generated from gaps.md; to be replaced)
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 
-public class ResourcesManager : ITagConfigProvider
+/// <summary>
+/// Gives the tag config (Resources/TagConfig.json: one JSON object, tag -> value), resources and the asset bundles.
+/// </summary>
+public class ResourcesManager : BaseGenericSingleton<ResourcesManager>, ITagConfigProvider
 {
-    public static ResourcesManager Instance { get; }
     public AssetsBundlesManager assetsBundlesManager;
-    public bool IsTagConfigReady { get; }
-    public bool TryGetObjectByTag<T>(string tag, out T value) { throw new System.NotImplementedException(); }
-    public T GetObjectByTag<T>(string tag) { throw new System.NotImplementedException(); }
-    public UnityEngine.Object Load(string path) { throw new System.NotImplementedException(); }
+
+    private JObject tagConfig;
+
+    public bool IsTagConfigReady
+    {
+        get { return tagConfig != null; }
+    }
+
+    protected override void UniqueAwake()
+    {
+        tagConfig = JObject.Parse(Resources.Load<TextAsset>("TagConfig").text);
+        assetsBundlesManager = new AssetsBundlesManager();
+    }
+
+    public bool TryGetObjectByTag<T>(string tag, out T value)
+    {
+        JToken token;
+        if (tagConfig.TryGetValue(tag, out token))
+        {
+            value = token.ToObject<T>();
+            return true;
+        }
+        value = default(T);
+        return false;
+    }
+
+    public T GetObjectByTag<T>(string tag)
+    {
+        T value;
+        TryGetObjectByTag(tag, out value);
+        return value;
+    }
+
+    public Object Load(string path)
+    {
+        return Resources.Load<Object>(path);
+    }
 }

@@ -1,19 +1,65 @@
-// SKELETON (generated from gaps.md; to be replaced)
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using UnityEngine;
 using Slots.GameFlow;
 
-public class ScenesManager
+/// <summary>
+/// Knows the loaded scene: the lobby at start, then the lobby or a game. The switch itself is the engine's.
+/// </summary>
+public class ScenesManager : BaseGenericSingleton<ScenesManager>
 {
-    public static ScenesManager Instance { get; }
+    private const string LOBBY_SCENE = "Lobby";
+    private const string LOADING_SCENE = "Loading";
+
     public event Action LevelLoaded;
     public event Action LevelStartLoading;
-    public string LoadedScene { get; }
-    public bool IsLobby { get; }
-    public bool IsGame { get; }
-    public void LoadLobby(bool updateGameFlow, bool b) { }
-    public void LoadGame(Game game) { }
+
+    public string LoadedScene { get; private set; }
+
+    public bool IsLobby
+    {
+        get { return LoadedScene == LOBBY_SCENE; }
+    }
+
+    public bool IsGame
+    {
+        get { return !IsLobby && LoadedScene != LOADING_SCENE; }
+    }
+
+    protected override void UniqueAwake()
+    {
+        LoadedScene = LOBBY_SCENE;
+    }
+
+    public void LoadLobby(bool updateGameFlow, bool b)
+    {
+        if (updateGameFlow)
+        {
+            GameFlowManager.Instance.UpdateGameFlow();
+        }
+        LoadScene(LOBBY_SCENE);
+    }
+
+    public void LoadGame(Game game)
+    {
+        LoadScene(game.Name);
+    }
+
+    private void LoadScene(string scene)
+    {
+        OnLevelStartLoading();
+        LoadedScene = scene;
+        Logger.Log("Scene loaded: " + scene);
+        OnLevelLoaded();
+    }
+
+    private void OnLevelStartLoading()
+    {
+        var handler = LevelStartLoading;
+        if (handler != null) handler();
+    }
+
+    private void OnLevelLoaded()
+    {
+        var handler = LevelLoaded;
+        if (handler != null) handler();
+    }
 }

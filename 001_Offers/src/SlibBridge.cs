@@ -1,15 +1,32 @@
-// SKELETON (generated from gaps.md; to be replaced)
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
+using System.Globalization;
 using UnityEngine;
 
-public class SlibBridge
+/// <summary>
+/// The game's bridge to the device. Its native side has no host here: the package name comes from the
+/// Configuration, the locale from the system culture, and the rater opens the store page.
+/// </summary>
+public class SlibBridge : BaseGenericSingleton<SlibBridge>
 {
-    public static SlibBridge Instance { get; }
-    public static string GetPackageName() { throw new System.NotImplementedException(); }
-    public static bool IsComponentReady() { throw new System.NotImplementedException(); }
-    public static void LaunchRater() { }
-    public string GetLocale() { throw new System.NotImplementedException(); }
+    private const string STORE_PAGE_URL = "market://details?id=";
+
+    public static string GetPackageName()
+    {
+        return Configuration.Instance.bundleIdentifier;
+    }
+
+    public static bool IsComponentReady()
+    {
+        return Instance != null;
+    }
+
+    public static void LaunchRater()
+    {
+        Application.OpenURL(STORE_PAGE_URL + GetPackageName());
+    }
+
+    public string GetLocale()
+    {
+        var culture = CultureInfo.CurrentCulture;
+        return culture.Equals(CultureInfo.InvariantCulture) ? "en" : culture.TwoLetterISOLanguageName;
+    }
 }

@@ -1,11 +1,16 @@
-// SKELETON (generated from gaps.md; to be replaced)
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using System.IO;
-using UnityEngine;
 
 public static class StreamUtils
 {
-    public static byte[] GetBytesFromStream(Stream stream) { throw new System.NotImplementedException(); }
+    /// <summary>
+    /// Reads the stream from its current position to its end.
+    /// </summary>
+    public static byte[] GetBytesFromStream(Stream stream)
+    {
+        using (var memory = new MemoryStream())
+        {
+            stream.CopyTo(memory);
+            return memory.ToArray();
+        }
+    }
 }

@@ -1,0 +1,100 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+using Xunit;
+
+public class CoreTests
+{
+    [Fact]
+    public void LaunchNumberAndDayPersistAcrossStarts()
+    {
+        var dataPath = TestScene.NewDataPath();
+        TestScene.Start(dataPath);
+        Assert.Equal(1, ApplicationManager.Instance.LaunchNumber);
+        Assert.Equal(0, ApplicationManager.Instance.Day);
+        PlayerPrefs.SetString("FirstLaunchDate", DateTime.Now.AddDays(-2).ToString("o", CultureInfo.InvariantCulture));
+        PlayerPrefs.Save();
+
+        TestScene.Start(dataPath);
+
+        Assert.Equal(2, ApplicationManager.Instance.LaunchNumber);
+        Assert.Equal(2, ApplicationManager.Instance.Day);
+    }
+
+    [Fact]
+    public void SessionsFollowStartAndPause()
+    {
+        Scene.Build(TestScene.NewDataPath());
+        var events = new List<string>();
+        ApplicationManager.Instance.SessionStart += () => events.Add("start");
+        ApplicationManager.Instance.SessionEnd += () => events.Add("end");
+
+        Engine.Step();
+        ApplicationManager.CanQuitOnPause = false;
+        Engine.Pause(true);
+        Engine.Pause(false);
+
+        Assert.Equal(new[] { "start", "end", "start" }, events);
+        Assert.False(Engine.QuitRequested);
+    }
+
+    [Fact]
+    public void PauseQuitsWhileQuitOnPauseIsAllowed()
+    {
+        TestScene.Start();
+
+        Engine.Pause(true);
+
+        Assert.True(Engine.QuitRequested);
+    }
+
+    [Fact]
+    public void TagConfigAnswersPresentAndAbsentTags()
+    {
+        TestScene.Start();
+        var resources = ResourcesManager.Instance;
+        int value;
+
+        Assert.True(resources.IsTagConfigReady);
+        Assert.True(resources.TryGetObjectByTag("EverySpinAd", out value));
+        Assert.True(value > 0);
+        Assert.False(resources.TryGetObjectByTag("NoSuchTag", out value));
+        Assert.Equal(0, resources.GetObjectByTag<int>("NoSuchTag"));
+    }
+
+    [Fact]
+    public void LinearActionWaitsForTheCoroutineToEnd()
+    {
+        TestScene.Start();
+        var steps = new List<string>();
+        var action = new LinearMultyAction(
+            new CoroutineAction(ApplicationManager.Instance, Wait(steps)),
+            new FunctionalityAction(() => steps.Add("next")));
+
+        action.Execute();
+        Engine.Run(0.5f);
+        Assert.Equal(new[] { "begin" }, steps);
+        Engine.Run(1f);
+
+        Assert.Equal(new[] { "begin", "end", "next" }, steps);
+        Assert.True(action.Finished);
+    }
+
+    private static IEnumerator Wait(List<string> steps)
+    {
+        steps.Add("begin");
+        yield return new WaitForSeconds(1f);
+        steps.Add("end");
+    }
+
+    [Theory]
+    [InlineData(FormatUtility.TimeFormat.HMS, 3725, "1:02:05")]
+    [InlineData(FormatUtility.TimeFormat.MS, 3725, "62:05")]
+    [InlineData(FormatUtility.TimeFormat.S, 42, "42")]
+    public void TimeFormats(FormatUtility.TimeFormat format, int seconds, string expected)
+    {
+        Assert.Equal(expected, FormatUtility.FormatToTime(seconds, format));
+    }
+}
