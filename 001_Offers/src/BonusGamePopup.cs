@@ -9,6 +9,8 @@ public class BonusGamePopup : Popup
 {
     public const string SYNC_GAME_INFO_TAG = "SyncGameInfo";
 
+    private const string STORE_PAGE_URL = "market://details?id=";
+
     [SerializeField]
     protected UIButton closeButton;
 
@@ -52,7 +54,7 @@ public class BonusGamePopup : Popup
     {
         if (syncInfo != null)
         {
-            Application.OpenURL("https://play.google.com/store/apps/details?id=" + syncInfo.id);
+            Application.OpenURL(STORE_PAGE_URL + syncInfo.id);
         }
     }
 
