@@ -47,7 +47,7 @@ public partial class Scene
             BonusGame(p, "Notification");
             var youGotBonus = Art.View("YouGotBonus", p.gameObject);
             Set(p, "youGotBonus", youGotBonus);
-            Set(p, "additionalCoins", Art.Label("BonusCoinsLabel", youGotBonus.gameObject));
+            Set(p, "additionalCoins", Art.Label("NotificationBonusLabel", youGotBonus.gameObject));
             Set(p, "coinsOdometer", Create<ResizebleOdometer>("NotificationOdometer", youGotBonus.gameObject, true,
                 o => Set(o, "label", Art.Label("NotificationCoinsLabel", o.gameObject))));
             Set(p, "okButton", Art.Button("NotificationOk", youGotBonus.gameObject, null));

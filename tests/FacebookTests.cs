@@ -39,18 +39,20 @@ public class FacebookTests
     }
 
     [Fact]
-    public void ShareLevelLogsInAndSharesFilledTexts()
+    public void LevelUpShareLogsInAndSharesFilledTexts()
     {
-        TestScene.Start();
+        var scene = TestScene.Start();
         var results = new List<bool>();
         FacebookManager.Instance.ShareFinished += results.Add;
+        GameContext.GameLogic.Diamonds.AddLevel(4);
+        scene.DiamondsView.CheckNewLevel();
 
-        FacebookManager.Instance.ShareLevel();
+        Engine.Click("LevelOkButton");
 
         Assert.True(FacebookManager.Instance.Connected);
         Assert.Equal(new[] { true }, results);
         var shared = Assert.Single(FB.Victories).Value;
-        Assert.Contains("Level " + GameLogicAdapter.CurrentLevel + " in Slots, on Android!", shared);
+        Assert.Contains("Level 5 in Slots, on Android!", shared);
         Assert.Contains("Come and play Slots with me!", shared);
     }
 

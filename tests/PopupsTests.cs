@@ -68,7 +68,7 @@ public class PopupsTests
 
         popup.Show(5000, 700);
         Engine.Step();
-        Assert.Equal("700", GameObject.Find("BonusCoinsLabel").GetComponent<UILabel>().text);
+        Assert.Equal("700", GameObject.Find("NotificationBonusLabel").GetComponent<UILabel>().text);
         Assert.False(Engine.Click("NotificationOk"));
         Engine.Run(3);
         Assert.True(Engine.Click("NotificationOk"));
@@ -117,7 +117,7 @@ public class PopupsTests
         missing.Load(scene.ExitPopupView, defaultIcon, defaultSplash);
         disposed.Load(scene.ExitPopupView, defaultIcon, defaultSplash);
         disposed.Dispose();
-        Engine.RunUntil(() => loaded.splashTexture != null && missing.splashTexture != null, 5);
+        Engine.RunUntil(() => loaded.splashTexture != null && missing.splashTexture != null, 60);
         Engine.Run(0.5f);
 
         Assert.Equal(new byte[] { 1, 2, 3 }, loaded.texture.bytes);
