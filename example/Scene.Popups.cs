@@ -53,6 +53,7 @@ public partial class Scene
             Set(p, "okButton", Art.Button("NotificationOk", youGotBonus.gameObject, null));
         });
         WheelPopupView = Create<WheelOfFortuneBonusGamePopup>("WheelOfFortunePopup", null, false, p => BonusGame(p, "Wheel"));
+        Set(MinigamesView, "wheelOfFortunePopup", WheelPopupView);
         InternetPopupView = Create<CheckInternetConnectionPopup>("CheckInternetConnectionPopup", null, false,
             p => Set(p, "okButton", Art.Button("InternetOk", p.gameObject, null)));
         ExitPopupView = Create<ExitConfirmationPopup>("ExitConfirmationPopup", null, true,

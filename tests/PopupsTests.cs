@@ -89,7 +89,7 @@ public class PopupsTests
         var scene = TestScene.Start();
         var turn = GameContext.GameLogic.Turn;
 
-        scene.WheelPopupView.Show();
+        Engine.Click("BonusButton");
         Engine.Step();
         Assert.Equal("Pirate Queen", GameObject.Find("WheelGameName").GetComponent<UILabel>().text);
         Engine.Click("WheelInstall");

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class BonusGamePopup : Popup
 {
-    public const string SYNC_GAME_INFO_TAG = "SyncGameInfo";
+    private const string SYNC_GAME_INFO_TAG = "SyncGameInfo";
 
     private const string STORE_PAGE_URL = "market://details?id=";
 
@@ -29,7 +29,7 @@ public class BonusGamePopup : Popup
     [SerializeField]
     protected Texture2D defaultSplash;
 
-    protected SyncGameInfo syncInfo;
+    private SyncGameInfo syncInfo;
 
     protected override void Start()
     {

@@ -64,11 +64,8 @@ namespace Facebook.Unity
 
         public static bool IsLoggedIn { get; private set; }
 
-        public static bool IsInitialized { get; private set; }
-
         public static void Init(InitDelegate onInitComplete)
         {
-            IsInitialized = true;
             onInitComplete();
         }
 
@@ -87,31 +84,42 @@ namespace Facebook.Unity
 
         public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback, IDictionary<string, string> formData = null)
         {
+            var outcome = IsLoggedIn ? GraphAnswer : Answer.Refuse;
+            var error = IsLoggedIn ? "Request refused" : "An active access token is required";
             Dictionary<string, object> answer = null;
-            string victory;
-            var error = IsLoggedIn ? "Unsupported request: " + query : "An active access token is required";
-            if (GraphAnswer != Answer.Accept || !IsLoggedIn)
+            if (outcome == Answer.Accept)
             {
-                error = IsLoggedIn ? "Request refused" : error;
+                answer = Graph(query, method, formData ?? new Dictionary<string, string>());
+                if (answer == null)
+                {
+                    outcome = Answer.Refuse;
+                    error = "Unsupported request: " + query;
+                }
             }
-            else if (method == HttpMethod.GET && query == "/me?fields=first_name")
-            {
-                answer = new Dictionary<string, object> { { "first_name", UserName } };
-            }
-            else if (method == HttpMethod.POST && query == "/me/objects/games.victory" && formData != null && formData.ContainsKey("object"))
-            {
-                victory = (++lastId).ToString();
-                Victories[victory] = formData["object"];
-                answer = new Dictionary<string, object> { { "id", victory } };
-            }
-            else if (method == HttpMethod.POST && query == "/me/games.celebrate" && formData != null
-                && formData.TryGetValue("victory", out victory) && Victories.ContainsKey(victory))
-            {
-                answer = new Dictionary<string, object> { { "id", (++lastId).ToString() } };
-            }
-            var result = MakeResult(answer == null && GraphAnswer != Answer.Cancel ? Answer.Refuse : GraphAnswer, error, answer);
+            var result = MakeResult(outcome, error, answer);
             Debug.Log("Facebook " + method + " " + query + ": " + result.RawResult);
             callback(result);
+        }
+
+        // The graph's answer to a request of the signed-in user; null for one it doesn't know.
+        private static Dictionary<string, object> Graph(string query, HttpMethod method, IDictionary<string, string> form)
+        {
+            string victory;
+            if (method == HttpMethod.GET && query == "/me?fields=first_name")
+            {
+                return new Dictionary<string, object> { { "first_name", UserName } };
+            }
+            if (method == HttpMethod.POST && query == "/me/objects/games.victory" && form.ContainsKey("object"))
+            {
+                victory = (++lastId).ToString();
+                Victories[victory] = form["object"];
+                return new Dictionary<string, object> { { "id", victory } };
+            }
+            if (method == HttpMethod.POST && query == "/me/games.celebrate" && form.TryGetValue("victory", out victory) && Victories.ContainsKey(victory))
+            {
+                return new Dictionary<string, object> { { "id", (++lastId).ToString() } };
+            }
+            return null;
         }
 
         private static Result MakeResult(Answer answer, string error, Dictionary<string, object> result)
@@ -138,7 +146,6 @@ namespace Facebook.Unity
             GraphAnswer = Answer.Accept;
             ActivateAppCount = 0;
             IsLoggedIn = false;
-            IsInitialized = false;
             Victories.Clear();
             lastId = 0;
         }
