@@ -136,14 +136,14 @@ public class FacebookTests
         TestScene.Start();
         var prize = 10 * GameContext.GameLogic.MaxBet;
         var coins = GameLogicAdapter.GameBalance;
-        var action = new FacebookConnectAction(OfferData("ConnectButton"), new[] { OfferButton("ConnectButton") },
+        var action = new FacebookConnectAction(OfferData("FacebookConnectButton"), new[] { OfferButton("FacebookConnectButton") },
             new ProductInfo { virtual_product_is = 10 });
         var rewards = new List<long>();
         action.Processed += (sender, e) => rewards.Add(e.Succesfull ? e.Reward : -1);
         action.Show();
 
-        Engine.Click("ConnectButton");
-        var connected = new FacebookConnectAction(OfferData("ConnectButton"), null, new ProductInfo { virtual_product_is = 10 });
+        Engine.Click("FacebookConnectButton");
+        var connected = new FacebookConnectAction(OfferData("FacebookConnectButton"), null, new ProductInfo { virtual_product_is = 10 });
         connected.Processed += (sender, e) => rewards.Add(e.Succesfull ? e.Reward : -1);
         connected.Show();
 
@@ -157,11 +157,11 @@ public class FacebookTests
         TestScene.Start();
         Engine.Run(1);
         var coins = GameLogicAdapter.GameBalance;
-        var action = new ShareWinOnFacebookAction(OfferData("ShareButton"), new[] { OfferButton("ShareButton") }, 5000, WinSize.MegaWin);
+        var action = new ShareWinOnFacebookAction(OfferData("FacebookShareButton"), new[] { OfferButton("FacebookShareButton") }, 5000, WinSize.MegaWin);
         var rewards = new List<long>();
         action.Processed += (sender, e) => rewards.Add(e.Succesfull ? e.Reward : -1);
 
-        Engine.Click("ShareButton");
+        Engine.Click("FacebookShareButton");
 
         Assert.Equal(new long[] { 5000 }, rewards);
         Assert.Equal(coins + 5000, GameLogicAdapter.GameBalance);

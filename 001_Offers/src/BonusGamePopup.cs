@@ -41,8 +41,8 @@ public class BonusGamePopup : Popup
     public override void Show()
     {
         base.Show();
-        SetSyncInfo();
         StartCoroutine(AnimateAndShow(tryNewSlot, "Open"));
+        SetSyncInfo();
     }
 
     protected virtual void OnCloseButtonClick()
