@@ -175,4 +175,16 @@ public class PopupsTests
         Assert.DoesNotContain("Spin", MasterAudio.PlayingSounds);
         Assert.Null(MasterAudio.CurrentPlaylist);
     }
+
+    [Fact]
+    public void WinSplashSoundFadesOutWhenItHides()
+    {
+        var scene = TestScene.Start();
+
+        scene.WinPopupView.Show(GameLogic.GameClassWin.cwUltraBig, 500);
+        Assert.Contains("UltraWin", MasterAudio.PlayingSounds);
+        Engine.Run(4f);
+
+        Assert.DoesNotContain("UltraWin", MasterAudio.PlayingSounds);
+    }
 }
