@@ -60,7 +60,9 @@ public class Diamonds
     {
         for (int i = 0; i < level; ++i)
         {
-            manager.exp.addExp(NextLevelValue);
+            // Was addExp(NextLevelValue): that adds the whole exp of the fee's next level each time (too much
+            // on high levels, and the fee's level stays the same in the loop); add what the next level lacks.
+            manager.exp.addExp(manager.exp.getEdgeExpOfLevel(manager.getCurrentLevel() + 1) - manager.getExp());
         }
 
         fee.reset();

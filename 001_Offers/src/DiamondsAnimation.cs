@@ -1,11 +1,15 @@
-// SKELETON (generated from gaps.md; to be replaced)
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 
+/// <summary>
+/// Diamonds flying to the level bar from a card or the spin button.
+/// </summary>
 public class DiamondsAnimation : MonoBehaviour
 {
-    public void Show(float rate) { }
+    [SerializeField]
+    protected Animation diamondsAnimation;
+
+    public void Show(float rate)
+    {
+        diamondsAnimation.Play();
+    }
 }

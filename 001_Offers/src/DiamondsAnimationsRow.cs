@@ -1,10 +1,9 @@
-// SKELETON (generated from gaps.md; to be replaced)
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using UnityEngine;
 
+/// <summary>
+/// The diamond animations of one row of cards, one per column.
+/// </summary>
+[Serializable]
 public class DiamondsAnimationsRow
 {
     public DiamondsAnimation[] cardsAnimations;

@@ -1,13 +1,37 @@
-// SKELETON (generated from gaps.md; to be replaced)
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.IO;
-using UnityEngine;
+using GameLogic;
 using Slots.GameFlow;
 
+/// <summary>
+/// The game logic and the lobby's game flow, created once on first use.
+/// </summary>
 public static class GameContext
 {
-    public static GameLogicAdapter GameLogic { get; }
-    public static GameFlow GameFlow { get; }
+    private static GameLogicAdapter gameLogic;
+    private static GameFlow gameFlow;
+
+    public static GameLogicAdapter GameLogic
+    {
+        get
+        {
+            if (gameLogic == null)
+            {
+                IIOService io = new UnityConfigProviderFactory().CreateProvider();
+                gameLogic = new GameLogicAdapter(new GameManager(io));
+            }
+            return gameLogic;
+        }
+    }
+
+    public static GameFlow GameFlow
+    {
+        get
+        {
+            if (gameFlow == null)
+            {
+                gameFlow = new GameFlow(ResourcesManager.Instance.GetObjectByTag<List<Game>>("LobbyGames"));
+            }
+            return gameFlow;
+        }
+    }
 }

@@ -1,12 +1,18 @@
-// SKELETON (generated from gaps.md; to be replaced)
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using UnityEngine;
+using HybridLobby;
 
-public class GameFlowManager
+public class GameFlowManager : BaseGenericSingleton<GameFlowManager>
 {
-    public static GameFlowManager Instance { get; }
-    public void UpdateGameFlow() { }
+    /// <summary>
+    /// Secret games the player's level has reached become unlocked.
+    /// </summary>
+    public void UpdateGameFlow()
+    {
+        foreach (var game in GameContext.GameFlow.Games)
+        {
+            if (game.PortalType == PortalType.Secret && game.Level <= GameLogicAdapter.CurrentLevel)
+            {
+                game.PortalType = PortalType.SecretUnlocked;
+            }
+        }
+    }
 }

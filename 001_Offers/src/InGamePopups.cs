@@ -1,10 +1,6 @@
-// SKELETON (generated from gaps.md; to be replaced)
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using UnityEngine;
 
+[Serializable]
 public class InGamePopups
 {
     public LevelPopup levelPopup;

@@ -1,11 +1,12 @@
-// SKELETON (generated from gaps.md; to be replaced)
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 
 public class MinigamesManager : BaseGenericSingleton<MinigamesManager>
 {
-    public void ShowBonusGameWithPrize() { }
+    [SerializeField]
+    protected WheelOfFortuneBonusGamePopup wheelOfFortunePopup;
+
+    public void ShowBonusGameWithPrize()
+    {
+        wheelOfFortunePopup.Show();
+    }
 }

@@ -1,12 +1,4 @@
-// SKELETON (generated from gaps.md; to be replaced)
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using UnityEngine;
-
-public class PopupsManager : MonoBehaviour
+public class PopupsManager : BaseGenericSingleton<PopupsManager>
 {
-    public static PopupsManager Instance { get; }
     public InGamePopups inGamePopups;
 }

@@ -1,12 +1,10 @@
-// SKELETON (generated from gaps.md; to be replaced)
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.IO;
-using UnityEngine;
 
 namespace BaseGameLogic
 {
+    /// <summary>
+    /// What a spin won: the coins and the cells of the grid, the winning ones marked.
+    /// </summary>
     public class GameWinRecord
     {
         public long value;

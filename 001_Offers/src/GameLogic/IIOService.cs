@@ -1,13 +1,13 @@
-// SKELETON (generated from gaps.md; to be replaced)
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using System.IO;
-using UnityEngine;
 
 namespace GameLogic
 {
     public interface IIOService
     {
+        MemoryStream GetConfigByName(string name);
+
+        MemoryStream GetProfile(string sessionName);
+
+        void SaveProfile(MemoryStream fs, string sessionName);
     }
 }

@@ -1,15 +1,9 @@
-// SKELETON (generated from gaps.md; to be replaced)
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using UnityEngine;
-
 namespace HybridLobby
 {
     public enum PortalType
     {
+        Normal,
         Secret,
-        SecretUnlocked,
+        SecretUnlocked
     }
 }

@@ -1,19 +1,23 @@
-// SKELETON (generated from gaps.md; to be replaced)
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using UnityEngine;
 using HybridLobby;
 
 namespace Slots.GameFlow
 {
+    /// <summary>
+    /// A game of the lobby, unlocked at Level.
+    /// </summary>
     public class Game
     {
-        public string Name { get; }
-        public PortalType PortalType { get; }
-        public string ImageAsetBundle { get; }
-        public SplashData Splash { get; }
-        public long GetReward(long maxBet) { throw new System.NotImplementedException(); }
+        public string Name { get; set; }
+        public int Level { get; set; }
+        public PortalType PortalType { get; set; }
+        public string ImageAsetBundle { get; set; }
+        public SplashData Splash { get; set; }
+        // Free coins for unlocking it, in max bets.
+        public long Reward { get; set; }
+
+        public long GetReward(long maxBet)
+        {
+            return Reward * maxBet;
+        }
     }
 }

@@ -1,14 +1,22 @@
-// SKELETON (generated from gaps.md; to be replaced)
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.IO;
-using UnityEngine;
 
 namespace Slots.GameFlow
 {
+    /// <summary>
+    /// The games of the lobby.
+    /// </summary>
     public class GameFlow
     {
-        public List<Game> GetGamesWithLevel(int level) { throw new System.NotImplementedException(); }
+        public List<Game> Games { get; private set; }
+
+        public GameFlow(List<Game> games)
+        {
+            Games = games ?? new List<Game>();
+        }
+
+        public List<Game> GetGamesWithLevel(int level)
+        {
+            return Games.FindAll(game => game.Level == level);
+        }
     }
 }

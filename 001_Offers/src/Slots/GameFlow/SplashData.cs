@@ -1,15 +1,8 @@
-// SKELETON (generated from gaps.md; to be replaced)
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using UnityEngine;
-
 namespace Slots.GameFlow
 {
     public class SplashData
     {
-        public string AssetBundle { get; }
-        public string PrefabName { get; }
+        public string AssetBundle { get; set; }
+        public string PrefabName { get; set; }
     }
 }
