@@ -1,0 +1,311 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using BaseGameLogic;
+using GameLogic;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+public class GameLogicTests
+{
+    static string NewDataPath()
+    {
+        return Path.Combine(Path.GetTempPath(), "gamelogic-" + Guid.NewGuid().ToString("N"));
+    }
+
+    static Scene Start(string dataPath = null)
+    {
+        var scene = Scene.Build(dataPath ?? NewDataPath());
+        Engine.Step();
+        return scene;
+    }
+
+    static T Part<T>(Component root, string name) where T : Component
+    {
+        return root.GetComponentsInChildren<T>(true).First(part => part.name == name);
+    }
+
+    // Spins (unseen by the player) until the level rises.
+    static void SpinToNextLevel(GameLogicAdapter logic)
+    {
+        do
+        {
+            logic.Spin(false);
+        }
+        while (!logic.Diamonds.IsMoveToNextLevel);
+    }
+
+    [Fact]
+    public void CoinsAreAddedBoughtAndGiftedAndReadBackOnTheNextStart()
+    {
+        var dataPath = NewDataPath();
+        Start(dataPath);
+        var coins = GameContext.GameLogic.Coins;
+        Assert.Equal(5000, coins.Value);
+        coins.Add(100);
+        coins.Buy(900);
+        Assert.True(coins.IsGiftCoins);
+        Assert.Equal(1000, coins.TakeGiftCoins());
+        Assert.False(coins.IsGiftCoins);
+        Assert.Equal(0, coins.TakeGiftCoins());
+        Assert.InRange(coins.GiftTimeSec, 14398, 14400);
+        Assert.Matches(@"^(4:00:00|3:59:5\d)$", coins.GiftTimeString);
+
+        Start(dataPath);
+        coins = GameContext.GameLogic.Coins;
+        Assert.Equal(7000, coins.Value);
+        Assert.False(coins.IsGiftCoins);
+        coins.Add(-8000);
+        Assert.Equal(0, coins.Value);
+
+        // Four hours later the gift is there again.
+        var profile = JObject.Parse(File.ReadAllText(Path.Combine(dataPath, "profile")));
+        profile["giftTime"] = (long)profile["giftTime"] - 14400;
+        File.WriteAllText(Path.Combine(dataPath, "profile"), profile.ToString());
+        Start(dataPath);
+        Assert.True(GameContext.GameLogic.Coins.IsGiftCoins);
+        Assert.Equal(0, GameContext.GameLogic.Coins.GiftTimeSec);
+    }
+
+    [Fact]
+    public void BetMovesWithinTheMaxBetOfTheLevel()
+    {
+        var scene = Start();
+        var bet = GameContext.GameLogic.Bet;
+        Assert.Equal(20, bet.MaxBet);
+        Assert.False(bet.IsAllowPrevBetLevel);
+        Engine.Click("NextBetButton");
+        Assert.Equal("20", scene.BetLabel.text);
+        Assert.Equal(2, bet.CrystalPrice);
+        Assert.False(bet.IsAllowNextBetLevel);
+        Engine.Click("NextBetButton");
+        Assert.Equal(20, bet.Value);
+
+        GameContext.GameLogic.Diamonds.AddLevel(1);
+        Assert.Equal(50, bet.MaxBet);
+        Assert.True(bet.IsAllowNextBetLevel);
+        Engine.Click("NextBetButton");
+        Assert.Equal("50", scene.BetLabel.text);
+        Engine.Click("PrevBetButton");
+        Assert.Equal("20", scene.BetLabel.text);
+    }
+
+    [Fact]
+    public void SpinPaysTheBetAndTheWinAndAddsExperienceWhenItsOperationsFinish()
+    {
+        Start();
+        var logic = GameContext.GameLogic;
+        do
+        {
+            logic.Spin(false);
+        }
+        while (logic.LastWin.value == 0);
+        int turns = logic.Turn;
+        long win = logic.LastWin.value;
+        Assert.Equal(win, logic.Coins.CurrentWin);
+        Assert.Equal(5000, logic.Coins.Value);
+
+        logic.Coins.ProcessTurn();
+        int winId = logic.Coins.StartCoinsWin();
+        logic.Coins.FinishOperation(winId);
+        logic.Coins.FinishOperation(winId);
+        Assert.Equal(0, logic.Coins.StartCoinsWin());
+        long seen = logic.Coins.Value;
+        logic.Diamonds.FinishOperation(logic.Diamonds.StartExpFromSpin());
+        Assert.Equal(turns, logic.Diamonds.Value);
+        logic.Diamonds.FinishOperation(logic.Diamonds.StartExpFromCards());
+        Assert.True(logic.Diamonds.Value > turns);
+
+        // Now the player sees what the manager has.
+        long exp = logic.Diamonds.Value;
+        logic.Fee.reset();
+        Assert.Equal(seen + (logic.Diamonds.CurrentLevel > 1 ? 1000 : 0), logic.Coins.Value);
+        Assert.Equal(exp, logic.Diamonds.Value);
+
+        // The winning cells are 3 to 5 equal symbols from the left of a row.
+        var winning = logic.LastWin.cells.Where(cell => cell.win).GroupBy(cell => cell.row).ToList();
+        Assert.NotEmpty(winning);
+        foreach (var row in winning)
+        {
+            Assert.InRange(row.Count(), 3, 5);
+            Assert.Equal(Enumerable.Range(0, row.Count()), row.Select(cell => cell.col));
+        }
+    }
+
+    [Fact]
+    public void LevelsRiseWithExperienceAndPayTheirCoinsBonus()
+    {
+        Start();
+        var logic = GameContext.GameLogic;
+        var diamonds = logic.Diamonds;
+        Assert.Equal(1, diamonds.CurrentLevel);
+        Assert.Equal(20, diamonds.NextLevelValue);
+        SpinToNextLevel(logic);
+        Assert.Equal(2, diamonds.CurrentLevel);
+        logic.Coins.ProcessTurn();
+        logic.Coins.FinishOperation(logic.Coins.StartCoinsWin());
+        long seen = logic.Coins.Value;
+        Assert.Equal(GameClassBonus.cbCoins, diamonds.NextLevelBonus[0].type);
+        diamonds.TakeBonus();
+        Assert.Equal(seen + 1000, logic.Coins.Value);
+        logic.Fee.reset();
+        Assert.Equal(seen + 1000, logic.Coins.Value);
+
+        diamonds.AddLevel(2);
+        Assert.Equal(4, diamonds.CurrentLevel);
+        Assert.True(diamonds.IsMoveToNextLevel);
+        Assert.Equal(140, diamonds.Value);
+        Assert.Equal(290, diamonds.NextLevelValue);
+        Assert.Equal(0, diamonds.LevelProgress);
+        Assert.Equal(seen + 6000, logic.Coins.Value);
+    }
+
+    [Fact]
+    public void LevelBarAnimatesDiamondsAndOpensTheLevelPopupOncePerLevel()
+    {
+        var scene = Start();
+        var logic = GameContext.GameLogic;
+        var bar = scene.DiamondsView;
+        do
+        {
+            logic.Spin(false);
+        }
+        while (logic.LastWin.value == 0);
+        bar.ShowCardsAnimations(logic.LastWin);
+        bar.ShowDiamondsMovingFromSpinButton(new GameWinRecord { value = 1 });
+        foreach (var cell in logic.LastWin.cells)
+        {
+            Assert.Equal(cell.win, Part<Animation>(bar, "CardDiamonds" + (2 - cell.row) + cell.col).isPlaying);
+        }
+        Assert.True(Part<Animation>(bar, "SpinDiamonds").isPlaying);
+        Engine.Run(0.6f);
+        long exp = logic.Diamonds.Value;
+        logic.Fee.reset();
+        Assert.Equal(exp, logic.Diamonds.Value);
+        Assert.Equal(logic.Diamonds.CurrentLevel.ToString(), Part<UILabel>(bar, "LevelLabel").text);
+        Assert.Equal(exp + "/" + logic.Diamonds.NextLevelValue, Part<UILabel>(bar, "ExpLabel").text);
+
+        logic.Diamonds.AddLevel(1);
+        int level = logic.Diamonds.CurrentLevel;
+        Assert.True(bar.CheckNewLevel());
+        Assert.True(scene.LevelPopupView.gameObject.activeSelf);
+        Assert.False(bar.CheckNewLevel());
+        Assert.Equal(level, PersistenceManager.GetInt("LevepPopupWasShown", 1));
+        Assert.Contains("level_" + level, Analytic.Events);
+    }
+
+    [Fact]
+    public void LevelPopupShowsTheBonusesThenTheNewGameAndPlaysIt()
+    {
+        var scene = Start();
+        var logic = GameContext.GameLogic;
+        var popup = scene.LevelPopupView;
+        int hided = 0;
+        popup.Hided += () => hided++;
+        SpinToNextLevel(logic);
+        scene.DiamondsView.CheckNewLevel();
+        Assert.Equal("2", Part<UILabel>(popup, "NewLevelLabel").text);
+        Assert.False(Part<UIToggle>(popup, "ShareToggle").gameObject.activeSelf);
+
+        Engine.Click("LevelOkButton");
+        Engine.Run(0.4f);
+        Assert.Equal("1000", Part<UILabel>(popup, "BonusCoinsLabel").text);
+        Assert.Equal(logic.Coins.Value.ToString(), Part<UILabel>(scene.CoinsView, "CoinsLabel").text);
+        Engine.Click("CoinsOkButton");
+        Engine.Run(0.4f);
+        Assert.Equal("50", Part<UILabel>(popup, "MaxBetLabel").text);
+        Engine.Click("MaxBetOkButton");
+        Engine.Run(0.4f);
+        Assert.Equal("Lucky Sevens", Part<UILabel>(popup, "NewGameLabel").text);
+        Assert.Equal("DefaultSplash", Part<Transform>(popup, "GameSplash").GetChild(0).name);
+
+        Engine.Click("PlayNowButton");
+        Engine.Run(0.6f);
+        Assert.False(popup.gameObject.activeSelf);
+        Assert.Equal(1, hided);
+        Assert.True(ScenesManager.Instance.IsGame);
+    }
+
+    [Fact]
+    public void LevelPopupOpensTheSecretLevelAndSharesEveryFifthLevel()
+    {
+        var scene = Start();
+        var logic = GameContext.GameLogic;
+        var popup = scene.LevelPopupView;
+        logic.Diamonds.AddLevel(2);
+        scene.DiamondsView.CheckNewLevel();
+        Engine.Click("LevelOkButton");
+        Engine.Run(0.4f);
+        Engine.Click("CoinsOkButton");
+        Engine.Run(0.4f);
+        Assert.Equal("2", Part<UILabel>(popup, "CurrentDiamondsLabel").text);
+        Assert.Equal("1", Part<UILabel>(popup, "LastDiamondsLabel").text);
+        Engine.Click("DiamondsOkButton");
+        Engine.Run(0.4f);
+        Assert.Equal(HybridLobby.PortalType.SecretUnlocked, GameContext.GameFlow.GetGamesWithLevel(3)[0].PortalType);
+        Assert.True(Engine.Click("SecretGetButton"));
+        Engine.Run(0.6f);
+        Assert.False(popup.gameObject.activeSelf);
+        Assert.True(ScenesManager.Instance.IsLobby);
+
+        logic.Diamonds.AddLevel(2);
+        scene.DiamondsView.CheckNewLevel();
+        Assert.True(Part<UIToggle>(popup, "ShareToggle").gameObject.activeSelf);
+        Assert.True(Part<UIToggle>(popup, "ShareToggle").value);
+    }
+
+    [Fact]
+    public void WinSplashesShowTheValueAndReportTheClassWhenTheyHide()
+    {
+        var scene = Start();
+        var popup = scene.WinPopupView;
+        var hidden = new List<GameClassWin>();
+        popup.HideWinPopup += (sender, e) => hidden.Add(e.ClassWin);
+        popup.Show(GameClassWin.cwUltraBig, 500);
+        Engine.Run(1.1f);
+        Assert.Equal("500", Part<UILabel>(popup, "UltraWinValue").text);
+        Assert.Empty(hidden);
+        Engine.Run(3f);
+        Assert.Equal(new[] { GameClassWin.cwUltraBig }, hidden);
+        Assert.False(Part<Transform>(popup, "UltraWinView").gameObject.activeSelf);
+
+        popup.Show(GameClassWin.cwBig, 100);
+        popup.ForceHide();
+        Assert.Equal(GameClassWin.cwBig, hidden.Last());
+
+        popup.Show(GameClassWin.cw5OfKind, 10);
+        popup.FreeSpinsOutro(30);
+        Engine.Run(5f);
+        Assert.True(Part<Transform>(popup, "FreeSpinsOutroView").gameObject.activeSelf);
+        Engine.Click("FreeSpinsOutroButton");
+        Engine.Run(0.6f);
+        Assert.False(Part<Transform>(popup, "FreeSpinsOutroView").gameObject.activeSelf);
+        Assert.Equal(new[] { GameClassWin.cwUltraBig, GameClassWin.cwBig, GameClassWin.cw5OfKind, GameClassWin.cw5OfKind }, hidden);
+    }
+
+    [Fact]
+    public void DebugPanelPrintsAddsCoinsAndSpinsToTheNextLevels()
+    {
+        var scene = Start();
+        for (int i = 0; i < 25; i++)
+        {
+            DebugPanel.Print("message " + i, DebugPanelGroup.Offers);
+        }
+        var lines = scene.DebugPanelView.textLabel.text.Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+        Assert.Equal(20, lines.Length);
+        Assert.Equal("message 5", lines[0]);
+
+        Engine.Click("AddCoinsButton");
+        Engine.Run(1.1f);
+        Assert.Equal("15000", Part<UILabel>(scene.CoinsView, "CoinsLabel").text);
+
+        Engine.Click("NextLevelButton");
+        var logic = GameContext.GameLogic;
+        Assert.Equal(1000, logic.Turn);
+        Assert.True(logic.Diamonds.CurrentLevel > 1);
+        Assert.Equal(logic.Diamonds.CurrentLevel.ToString(), Part<UILabel>(scene.DiamondsView, "LevelLabel").text);
+        Assert.Equal(logic.Coins.Value.ToString(), Part<UILabel>(scene.CoinsView, "CoinsLabel").text);
+    }
+}
