@@ -26,6 +26,8 @@ public partial class Scene
 
         Create<GameFlowManager>("GameFlowManager");
         MinigamesView = Create<MinigamesManager>("MinigamesManager");
+        // The splash of one lobby game comes in its bundle; the others have none and show DefaultSplash.
+        Engine.AddAssetBundle("splash_luckysevens", new GameObject("LuckySevensSplash"));
         LevelPopupView = BuildLevelPopup();
         Create<PopupsManager>("PopupsManager", null, true, p => p.inGamePopups = new InGamePopups { levelPopup = LevelPopupView });
         CoinsView = Create<CoinsController>("Coins", null, true, c =>

@@ -10,18 +10,6 @@ using Xunit;
 
 public class GameLogicTests
 {
-    static string NewDataPath()
-    {
-        return Path.Combine(Path.GetTempPath(), "gamelogic-" + Guid.NewGuid().ToString("N"));
-    }
-
-    static Scene Start(string dataPath = null)
-    {
-        var scene = Scene.Build(dataPath ?? NewDataPath());
-        Engine.Step();
-        return scene;
-    }
-
     static T Part<T>(Component root, string name) where T : Component
     {
         return root.GetComponentsInChildren<T>(true).First(part => part.name == name);
@@ -40,8 +28,8 @@ public class GameLogicTests
     [Fact]
     public void CoinsAreAddedBoughtAndGiftedAndReadBackOnTheNextStart()
     {
-        var dataPath = NewDataPath();
-        Start(dataPath);
+        var dataPath = TestScene.NewDataPath();
+        TestScene.Start(dataPath);
         var coins = GameContext.GameLogic.Coins;
         Assert.Equal(5000, coins.Value);
         coins.Add(100);
@@ -53,7 +41,7 @@ public class GameLogicTests
         Assert.InRange(coins.GiftTimeSec, 14398, 14400);
         Assert.Matches(@"^(4:00:00|3:59:5\d)$", coins.GiftTimeString);
 
-        Start(dataPath);
+        TestScene.Start(dataPath);
         coins = GameContext.GameLogic.Coins;
         Assert.Equal(7000, coins.Value);
         Assert.False(coins.IsGiftCoins);
@@ -64,7 +52,7 @@ public class GameLogicTests
         var profile = JObject.Parse(File.ReadAllText(Path.Combine(dataPath, "profile")));
         profile["giftTime"] = (long)profile["giftTime"] - 14400;
         File.WriteAllText(Path.Combine(dataPath, "profile"), profile.ToString());
-        Start(dataPath);
+        TestScene.Start(dataPath);
         Assert.True(GameContext.GameLogic.Coins.IsGiftCoins);
         Assert.Equal(0, GameContext.GameLogic.Coins.GiftTimeSec);
     }
@@ -72,7 +60,7 @@ public class GameLogicTests
     [Fact]
     public void BetMovesWithinTheMaxBetOfTheLevel()
     {
-        var scene = Start();
+        var scene = TestScene.Start();
         var bet = GameContext.GameLogic.Bet;
         Assert.Equal(20, bet.MaxBet);
         Assert.False(bet.IsAllowPrevBetLevel);
@@ -95,7 +83,7 @@ public class GameLogicTests
     [Fact]
     public void SpinPaysTheBetAndTheWinAndAddsExperienceWhenItsOperationsFinish()
     {
-        Start();
+        TestScene.Start();
         var logic = GameContext.GameLogic;
         do
         {
@@ -137,7 +125,7 @@ public class GameLogicTests
     [Fact]
     public void LevelsRiseWithExperienceAndPayTheirCoinsBonus()
     {
-        Start();
+        TestScene.Start();
         var logic = GameContext.GameLogic;
         var diamonds = logic.Diamonds;
         Assert.Equal(1, diamonds.CurrentLevel);
@@ -165,7 +153,7 @@ public class GameLogicTests
     [Fact]
     public void LevelBarAnimatesDiamondsAndOpensTheLevelPopupOncePerLevel()
     {
-        var scene = Start();
+        var scene = TestScene.Start();
         var logic = GameContext.GameLogic;
         var bar = scene.DiamondsView;
         do
@@ -199,7 +187,7 @@ public class GameLogicTests
     [Fact]
     public void LevelPopupShowsTheBonusesThenTheNewGameAndPlaysIt()
     {
-        var scene = Start();
+        var scene = TestScene.Start();
         var logic = GameContext.GameLogic;
         var popup = scene.LevelPopupView;
         int hided = 0;
@@ -219,21 +207,23 @@ public class GameLogicTests
         Engine.Click("MaxBetOkButton");
         Engine.Run(0.4f);
         Assert.Equal("Lucky Sevens", Part<UILabel>(popup, "NewGameLabel").text);
-        Assert.Equal("DefaultSplash", Part<Transform>(popup, "GameSplash").GetChild(0).name);
+        Assert.Equal("LuckySevensSplash", Part<Transform>(popup, "GameSplash").GetChild(0).name);
 
         Engine.Click("PlayNowButton");
         Engine.Run(0.6f);
         Assert.False(popup.gameObject.activeSelf);
         Assert.Equal(1, hided);
-        Assert.True(ScenesManager.Instance.IsGame);
+        Assert.Equal("Lucky Sevens", ScenesManager.Instance.LoadedScene);
     }
 
     [Fact]
-    public void LevelPopupOpensTheSecretLevelAndSharesEveryFifthLevel()
+    public void LevelPopupOpensTheSecretLevelClosesLaterAndSharesEveryFifthLevel()
     {
-        var scene = Start();
+        var scene = TestScene.Start();
         var logic = GameContext.GameLogic;
         var popup = scene.LevelPopupView;
+        int loaded = 0;
+        ScenesManager.Instance.LevelLoaded += () => loaded++;
         logic.Diamonds.AddLevel(2);
         scene.DiamondsView.CheckNewLevel();
         Engine.Click("LevelOkButton");
@@ -248,9 +238,23 @@ public class GameLogicTests
         Assert.True(Engine.Click("SecretGetButton"));
         Engine.Run(0.6f);
         Assert.False(popup.gameObject.activeSelf);
+        Assert.Equal(1, loaded);
         Assert.True(ScenesManager.Instance.IsLobby);
 
-        logic.Diamonds.AddLevel(2);
+        // Level 4 opens a game with no splash bundle; Later closes it.
+        logic.Diamonds.AddLevel(1);
+        scene.DiamondsView.CheckNewLevel();
+        while (Engine.Click("LevelOkButton") || Engine.Click("CoinsOkButton") || Engine.Click("MaxBetOkButton") || Engine.Click("DiamondsOkButton"))
+        {
+            Engine.Run(0.4f);
+        }
+        Assert.Equal("DefaultSplash", Part<Transform>(popup, "GameSplash").GetChild(0).name);
+        Engine.Click("LaterButton");
+        Engine.Run(0.6f);
+        Assert.False(popup.gameObject.activeSelf);
+        Assert.Equal(1, loaded);
+
+        logic.Diamonds.AddLevel(1);
         scene.DiamondsView.CheckNewLevel();
         Assert.True(Part<UIToggle>(popup, "ShareToggle").gameObject.activeSelf);
         Assert.True(Part<UIToggle>(popup, "ShareToggle").value);
@@ -259,7 +263,7 @@ public class GameLogicTests
     [Fact]
     public void WinSplashesShowTheValueAndReportTheClassWhenTheyHide()
     {
-        var scene = Start();
+        var scene = TestScene.Start();
         var popup = scene.WinPopupView;
         var hidden = new List<GameClassWin>();
         popup.HideWinPopup += (sender, e) => hidden.Add(e.ClassWin);
@@ -288,7 +292,7 @@ public class GameLogicTests
     [Fact]
     public void DebugPanelPrintsAddsCoinsAndSpinsToTheNextLevels()
     {
-        var scene = Start();
+        var scene = TestScene.Start();
         for (int i = 0; i < 25; i++)
         {
             DebugPanel.Print("message " + i, DebugPanelGroup.Offers);
