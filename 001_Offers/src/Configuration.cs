@@ -18,5 +18,6 @@ public class Configuration
     public string appNextRewardedVideoPlacementId;
     public string applovinSdkKey;
     public string vungleId;
+    public string unityAdsGameId;
     public AndroidPlatform androidPlatform;
 }

@@ -1,12 +1,10 @@
-// SKELETON (generated from gaps.md; to be replaced)
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using UnityEngine;
 
 namespace Offers
 {
+    /// <summary>
+    /// One ad network as the offers use it: interstitials, rewarded videos and an offer wall.
+    /// </summary>
     public interface IAdProvider
     {
         event EventHandler<AdClosedEventArgs> CloseAd;
