@@ -31,10 +31,19 @@ namespace AdNetworks
 
         public bool IsLoaded { get; private set; }
 
+        private bool loading;
+
+        // One request at a time: a load asked for while one is on its way is that same load.
         public void Load()
         {
+            if (loading)
+            {
+                return;
+            }
+            loading = true;
             Later(() =>
             {
+                loading = false;
                 if (Fails || Application.internetReachability == NetworkReachability.NotReachable)
                 {
                     if (LoadFailed != null) LoadFailed(Fails ? "no fill" : "no internet");
