@@ -19,7 +19,8 @@ public class AdsTests : IDisposable
     {
         Directory.CreateDirectory(dataPath);
         Scene.Build(dataPath);
-        UnityEngine.Object.FindObjectOfType<OffersManager>().gameObject.SetActive(false);
+        var offers = UnityEngine.Object.FindObjectOfType<OffersManager>();
+        if (offers != null) offers.gameObject.SetActive(false);
     }
 
     public void Dispose()
@@ -145,7 +146,7 @@ public class AdsTests : IDisposable
         foreach (var message in new[] { "LOADEDINTER", "LOADEDREWARDED", "LOADINTERFAILED", "LOADREWARDEDFAILED",
                      "DISPLAYEDINTER", "DISPLAYEDREWARDED", "HIDDENINTER", "CLICKED", "HIDDENREWARDED", "USERDECLINED" })
         {
-            listener.SendMessage("onAppLovinEventReceived", message);
+            listener.onAppLovinEventReceived(message);
         }
 
         Assert.Equal(new[] { "DidCacheInterstitial", "DidCacheRewardedVideo", "FailedToLoadInterstitital",
@@ -222,17 +223,8 @@ public class AdsTests : IDisposable
     [Fact]
     public void ViewInitializesItsProviderWiresButtonsAndMirrorsState()
     {
-        var configuration = Configuration.Instance;
-        var vungleId = configuration.vungleId;
-        configuration.vungleId = null;
-        try
-        {
-            Engine.Run(0.5f);
-        }
-        finally
-        {
-            configuration.vungleId = vungleId;
-        }
+        Configuration.Instance.vungleId = null;
+        Engine.Run(0.5f);
         Assert.Equal("Vungle: no app id", Label("Vungle", "stateLabel"));
         Assert.Equal("ChartBoost", Label("ChartBoost", "typeLabel"));
         Assert.True(Engine.Click("UnityAds/CanShowRewardedVideo"));
