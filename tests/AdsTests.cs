@@ -9,8 +9,8 @@ using TapjoyUnity;
 using UnityEngine;
 using Xunit;
 
-// The ad networks on their AdProviderView test screens ("<type>View", buttons "<type>/<what>"). The screens run
-// alone, as in their own test scene: the game's OffersManager, which makes its own providers, is switched off.
+// The ad networks on their AdProviderView test screen ("<type>View", buttons "<type>/<what>"), opened by its
+// button. It runs alone, as in its own test scene: the game's OffersManager, with providers of its own, is off.
 public class AdsTests : IDisposable
 {
     private readonly string dataPath = Path.Combine(Path.GetTempPath(), "ads-" + Guid.NewGuid().ToString("N"));
@@ -21,6 +21,7 @@ public class AdsTests : IDisposable
         Scene.Build(dataPath);
         var offers = UnityEngine.Object.FindObjectOfType<OffersManager>();
         if (offers != null) offers.gameObject.SetActive(false);
+        Engine.Click("AdProviders");
     }
 
     public void Dispose()
