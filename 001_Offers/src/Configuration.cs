@@ -18,6 +18,7 @@ public class Configuration
     public string appNextRewardedVideoPlacementId;
     public string applovinSdkKey;
     public string vungleId;
+    public string unityAdsGameId;
     public AndroidPlatform androidPlatform;
     public string oneSignalAppId;
 
