@@ -19,6 +19,7 @@ public class Configuration
     public string applovinSdkKey;
     public string vungleId;
     public string unityAdsGameId;
+    public string supportEmail;
     public AndroidPlatform androidPlatform;
     public string oneSignalAppId;
 
