@@ -1,11 +1,11 @@
-// SKELETON (generated from gaps.md; to be replaced)
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using UnityEngine;
 
 public class PurchaseArgs : EventArgs
 {
-    public string ProductId { get; }
+    public PurchaseArgs(string productId)
+    {
+        ProductId = productId;
+    }
+
+    public string ProductId { get; private set; }
 }

@@ -1,11 +1,14 @@
-// SKELETON (generated from gaps.md; to be replaced)
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using UnityEngine;
 
 public class PurchaseErrorArgs : EventArgs
 {
-    public string ProductId { get; }
+    public PurchaseErrorArgs(string productId, string error)
+    {
+        ProductId = productId;
+        Error = error;
+    }
+
+    public string ProductId { get; private set; }
+
+    public string Error { get; private set; }
 }

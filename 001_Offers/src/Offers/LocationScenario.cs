@@ -1,14 +1,14 @@
-// SKELETON (generated from gaps.md; to be replaced)
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.IO;
-using UnityEngine;
 
 namespace Offers
 {
     public class LocationScenario
     {
-        public Queue<OfferItem> OffersQueue { get; }
+        public LocationScenario(IEnumerable<OfferItem> offers)
+        {
+            OffersQueue = new Queue<OfferItem>(offers);
+        }
+
+        public Queue<OfferItem> OffersQueue { get; private set; }
     }
 }

@@ -1,21 +1,61 @@
-// SKELETON (generated from gaps.md; to be replaced)
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.IO;
-using UnityEngine;
+using Newtonsoft.Json;
 
 namespace Offers
 {
+    /// <summary>
+    /// One offer of a location queue; only Data and Products are saved with a time offer.
+    /// </summary>
     public class OfferItem
     {
-        public string Id { get; }
-        public OfferData Data { get; }
-        public OfferUIData UIData { get; }
-        public OfferCategory CategoryType { get; }
-        public AdData AdData { get; }
-        public IList<ProductInfo> Products { get; }
-        public bool HasConfirmPopup { get; }
-        public OfferUIData ConfirmPopup { get; }
+        public OfferItem()
+        {
+            Products = new List<ProductInfo>();
+        }
+
+        public OfferItem(OfferData data) : this()
+        {
+            Data = data;
+        }
+
+        public OfferData Data { get; set; }
+
+        public IList<ProductInfo> Products { get; set; }
+
+        [JsonIgnore]
+        public string Id
+        {
+            get { return Data.id; }
+        }
+
+        [JsonIgnore]
+        public OfferUIData UIData
+        {
+            get { return Data.ui_data; }
+        }
+
+        [JsonIgnore]
+        public OfferCategory CategoryType
+        {
+            get { return Data.category; }
+        }
+
+        [JsonIgnore]
+        public AdData AdData
+        {
+            get { return Data.ad_data; }
+        }
+
+        [JsonIgnore]
+        public bool HasConfirmPopup
+        {
+            get { return ConfirmPopup != null; }
+        }
+
+        [JsonIgnore]
+        public OfferUIData ConfirmPopup
+        {
+            get { return UIData != null ? UIData.confirmPopup : null; }
+        }
     }
 }

@@ -1,14 +1,27 @@
-// SKELETON (generated from gaps.md; to be replaced)
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.IO;
-using UnityEngine;
 
 namespace Offers
 {
+    /// <summary>
+    /// Reads the "Offers" tag: the offers and, per location name, the ids of the offers it queues.
+    /// </summary>
     public class OffersConfigurationProvider
     {
-        public OffersConfigurationProvider(ITagConfigProvider tagConfigProvider) { }
+        public OffersConfigurationProvider(ITagConfigProvider tagConfigProvider)
+        {
+            var configuration = tagConfigProvider.GetObjectByTag<OffersConfiguration>("Offers");
+            Offers = configuration.offers;
+            Scenarios = configuration.scenarios;
+        }
+
+        public List<OfferData> Offers { get; private set; }
+
+        public Dictionary<string, List<string>> Scenarios { get; private set; }
+    }
+
+    public class OffersConfiguration
+    {
+        public List<OfferData> offers;
+        public Dictionary<string, List<string>> scenarios;
     }
 }

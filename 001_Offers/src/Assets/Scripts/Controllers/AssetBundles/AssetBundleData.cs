@@ -1,16 +1,25 @@
-// SKELETON (generated from gaps.md; to be replaced)
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using UnityEngine;
 
 namespace Assets.Scripts.Controllers.AssetBundles
 {
-    public class AssetBundleData
+    /// <summary>
+    /// A bundle the game knows by Name and loads from Path; lists of them sort by Name.
+    /// </summary>
+    [Serializable]
+    public class AssetBundleData : IComparable
     {
-        public string Name { get; }
-        public string Path { get; }
-        public virtual string GetBundlePath() { throw new System.NotImplementedException(); }
+        public string Name { get; set; }
+
+        public string Path { get; set; }
+
+        public virtual string GetBundlePath()
+        {
+            return Path;
+        }
+
+        public int CompareTo(object obj)
+        {
+            return string.CompareOrdinal(Name, ((AssetBundleData) obj).Name);
+        }
     }
 }
