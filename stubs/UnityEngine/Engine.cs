@@ -356,7 +356,12 @@ namespace UnityEngine
             }
             try
             {
-                info.Invoke(component, info.GetParameters().Length == 0 ? null : args);
+                var routine = info.Invoke(component, info.GetParameters().Length == 0 ? null : args) as IEnumerator;
+                // A message that returns IEnumerator (such as IEnumerator Start) runs as a coroutine, as the engine does.
+                if (routine != null)
+                {
+                    ((MonoBehaviour)component).StartCoroutine(routine);
+                }
             }
             catch (TargetInvocationException e)
             {
