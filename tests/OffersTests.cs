@@ -1,0 +1,304 @@
+using System;
+using System.IO;
+using Billing;
+using Microsoft.Data.Sqlite;
+using Newtonsoft.Json.Linq;
+using Offers;
+using TapjoyUnity;
+using UnityEngine;
+using Xunit;
+
+public class OffersTests
+{
+    private string dataPath;
+
+    private OffersManager Start(Action beforeStart = null)
+    {
+        dataPath = dataPath ?? TestScene.NewDataPath();
+        Scene.Build(dataPath);
+        if (beforeStart != null)
+            beforeStart();
+        Engine.Run(0.5f);
+        Assert.True(OffersManager.Instance.Initialized);
+        return OffersManager.Instance;
+    }
+
+    private static void Click(string button)
+    {
+        Assert.True(Engine.Click(button), "no " + button);
+        Engine.Run(1f);
+    }
+
+    private static bool Shown(string name)
+    {
+        return GameObject.Find(name) != null;
+    }
+
+    private static string Label(string name)
+    {
+        return GameObject.Find(name).GetComponent<UILabel>().text;
+    }
+
+    private long Count(string sql)
+    {
+        using (var connection = new SqliteConnection("Data Source=" + Path.Combine(dataPath, "offers.db")))
+        {
+            connection.Open();
+            var command = connection.CreateCommand();
+            command.CommandText = sql;
+            return Convert.ToInt64(command.ExecuteScalar());
+        }
+    }
+
+    [Fact]
+    public void BuyCoinsButtonShowsTheQueuePausedAndCloseEndsTheSession()
+    {
+        var manager = Start();
+        Assert.Equal(new[] { "store", "ads", "social" }, manager.AssetBundles);
+
+        Click("BuyCoinsButton");
+
+        Assert.Equal("Coin store", Label("StoreTitle"));
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(Shown("WaitIcon"));
+        Assert.Contains("store_open", Analytic.Events);
+        Click("StoreClose");
+        Click("VideoClose");
+        Click("WallClose");
+        Assert.False(Shown("WallOpen"));
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(Shown("WaitIcon"));
+        Assert.Equal(3, Count("SELECT COUNT(*) FROM offer_displays WHERE location = 'BuyCoins' AND user_action = 2"));
+    }
+
+    [Fact]
+    public void BuyUnpaidClosesNotConvertedAndApprovedPaysConfirmsAndEntersSuccessfulPurchaseOnce()
+    {
+        Start();
+        Click("BuyCoinsButton");
+        Assert.Equal("$4.99", Label("StorePrice"));
+        Assert.Equal("$9.99", Label("StoreOldPrice"));
+        var multiplier = GameLogicAdapter.PrizeMultiplayer;
+        Assert.Equal((120 * multiplier).ToString("0,0"), Label("StoreCoins"));
+        Assert.Equal("20%", Label("StoreGain"));
+        Assert.Equal("+10%", Label("StoreGainMore"));
+        Assert.Equal(GameLogicAdapter.CurrentLevel.ToString(), Label("StoreLevel"));
+
+        Click("StoreBuy");
+
+        Assert.False(Shown("StoreBuy"));
+        Assert.True(Shown("VideoWatch"));
+        Assert.Equal(1, Count("SELECT COUNT(*) FROM purchases WHERE product = 'coins_medium' AND success = 0"));
+        Assert.Equal(1, Count("SELECT COUNT(*) FROM offer_displays WHERE offer = 'store' AND converted = 2 AND product = 'coins_medium'"));
+        Click("VideoClose");
+        Click("WallClose");
+
+        BillingService.Approve("coins_medium");
+        var balance = GameLogicAdapter.GameBalance;
+        Click("BuyCoinsButton");
+        Click("StoreBuy");
+
+        Assert.Equal(balance + 120 * multiplier, GameLogicAdapter.GameBalance);
+        Assert.Equal(1, PaymentManager.Instance.PurchaseCount);
+        Assert.Equal((120 * multiplier).ToString("0,0"), Label("ConfirmReward"));
+        Click("ConfirmOk");
+        Assert.True(Shown("ConnectClose"));
+        Click("ConnectClose");
+        Assert.Equal(1, Count("SELECT COUNT(*) FROM offer_displays WHERE location = 'SuccessfulPurchase'"));
+        Assert.Equal(1f, Time.timeScale);
+
+        // A payer gets the store's first tier, no starter pack and no interstitial.
+        Click("BuyCoinsButton");
+        Assert.Equal("$9.99", Label("StorePrice"));
+        Click("StoreClose");
+        Click("VideoClose");
+        Click("WallClose");
+        OffersManager.Instance.EnterToOfferLocation(ScenarioLocation.EverySpin);
+        Engine.Run(1f);
+        Click("VideoClose");
+        Assert.Equal(0, Count("SELECT COUNT(*) FROM offer_displays WHERE offer IN ('starter_pack', 'interstitial')"));
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void TapJoyInitialRewardOpensTheConfirmPopupOfTheFirstTapJoyOffer()
+    {
+        Start(() => Tapjoy.Credit(1500));
+
+        Assert.Equal("1,500", Label("ConfirmReward"));
+        Click("ConfirmOk");
+        Assert.False(Shown("ConfirmOk"));
+    }
+
+    [Fact]
+    public void RewardedVideoPaysItsRewardAndAnOfferWithNoProviderAbleToShowIsSkipped()
+    {
+        Start();
+        var balance = GameLogicAdapter.GameBalance;
+        var reward = (int) (2.5 * GameLogicAdapter.PrizeMultiplayer);
+        Click("BuyCoinsButton");
+        Click("StoreClose");
+        Assert.Equal($"Watch a video for {reward} coins", Label("VideoReward"));
+
+        Click("VideoWatch");
+        Engine.Run(1f);
+
+        Assert.Equal(balance + reward, GameLogicAdapter.GameBalance);
+        Assert.Equal(reward.ToString("0,0"), Label("ConfirmReward"));
+        Click("ConfirmOk");
+        // The ad interval has not passed: the video offer is skipped.
+        Click("BuyCoinsButton");
+        Click("StoreClose");
+        Assert.True(Shown("WallOpen"));
+    }
+
+    [Fact]
+    public void OfferWallButtonAddsTheCoinsCollectedOnTheWall()
+    {
+        Start();
+        var balance = GameLogicAdapter.GameBalance;
+        Click("BuyCoinsButton");
+        Click("StoreClose");
+        Click("VideoClose");
+        Tapjoy.Credit(300);
+
+        Click("WallOpen");
+        Engine.Run(1f);
+
+        Assert.Equal(balance + 300, GameLogicAdapter.GameBalance);
+        Assert.Equal("300", Label("ConfirmReward"));
+    }
+
+    [Fact]
+    public void EverySpinIsEnteredOnEveryEverySpinAdThCall()
+    {
+        var manager = Start();
+        for (var spin = 1; spin <= 4; spin++)
+            manager.EnterToEverySpinLocation();
+        Engine.Run(1f);
+        Assert.False(Shown("StarterClose"));
+
+        manager.EnterToEverySpinLocation();
+        Engine.Run(1f);
+
+        Assert.True(Shown("StarterClose"));
+    }
+
+    [Fact]
+    public void InterstitialClickCountsAsConvertedAndDoubleWinUsesTheCoinsContext()
+    {
+        var manager = Start();
+        manager.EnterToOfferLocation(ScenarioLocation.EverySpin, 1000);
+        Engine.Run(1f);
+        Click("StarterClose");
+        Assert.Equal("Watch a video to win 1000 more coins", Label("VideoReward"));
+        AdNetworks.AdUnit.Clicks = true;
+
+        Click("VideoClose");
+        Engine.Run(1f);
+
+        Assert.Equal(1, Count("SELECT COUNT(*) FROM offer_displays WHERE offer = 'interstitial' AND converted = 1"));
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void TimeOfferCountsDownGoesToTheTrayReopensAndIsRestored()
+    {
+        var manager = Start();
+        manager.EnterToOfferLocation(ScenarioLocation.EverySpin);
+        Engine.Run(1f);
+        Assert.StartsWith("9:5", Label("StarterTime"));
+        Assert.True(Shown("StarterClock"));
+        Assert.False(Shown("StarterOrdinary"));
+        Click("StarterClose");
+        Click("VideoClose");
+        Engine.Run(1f);
+
+        Assert.StartsWith("9:5", Label("TimerLabel"));
+        var hidden = false;
+        ScenesManager.Instance.LevelStartLoading += () => hidden = !Shown("TimerIcon");
+        ScenesManager.Instance.LoadLobby(false, false);
+        Assert.True(hidden);
+        Click("TimerButton");
+        Assert.StartsWith("9:5", Label("StarterTime"));
+        Click("StarterClose");
+        Assert.True(Shown("TimerIcon"));
+
+        var saved = JObject.Parse(PersistenceManager.GetString("TimeOffer", ""));
+        saved["StartTime"] = DateTime.Now.AddSeconds(-598);
+        PersistenceManager.SetString("TimeOffer", saved.ToString());
+        PersistenceManager.Save();
+        Start();
+        Assert.True(Shown("TimerIcon"));
+        Click("TimerButton");
+        Assert.True(Engine.RunUntil(() => Shown("StarterBuyDisabled"), 100f));
+        Assert.False(Shown("StarterBuy"));
+        Assert.True(Shown("StarterTimeIsUp"));
+        Click("StarterClose");
+
+        Assert.False(Shown("TimerIcon"));
+        Assert.Equal("", PersistenceManager.GetString("TimeOffer", null));
+    }
+
+    [Fact]
+    public void TimerIconHidesAtZeroAndTheOfferIsCleared()
+    {
+        var manager = Start();
+        manager.EnterToOfferLocation(ScenarioLocation.EverySpin);
+        Engine.Run(1f);
+        Click("StarterClose");
+        Click("VideoClose");
+        Engine.Run(1f);
+        var saved = JObject.Parse(PersistenceManager.GetString("TimeOffer", ""));
+        saved["StartTime"] = DateTime.Now.AddSeconds(-598);
+        PersistenceManager.SetString("TimeOffer", saved.ToString());
+        PersistenceManager.Save();
+        Start();
+        Assert.True(Shown("TimerIcon"));
+
+        Assert.True(Engine.RunUntil(() => !Shown("TimerIcon"), 100f));
+
+        Assert.Equal("", PersistenceManager.GetString("TimeOffer", null));
+    }
+
+    [Fact]
+    public void TouchesQueueTheShareOfferAndSessionsAreRecorded()
+    {
+        var manager = Start();
+        Assert.Equal(1, Count("SELECT COUNT(*) FROM sessions"));
+        manager.EnterToOfferLocation(ScenarioLocation.EverySpin);
+        Engine.Run(1f);
+        Click("StarterClose");
+        Assert.False(Shown("ShareClose"));
+        Click("VideoClose");
+        Engine.Run(1f);
+
+        for (var touch = 0; touch < 10; touch++)
+            manager.RegisterTouch(touch);
+        manager.EnterToOfferLocation(ScenarioLocation.EverySpin);
+        Engine.Run(1f);
+        Click("StarterClose");
+
+        Assert.True(Shown("ShareClose"));
+    }
+
+    [Fact]
+    public void MissingPrefabAndExceptionAreLoggedAndTheQueueGoesOn()
+    {
+        Start();
+        Engine.AddAssetBundle("offers/store.bundle");
+        Click("BuyCoinsButton");
+        Assert.Contains("Failed to load prefab StorePopup from offer offers/store.bundle", Analytic.Events);
+        Assert.True(Shown("VideoClose"));
+        Click("VideoClose");
+        Click("WallClose");
+
+        Count("DROP TABLE purchases");
+        Click("BuyCoinsButton");
+
+        Assert.Contains(Analytic.Events, e => e.StartsWith("Error on EnterToOfferLocation Location: BuyCoins"));
+        Click("VideoClose");
+        Click("WallClose");
+        Assert.Equal(1f, Time.timeScale);
+    }
+}
