@@ -65,10 +65,11 @@ public class OffersTests
         Click("StoreClose");
         Click("VideoClose");
         Click("WallClose");
-        Assert.False(Shown("WallOpen"));
+        Click("ConnectClose");
+        Assert.False(Shown("ConnectClose"));
         Assert.Equal(1f, Time.timeScale);
         Assert.False(Shown("WaitIcon"));
-        Assert.Equal(3, Count("SELECT COUNT(*) FROM offer_displays WHERE location = 'BuyCoins' AND user_action = 2"));
+        Assert.Equal(4, Count("SELECT COUNT(*) FROM offer_displays WHERE location = 'BuyCoins' AND user_action = 2"));
     }
 
     [Fact]
@@ -92,6 +93,7 @@ public class OffersTests
         Assert.Equal(1, Count("SELECT COUNT(*) FROM offer_displays WHERE offer = 'store' AND converted = 2 AND product = 'coins_medium'"));
         Click("VideoClose");
         Click("WallClose");
+        Click("ConnectClose");
 
         BillingService.Approve("coins_medium");
         var balance = GameLogicAdapter.GameBalance;
@@ -113,6 +115,7 @@ public class OffersTests
         Click("StoreClose");
         Click("VideoClose");
         Click("WallClose");
+        Click("ConnectClose");
         OffersManager.Instance.EnterToOfferLocation(ScenarioLocation.EverySpin);
         Engine.Run(1f);
         Click("VideoClose");
@@ -292,6 +295,7 @@ public class OffersTests
         Assert.True(Shown("VideoClose"));
         Click("VideoClose");
         Click("WallClose");
+        Click("ConnectClose");
 
         Count("DROP TABLE purchases");
         Click("BuyCoinsButton");
@@ -299,6 +303,7 @@ public class OffersTests
         Assert.Contains(Analytic.Events, e => e.StartsWith("Error on EnterToOfferLocation Location: BuyCoins"));
         Click("VideoClose");
         Click("WallClose");
+        Click("ConnectClose");
         Assert.Equal(1f, Time.timeScale);
     }
 }
