@@ -50,6 +50,16 @@ public class OffersTests
         }
     }
 
+    // The saved time offer (600 s) started that many seconds ago, then the game starts again.
+    private void RestartWithTimeOfferStarted(int secondsAgo)
+    {
+        var saved = JObject.Parse(PersistenceManager.GetString("TimeOffer", ""));
+        saved["StartTime"] = DateTime.Now.AddSeconds(-secondsAgo);
+        PersistenceManager.SetString("TimeOffer", saved.ToString());
+        PersistenceManager.Save();
+        Start();
+    }
+
     [Fact]
     public void BuyCoinsButtonShowsTheQueuePausedAndCloseEndsTheSession()
     {
@@ -227,11 +237,7 @@ public class OffersTests
         Click("StarterClose");
         Assert.True(Shown("TimerIcon"));
 
-        var saved = JObject.Parse(PersistenceManager.GetString("TimeOffer", ""));
-        saved["StartTime"] = DateTime.Now.AddSeconds(-598);
-        PersistenceManager.SetString("TimeOffer", saved.ToString());
-        PersistenceManager.Save();
-        Start();
+        RestartWithTimeOfferStarted(598);
         Assert.True(Shown("TimerIcon"));
         Click("TimerButton");
         Assert.True(Engine.RunUntil(() => Shown("StarterBuyDisabled"), 100f));
@@ -252,11 +258,7 @@ public class OffersTests
         Click("StarterClose");
         Click("VideoClose");
         Engine.Run(1f);
-        var saved = JObject.Parse(PersistenceManager.GetString("TimeOffer", ""));
-        saved["StartTime"] = DateTime.Now.AddSeconds(-598);
-        PersistenceManager.SetString("TimeOffer", saved.ToString());
-        PersistenceManager.Save();
-        Start();
+        RestartWithTimeOfferStarted(598);
         Assert.True(Shown("TimerIcon"));
 
         Assert.True(Engine.RunUntil(() => !Shown("TimerIcon"), 100f));
