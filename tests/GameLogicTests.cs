@@ -290,7 +290,7 @@ public class GameLogicTests
     }
 
     [Fact]
-    public void DebugPanelPrintsAddsCoinsAndSpinsToTheNextLevels()
+    public void DebugPanelPrintsAddsCoinsSpinsToTheNextLevelsAndOpensTheBonusGame()
     {
         var scene = TestScene.Start();
         for (int i = 0; i < 25; i++)
@@ -311,5 +311,8 @@ public class GameLogicTests
         Assert.True(logic.Diamonds.CurrentLevel > 1);
         Assert.Equal(logic.Diamonds.CurrentLevel.ToString(), Part<UILabel>(scene.DiamondsView, "LevelLabel").text);
         Assert.Equal(logic.Coins.Value.ToString(), Part<UILabel>(scene.CoinsView, "CoinsLabel").text);
+
+        Engine.Click("BonusButton");
+        Assert.True(scene.WheelPopupView.gameObject.activeSelf);
     }
 }
