@@ -155,6 +155,7 @@ public partial class Scene
                 WinPopupView.Show(GameClassWin.cwBig, logic.LastWin.value);
             }
             DiamondsView.CheckNewLevel();
+            Offers.OffersManager.Instance.EnterToEverySpinLocation();
         });
         Art.Button("NextBetButton", slot, () => logic.Bet.SetNextLevel());
         Art.Button("PrevBetButton", slot, () => logic.Bet.SetPrevLevel());
