@@ -130,24 +130,24 @@ public class GameLogicTests
         var diamonds = logic.Diamonds;
         Assert.Equal(1, diamonds.CurrentLevel);
         Assert.Equal(20, diamonds.NextLevelValue);
+        diamonds.AddLevel(2);
+        Assert.Equal(3, diamonds.CurrentLevel);
+        Assert.True(diamonds.IsMoveToNextLevel);
+        Assert.Equal(60, diamonds.Value);
+        Assert.Equal(140, diamonds.NextLevelValue);
+        Assert.Equal(0, diamonds.LevelProgress);
+        Assert.Equal(8000, logic.Coins.Value);
+
         SpinToNextLevel(logic);
-        Assert.Equal(2, diamonds.CurrentLevel);
+        Assert.Equal(4, diamonds.CurrentLevel);
         logic.Coins.ProcessTurn();
         logic.Coins.FinishOperation(logic.Coins.StartCoinsWin());
         long seen = logic.Coins.Value;
         Assert.Equal(GameClassBonus.cbCoins, diamonds.NextLevelBonus[0].type);
         diamonds.TakeBonus();
-        Assert.Equal(seen + 1000, logic.Coins.Value);
+        Assert.Equal(seen + 3000, logic.Coins.Value);
         logic.Fee.reset();
-        Assert.Equal(seen + 1000, logic.Coins.Value);
-
-        diamonds.AddLevel(2);
-        Assert.Equal(4, diamonds.CurrentLevel);
-        Assert.True(diamonds.IsMoveToNextLevel);
-        Assert.Equal(140, diamonds.Value);
-        Assert.Equal(290, diamonds.NextLevelValue);
-        Assert.Equal(0, diamonds.LevelProgress);
-        Assert.Equal(seen + 6000, logic.Coins.Value);
+        Assert.Equal(seen + 3000, logic.Coins.Value);
     }
 
     [Fact]

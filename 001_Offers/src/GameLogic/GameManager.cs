@@ -164,7 +164,7 @@ namespace GameLogic
 
         public string getGiftTimeStr()
         {
-            return TimeSpan.FromSeconds(getGiftTimeSec()).ToString(@"h\:mm\:ss");
+            return FormatUtility.FormatToTime(getGiftTimeSec(), FormatUtility.TimeFormat.HMS);
         }
 
         public bool isGiftCoins()
