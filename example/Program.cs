@@ -30,7 +30,8 @@ public static class Program
             }
             else if (parts[0] == "wait" && parts.Length == 2)
             {
-                Engine.Run(float.Parse(parts[1], CultureInfo.InvariantCulture));
+                // Each frame also gives real I/O (downloads) a moment, as frames take real time on a device.
+                Engine.RunUntil(() => false, float.Parse(parts[1], CultureInfo.InvariantCulture));
             }
             else
             {

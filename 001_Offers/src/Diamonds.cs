@@ -60,8 +60,6 @@ public class Diamonds
     {
         for (int i = 0; i < level; ++i)
         {
-            // Was addExp(NextLevelValue): that adds the whole exp of the fee's next level each time (too much
-            // on high levels, and the fee's level stays the same in the loop); add what the next level lacks.
             manager.exp.addExp(manager.exp.getEdgeExpOfLevel(manager.getCurrentLevel() + 1) - manager.getExp());
         }
 
