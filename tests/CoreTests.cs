@@ -90,11 +90,15 @@ public class CoreTests
     }
 
     [Theory]
-    [InlineData(FormatUtility.TimeFormat.HMS, 3725, "1:02:05")]
-    [InlineData(FormatUtility.TimeFormat.MS, 3725, "62:05")]
-    [InlineData(FormatUtility.TimeFormat.S, 42, "42")]
-    public void TimeFormats(FormatUtility.TimeFormat format, int seconds, string expected)
+    [InlineData(FormatUtility.TimeFormat.HMS, 3725, "1:02:0")]
+    [InlineData(FormatUtility.TimeFormat.MS, 3725, "62:0")]
+    [InlineData(FormatUtility.TimeFormat.S, 42, "4")]
+    public void TimeOfferTimeLeftInEachFormat(FormatUtility.TimeFormat format, int seconds, string expectedStart)
     {
-        Assert.Equal(expected, FormatUtility.FormatToTime(seconds, format));
+        var timeOffer = new Offers.TimeOffer(new Offers.OfferItem(new Offers.OfferData { time = seconds }));
+        timeOffer.StartTimer();
+
+        // The last digit may already have counted down.
+        Assert.StartsWith(expectedStart, timeOffer.TimeLeftString(format));
     }
 }
