@@ -19,8 +19,7 @@ public class AdsTests : IDisposable
     {
         Directory.CreateDirectory(dataPath);
         Scene.Build(dataPath);
-        var offers = UnityEngine.Object.FindObjectOfType<OffersManager>();
-        if (offers != null) offers.gameObject.SetActive(false);
+        UnityEngine.Object.FindObjectOfType<OffersManager>().gameObject.SetActive(false);
         Engine.Click("AdProviders");
     }
 
