@@ -9,8 +9,7 @@ using TapjoyUnity;
 using UnityEngine;
 using Xunit;
 
-// The ad networks on their AdProviderView test screen ("<type>View", buttons "<type>/<what>"), opened by its
-// button. It runs alone, as in its own test scene: the game's OffersManager, with providers of its own, is off.
+// The ad networks on their AdProviderView test screen ("<type>View", buttons "<type>/<what>"), opened by its button.
 public class AdsTests : IDisposable
 {
     private readonly string dataPath = Path.Combine(Path.GetTempPath(), "ads-" + Guid.NewGuid().ToString("N"));
@@ -19,7 +18,6 @@ public class AdsTests : IDisposable
     {
         Directory.CreateDirectory(dataPath);
         Scene.Build(dataPath);
-        UnityEngine.Object.FindObjectOfType<OffersManager>().gameObject.SetActive(false);
         Engine.Click("AdProviders");
     }
 
