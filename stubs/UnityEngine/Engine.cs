@@ -129,9 +129,22 @@ namespace UnityEngine
             while (!done() && Time.unscaledNow < end)
             {
                 Thread.Sleep(5);
+                WaitForDownloads();
                 Step();
             }
             return done();
+        }
+
+        // A download takes real time, however busy the machine: while a coroutine waits on one, the frame waits
+        // for it too (a few seconds at the most).
+        static void WaitForDownloads()
+        {
+            var deadline = DateTime.UtcNow.AddSeconds(5);
+            while (coroutines.Exists(coroutine => !coroutine.done && coroutine.wait is WWW && !((WWW)coroutine.wait).isDone)
+                && DateTime.UtcNow < deadline)
+            {
+                Thread.Sleep(5);
+            }
         }
 
         // Clicks the UIButton on the active object with that name (runs its onClick; an exception is logged, as the engine does); false when there is none.
