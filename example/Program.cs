@@ -38,6 +38,8 @@ public static class Program
                 Console.WriteLine("unknown input: " + line);
             }
         }
+        // The player writes PlayerPrefs when it quits.
+        PlayerPrefs.Save();
         return 0;
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for NGUI (the UI kit): labels print their text to the console, buttons are clicked by the host (Engine.Click).
+// Stand-in for NGUI (the UI kit): labels print their text to the console (when it changes or they are shown), buttons are clicked by the host (Engine.Click).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -21,6 +21,15 @@ public class UILabel : MonoBehaviour
             {
                 Engine.Output.WriteLine(name + ": " + value);
             }
+        }
+    }
+
+    // Shown again, its text is printed as the player sees it.
+    protected void OnEnable()
+    {
+        if (!string.IsNullOrEmpty(mText))
+        {
+            Engine.Output.WriteLine(name + ": " + mText);
         }
     }
 }

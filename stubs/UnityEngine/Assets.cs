@@ -24,7 +24,8 @@ namespace UnityEngine
             return Load<Object>(path);
         }
 
-        // A file of any extension at path (without extension) is a TextAsset; a GameObject is a blank template.
+        // The file at path (without extension): a .prefab is a blank template GameObject, any other a TextAsset;
+        // null when there is none.
         public static T Load<T>(string path) where T : Object
         {
             string key = typeof(T).Name + ":" + path;
@@ -32,13 +33,13 @@ namespace UnityEngine
             if (!loaded.TryGetValue(key, out asset))
             {
                 var file = FileAt(path);
-                if (file != null && typeof(T).IsAssignableFrom(typeof(TextAsset)))
+                if (file != null && file.EndsWith(".prefab") && typeof(T).IsAssignableFrom(typeof(GameObject)))
+                {
+                    asset = new GameObject(Path.GetFileNameWithoutExtension(file), false);
+                }
+                else if (file != null && typeof(T).IsAssignableFrom(typeof(TextAsset)))
                 {
                     asset = new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileNameWithoutExtension(file) };
-                }
-                else if (typeof(T).IsAssignableFrom(typeof(GameObject)))
-                {
-                    asset = new GameObject(path.Substring(path.LastIndexOf('/') + 1), false);
                 }
                 loaded[key] = asset;
             }

@@ -270,7 +270,7 @@ namespace UnityEngine
             }
         }
 
-        // After a change that may have (de)activated go in the hierarchy: wakes it or stops its coroutines.
+        // After a change that may have (de)activated go in the hierarchy: wakes (enables) it or stops its coroutines.
         internal static void ActiveChanged(GameObject go, bool was)
         {
             bool now = go.activeInHierarchy;
@@ -291,7 +291,7 @@ namespace UnityEngine
         {
             foreach (var component in go.components.ToArray())
             {
-                if (!component.awoken && go.activeInHierarchy)
+                if (go.activeInHierarchy)
                 {
                     Wake(component);
                 }
@@ -305,10 +305,15 @@ namespace UnityEngine
             }
         }
 
+        // Awake the first time the component is active, then OnEnable each time it becomes active.
         internal static void Wake(Component component)
         {
-            component.awoken = true;
-            Send(component, "Awake");
+            if (!component.awoken)
+            {
+                component.awoken = true;
+                Send(component, "Awake");
+            }
+            Send(component, "OnEnable");
         }
 
         static void DestroyNow(Object obj)
