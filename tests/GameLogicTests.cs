@@ -96,11 +96,13 @@ public class GameLogicTests
         Assert.Equal(5000, logic.Coins.Value);
 
         logic.Coins.ProcessTurn();
+        Assert.Equal(5000 - 10 * turns, logic.Coins.Value);
         int winId = logic.Coins.StartCoinsWin();
         logic.Coins.FinishOperation(winId);
         logic.Coins.FinishOperation(winId);
         Assert.Equal(0, logic.Coins.StartCoinsWin());
         long seen = logic.Coins.Value;
+        Assert.Equal(5000 - 10 * turns + win, seen);
         logic.Diamonds.FinishOperation(logic.Diamonds.StartExpFromSpin());
         Assert.Equal(turns, logic.Diamonds.Value);
         logic.Diamonds.FinishOperation(logic.Diamonds.StartExpFromCards());

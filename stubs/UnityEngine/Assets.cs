@@ -147,12 +147,6 @@ namespace UnityEngine
             return true;
         }
 
-        public bool IsPlaying(string name)
-        {
-            var state = this[name];
-            return state != null && state.playing;
-        }
-
         public void Stop()
         {
             foreach (var state in states)
@@ -228,10 +222,6 @@ namespace UnityEngine
 
     public sealed class AnimationClip : Object
     {
-        public AnimationClip()
-        {
-        }
-
         public AnimationClip(string name, float length)
         {
             this.name = name;
@@ -248,11 +238,9 @@ namespace UnityEngine
 
     public sealed class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-
         public void Play(bool withChildren = true)
         {
-            isPlaying = true;
+            // Nothing is drawn.
         }
     }
 

@@ -511,11 +511,6 @@ namespace UnityEngine
             return bundle;
         }
 
-        public string[] GetAllAssetNames()
-        {
-            return Array.ConvertAll(assets, asset => asset.name);
-        }
-
         public AssetBundleRequest LoadAssetAsync(string name)
         {
             return new AssetBundleRequest { asset = Array.Find(assets, asset => asset.name == name), frame = Engine.frame };

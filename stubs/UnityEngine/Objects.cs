@@ -227,12 +227,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            var found = GetComponentsInChildren<T>(includeInactive);
-            return found.Length > 0 ? found[0] : default(T);
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var found = new List<T>();
@@ -309,11 +303,6 @@ namespace UnityEngine
             return go.GetComponent<T>();
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            return go.GetComponentInChildren<T>(includeInactive);
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             return go.GetComponentsInChildren<T>(includeInactive);
@@ -334,29 +323,9 @@ namespace UnityEngine
             set { Engine.SetParent(this, value, false); }
         }
 
-        public int childCount
-        {
-            get { return children.Count; }
-        }
-
         public Transform GetChild(int index)
         {
             return children[index];
-        }
-
-        // A child by name; "a/b" goes down a path.
-        public Transform Find(string name)
-        {
-            var current = this;
-            foreach (var part in name.Split('/'))
-            {
-                current = current.children.Find(child => child.gameObject.name == part);
-                if (current is null)
-                {
-                    return null;
-                }
-            }
-            return current;
         }
     }
 

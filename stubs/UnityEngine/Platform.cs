@@ -23,7 +23,6 @@ namespace UnityEngine
         }
 
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float timeScale { get; set; } = 1f;
 
         internal static void Reset()
@@ -31,13 +30,11 @@ namespace UnityEngine
             now = 0;
             unscaledNow = 0;
             deltaTime = 0;
-            unscaledDeltaTime = 0;
             timeScale = 1f;
         }
 
         internal static void Advance(float frameTime)
         {
-            unscaledDeltaTime = frameTime;
             deltaTime = frameTime * timeScale;
             unscaledNow += frameTime;
             now += deltaTime;
@@ -100,11 +97,6 @@ namespace UnityEngine
             Engine.Output.WriteLine(message);
         }
 
-        public static void LogWarning(object message)
-        {
-            Engine.Output.WriteLine(message);
-        }
-
         public static void LogError(object message)
         {
             Engine.Output.WriteLine(message);
@@ -122,7 +114,6 @@ namespace UnityEngine
         class Store
         {
             public Dictionary<string, int> Ints { get; set; } = new Dictionary<string, int>();
-            public Dictionary<string, float> Floats { get; set; } = new Dictionary<string, float>();
             public Dictionary<string, string> Strings { get; set; } = new Dictionary<string, string>();
         }
 
@@ -155,18 +146,6 @@ namespace UnityEngine
             store.Ints[key] = value;
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            float value;
-            return store.Floats.TryGetValue(key, out value) ? value : defaultValue;
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            DeleteKey(key);
-            store.Floats[key] = value;
-        }
-
         public static string GetString(string key, string defaultValue = "")
         {
             string value;
@@ -179,21 +158,10 @@ namespace UnityEngine
             store.Strings[key] = value;
         }
 
-        public static bool HasKey(string key)
-        {
-            return store.Ints.ContainsKey(key) || store.Floats.ContainsKey(key) || store.Strings.ContainsKey(key);
-        }
-
         public static void DeleteKey(string key)
         {
             store.Ints.Remove(key);
-            store.Floats.Remove(key);
             store.Strings.Remove(key);
-        }
-
-        public static void DeleteAll()
-        {
-            store = new Store();
         }
     }
 }
