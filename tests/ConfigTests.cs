@@ -53,13 +53,13 @@ public class ConfigTests
     [Fact]
     public void NothingIsFetchedWithoutNetworkAndFailedDownloadsAreReported()
     {
+        string missing = MakeServer() + "missing/";
         Scene.Build(TestScene.NewDataPath());
-        Configuration.Instance.configServer = MakeServer();
+        Configuration.Instance.configServer = missing;
         Application.internetReachability = NetworkReachability.NotReachable;
-        Assert.False(Engine.RunUntil(() => PersistenceManager.GetInt("GameConfigVersion", 0) != 0, 1));
+        Assert.False(Engine.RunUntil(() => Analytic.Events.Exists(e => e.StartsWith("Failed to load game config")), 1));
 
         Scene.Build(TestScene.NewDataPath());
-        string missing = MakeServer() + "missing/";
         Configuration.Instance.configServer = missing;
         Assert.True(Engine.RunUntil(() => Analytic.Events.Contains("Failed to load game config from url " + missing + "game_config.json"), 10));
     }
@@ -89,6 +89,7 @@ public class ConfigTests
         Engine.Output = log;
         TestScene.Start();
         Assert.True(OneSignal.Registered);
+        Assert.Equal(Configuration.Instance.oneSignalAppId, OneSignal.AppId);
         Assert.Equal(SystemInfo.deviceUniqueIdentifier, OneSignal.Tags["DeviceUniqueIdentifier"]);
         Assert.Equal(Configuration.Instance.applicationVersion, OneSignal.Tags["ApplicationVersion"]);
         Assert.Equal(OneSignalManager.UserId, OneSignal.Tags["UserId"]);
