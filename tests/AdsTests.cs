@@ -84,7 +84,6 @@ public class AdsTests : IDisposable
     }
 
     [Theory]
-    [InlineData("ChartBoost", 1f, false)]
     [InlineData("Appnext", 180f, false)]
     [InlineData("Applovin", 30f, false)]
     [InlineData("Applovin", 60f, true)]

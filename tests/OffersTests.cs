@@ -292,12 +292,15 @@ public class OffersTests
     {
         Start();
         Engine.AddAssetBundle("offers/store.bundle");
+        // Loaded elsewhere, so the offers can't have the social bundle.
+        AssetBundle.LoadFromFile("offers/social.bundle");
         Click("BuyCoinsButton");
         Assert.Contains("Failed to load prefab StorePopup from offer offers/store.bundle", Analytic.Events);
         Assert.True(Shown("VideoClose"));
         Click("VideoClose");
         Click("WallClose");
-        Click("ConnectClose");
+        Assert.Contains(Analytic.Events, e => e.StartsWith("Failed to load offer offers/social.bundle"));
+        Assert.Equal(1f, Time.timeScale);
 
         Count("DROP TABLE purchases");
         Click("BuyCoinsButton");
@@ -305,7 +308,6 @@ public class OffersTests
         Assert.Contains(Analytic.Events, e => e.StartsWith("Error on EnterToOfferLocation Location: BuyCoins"));
         Click("VideoClose");
         Click("WallClose");
-        Click("ConnectClose");
         Assert.Equal(1f, Time.timeScale);
     }
 }
