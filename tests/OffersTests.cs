@@ -138,6 +138,7 @@ public class OffersTests
     {
         Start(() => Tapjoy.Credit(1500));
 
+        Assert.Equal(5000 + 1500, GameLogicAdapter.GameBalance);
         Assert.Equal("1,500", Label("ConfirmReward"));
         Click("ConfirmOk");
         Assert.False(Shown("ConfirmOk"));

@@ -426,6 +426,7 @@ namespace Offers
             // defines a popup, the reward is not shown.
             if (awardedCoins > 0)
             {
+                GameLogicAdapter.AddCoins(awardedCoins);
                 var offers = provider.GetAdOffers("TapJoy");
                 OfferUIData confirmUI = null;
                 foreach (var offer in offers)
