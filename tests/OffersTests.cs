@@ -138,6 +138,7 @@ public class OffersTests
     {
         Start(() => Tapjoy.Credit(1500));
 
+        Assert.Equal(5000 + 1500, GameLogicAdapter.GameBalance);
         Assert.Equal("1,500", Label("ConfirmReward"));
         Click("ConfirmOk");
         Assert.False(Shown("ConfirmOk"));
@@ -292,12 +293,15 @@ public class OffersTests
     {
         Start();
         Engine.AddAssetBundle("offers/store.bundle");
+        // Loaded elsewhere, so the offers can't have the social bundle.
+        AssetBundle.LoadFromFile("offers/social.bundle");
         Click("BuyCoinsButton");
         Assert.Contains("Failed to load prefab StorePopup from offer offers/store.bundle", Analytic.Events);
         Assert.True(Shown("VideoClose"));
         Click("VideoClose");
         Click("WallClose");
-        Click("ConnectClose");
+        Assert.Contains(Analytic.Events, e => e.StartsWith("Failed to load offer offers/social.bundle"));
+        Assert.Equal(1f, Time.timeScale);
 
         Count("DROP TABLE purchases");
         Click("BuyCoinsButton");
@@ -305,7 +309,6 @@ public class OffersTests
         Assert.Contains(Analytic.Events, e => e.StartsWith("Error on EnterToOfferLocation Location: BuyCoins"));
         Click("VideoClose");
         Click("WallClose");
-        Click("ConnectClose");
         Assert.Equal(1f, Time.timeScale);
     }
 }
