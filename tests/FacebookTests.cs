@@ -89,8 +89,9 @@ public class FacebookTests
         Assert.Contains("Mega Win of 2000 coins", shared[1]);
         Assert.Contains("Ultra Win of 3000 coins", shared[2]);
         Assert.Contains("http://localhost/share/ultrawin.png", shared[2]);
+        Engine.Run(5 * 60 - 1);
         Assert.False(facebook.CanShareWin);
-        Engine.Run(5 * 60);
+        Engine.Run(1);
         Assert.True(facebook.CanShareWin);
     }
 
