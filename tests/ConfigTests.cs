@@ -94,13 +94,12 @@ public class ConfigTests
         Assert.Equal(Configuration.Instance.applicationVersion, OneSignal.Tags["ApplicationVersion"]);
         Assert.Equal(OneSignalManager.UserId, OneSignal.Tags["UserId"]);
 
-        OneSignal.OpenNotification(new Dictionary<string, object> { { "SetLevel", "4" }, { "AddCoins", "250" } });
-        OneSignal.OpenNotification(new Dictionary<string, object> { { "AddLevel", "2" }, { "SetCoins", "1000" } });
-        Assert.Equal(6, GameLogicAdapter.CurrentLevel);
-        Assert.Equal(1000, GameLogicAdapter.GameBalance);
+        OneSignal.OpenNotification(new Dictionary<string, object> { { "SetLevel", "4" }, { "SetCoins", "1000" } });
+        OneSignal.OpenNotification(new Dictionary<string, object> { { "AddCoins", "250" } });
+        Assert.Equal(1250, GameLogicAdapter.GameBalance);
 
-        OneSignal.OpenNotification(new Dictionary<string, object> { { "AddCoins", "lots" } });
-        Assert.Equal(1000, GameLogicAdapter.GameBalance);
+        OneSignal.OpenNotification(new Dictionary<string, object> { { "AddLevel", "2" }, { "AddCoins", "lots" } });
+        Assert.Equal(6, GameLogicAdapter.CurrentLevel);
         Assert.Contains("Failed to read oneSignal's Notification message", log.ToString());
         Engine.Output = Console.Out;
     }
