@@ -6,6 +6,7 @@ using System.Xml.Serialization;
 using Assets.Scripts.Controllers.AssetBundles;
 using ICSharpCode.SharpZipLib.Zip;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -137,13 +138,23 @@ public class ConfigTests
         config.Sort();
         Assert.Equal(new[] { "a1", "b1" }, config.AssetBundles.ConvertAll(b => b.Path));
         Assert.Equal(new[] { "s1", "s2" }, config.SceneBundles.ConvertAll(b => b.Path));
+        Assert.Throws<InvalidOperationException>(() => Assert.Single(config.LocalizationAssetBundles).GetBundlePath());
+    }
 
-        LocalizationAssetBundleData loc = Assert.Single(config.LocalizationAssetBundles);
-        Assert.Throws<InvalidOperationException>(() => loc.GetBundlePath());
-        Assert.True(loc.IsSupportLanguage("de"));
-        Assert.False(loc.IsSupportLanguage("fr"));
-        loc.SetLanguage("de");
-        Assert.Equal("loc/de", loc.GetBundlePath());
+    [Fact]
+    public void ConfiguredBundlesArePreloadedInTheLanguageTheySupport()
+    {
+        TestScene.Start();
+        string locale = SlibBridge.Instance.GetLocale();
+        Scene.Set(ResourcesManager.Instance, "tagConfig", JObject.Parse("{\"AssetBundles\":{\"LocalizationAssetBundles\":[" +
+            "{\"Name\":\"texts\",\"Path\":\"texts_{0}\",\"Languages\":\"zz," + locale + "\"},{\"Name\":\"voices\",\"Path\":\"voices_{0}\",\"Languages\":\"zz\"}]}}"));
+        Engine.AddAssetBundle("texts_" + locale);
+        Engine.AddAssetBundle("voices_zz");
+        var bundles = new AssetsBundlesManager();
+
+        Assert.True(bundles.IsNeedToPreloadAssetBundle("http://localhost/texts.bundle"));
+        Assert.True(bundles.LoadAssetBundle("texts") && bundles.LoadAssetBundle("voices"));
+        Assert.False(bundles.IsNeedToPreloadAssetBundle("texts"));
     }
 
     [Fact]
