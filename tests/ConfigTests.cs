@@ -6,6 +6,7 @@ using System.Xml.Serialization;
 using Assets.Scripts.Controllers.AssetBundles;
 using ICSharpCode.SharpZipLib.Zip;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -53,13 +54,13 @@ public class ConfigTests
     [Fact]
     public void NothingIsFetchedWithoutNetworkAndFailedDownloadsAreReported()
     {
+        string missing = MakeServer() + "missing/";
         Scene.Build(TestScene.NewDataPath());
-        Configuration.Instance.configServer = MakeServer();
+        Configuration.Instance.configServer = missing;
         Application.internetReachability = NetworkReachability.NotReachable;
-        Assert.False(Engine.RunUntil(() => PersistenceManager.GetInt("GameConfigVersion", 0) != 0, 1));
+        Assert.False(Engine.RunUntil(() => Analytic.Events.Exists(e => e.StartsWith("Failed to load game config")), 1));
 
         Scene.Build(TestScene.NewDataPath());
-        string missing = MakeServer() + "missing/";
         Configuration.Instance.configServer = missing;
         Assert.True(Engine.RunUntil(() => Analytic.Events.Contains("Failed to load game config from url " + missing + "game_config.json"), 10));
     }
@@ -89,17 +90,17 @@ public class ConfigTests
         Engine.Output = log;
         TestScene.Start();
         Assert.True(OneSignal.Registered);
+        Assert.Equal(Configuration.Instance.oneSignalAppId, OneSignal.AppId);
         Assert.Equal(SystemInfo.deviceUniqueIdentifier, OneSignal.Tags["DeviceUniqueIdentifier"]);
         Assert.Equal(Configuration.Instance.applicationVersion, OneSignal.Tags["ApplicationVersion"]);
         Assert.Equal(OneSignalManager.UserId, OneSignal.Tags["UserId"]);
 
-        OneSignal.OpenNotification(new Dictionary<string, object> { { "SetLevel", "4" }, { "AddCoins", "250" } });
-        OneSignal.OpenNotification(new Dictionary<string, object> { { "AddLevel", "2" }, { "SetCoins", "1000" } });
-        Assert.Equal(6, GameLogicAdapter.CurrentLevel);
-        Assert.Equal(1000, GameLogicAdapter.GameBalance);
+        OneSignal.OpenNotification(new Dictionary<string, object> { { "SetLevel", "4" }, { "SetCoins", "1000" } });
+        OneSignal.OpenNotification(new Dictionary<string, object> { { "AddCoins", "250" } });
+        Assert.Equal(1250, GameLogicAdapter.GameBalance);
 
-        OneSignal.OpenNotification(new Dictionary<string, object> { { "AddCoins", "lots" } });
-        Assert.Equal(1000, GameLogicAdapter.GameBalance);
+        OneSignal.OpenNotification(new Dictionary<string, object> { { "AddLevel", "2" }, { "AddCoins", "lots" } });
+        Assert.Equal(6, GameLogicAdapter.CurrentLevel);
         Assert.Contains("Failed to read oneSignal's Notification message", log.ToString());
         Engine.Output = Console.Out;
     }
@@ -137,13 +138,23 @@ public class ConfigTests
         config.Sort();
         Assert.Equal(new[] { "a1", "b1" }, config.AssetBundles.ConvertAll(b => b.Path));
         Assert.Equal(new[] { "s1", "s2" }, config.SceneBundles.ConvertAll(b => b.Path));
+        Assert.Throws<InvalidOperationException>(() => Assert.Single(config.LocalizationAssetBundles).GetBundlePath());
+    }
 
-        LocalizationAssetBundleData loc = Assert.Single(config.LocalizationAssetBundles);
-        Assert.Throws<InvalidOperationException>(() => loc.GetBundlePath());
-        Assert.True(loc.IsSupportLanguage("de"));
-        Assert.False(loc.IsSupportLanguage("fr"));
-        loc.SetLanguage("de");
-        Assert.Equal("loc/de", loc.GetBundlePath());
+    [Fact]
+    public void ConfiguredBundlesArePreloadedInTheLanguageTheySupport()
+    {
+        TestScene.Start();
+        string locale = SlibBridge.Instance.GetLocale();
+        Scene.Set(ResourcesManager.Instance, "tagConfig", JObject.Parse("{\"AssetBundles\":{\"LocalizationAssetBundles\":[" +
+            "{\"Name\":\"texts\",\"Path\":\"texts_{0}\",\"Languages\":\"zz," + locale + "\"},{\"Name\":\"voices\",\"Path\":\"voices_{0}\",\"Languages\":\"zz\"}]}}"));
+        Engine.AddAssetBundle("texts_" + locale);
+        Engine.AddAssetBundle("voices_zz");
+        var bundles = new AssetsBundlesManager();
+
+        Assert.True(bundles.IsNeedToPreloadAssetBundle("http://localhost/texts.bundle"));
+        Assert.True(bundles.LoadAssetBundle("texts") && bundles.LoadAssetBundle("voices"));
+        Assert.False(bundles.IsNeedToPreloadAssetBundle("texts"));
     }
 
     [Fact]
