@@ -30,23 +30,33 @@ public partial class Scene
         Create<BuyCoinsController>("BuyCoinsController", null, true, controller => controller.buyCoinsButton = buyCoinsButton);
 
         var confirm = OfferPrefab("ConfirmPopup", "ConfirmOk", "ConfirmReward");
-        Engine.AddAssetBundle("offers/store.bundle", confirm,
+        Bundle("offers/store.bundle", confirm,
             OfferPrefab("StorePopup", "StoreClose StoreBuy", "StoreTitle StorePrice StoreOldPrice StoreCoins StoreOldCoins StoreGain StoreGainMore StoreLevel"),
             OfferPrefab("StarterPackPopup", "StarterClose StarterBuy", "StarterTitle StarterPrice StarterOldPrice StarterCoins StarterOldCoins " +
                 "StarterGain StarterGainMore StarterLevel StarterTime", "StarterOrdinary", "StarterClock StarterTimeIsUp StarterBuyDisabled"));
-        Engine.AddAssetBundle("offers/ads.bundle",
+        Bundle("offers/ads.bundle",
             OfferPrefab("RewardedVideoPopup", "VideoClose VideoWatch", "VideoReward"),
             OfferPrefab("OfferWallPopup", "WallClose WallOpen", ""));
-        Engine.AddAssetBundle("offers/social.bundle",
+        Bundle("offers/social.bundle",
             OfferPrefab("ShareWinPopup", "ShareClose ShareButton", ""),
             OfferPrefab("FacebookConnectPopup", "ConnectClose ConnectButton", "ConnectReward"));
+    }
+
+    // Prefabs are built asleep and wake only as copies, as the engine's asset build keeps them.
+    static void Bundle(string path, params GameObject[] prefabs)
+    {
+        Engine.AddAssetBundle(path, prefabs);
+        foreach (var prefab in prefabs)
+        {
+            prefab.SetActive(true);
+        }
     }
 
     // A blank offer popup: Show/Hide clips and one child per UIElement id (space separated): buttons, labels,
     // blocks, and blocks that start hidden.
     static GameObject OfferPrefab(string name, string buttons, string labels, string blocks = "", string hiddenBlocks = "")
     {
-        var root = Create<Animation>(name, null, true, animation =>
+        var root = Create<Animation>(name, null, false, animation =>
         {
             animation.AddClip(new AnimationClip("Show", 0.3f), "Show");
             animation.AddClip(new AnimationClip("Hide", 0.3f), "Hide");

@@ -1,4 +1,5 @@
-// Stand-in for NGUI (the UI kit): labels print their text to the console (when it changes or they are shown), buttons are clicked by the host (Engine.Click).
+// Stand-in for NGUI (the UI kit): labels print their text to the console (when it changes or they are shown), buttons
+// print their name in brackets when they are shown and are clicked by the host (Engine.Click).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -43,6 +44,12 @@ public class UIButton : MonoBehaviour
     {
         get { return mEnabled; }
         set { mEnabled = value; }
+    }
+
+    // Shown, the button is printed as "[NAME]", the name the host clicks it by.
+    protected void OnEnable()
+    {
+        Engine.Output.WriteLine("[" + name + "]");
     }
 }
 
