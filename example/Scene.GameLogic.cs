@@ -1,10 +1,9 @@
 using System.Reflection;
-using BaseGameLogic;
 using GameLogic;
 using UnityEngine;
 
 // The game logic's part of the scene: coins, level bar, level-up and win popups, debug panel, minigames, and the
-// slot machine's own buttons (spin, bet, gift), whose scene the first commit does not have.
+// slot machine's buttons (spin, bet, gift) and labels.
 public partial class Scene
 {
     public CoinsController CoinsView;
@@ -13,7 +12,7 @@ public partial class Scene
     public WinPopup WinPopupView;
     public DebugPanel DebugPanelView;
     public MinigamesManager MinigamesView;
-    public UILabel BetLabel;
+    public SlotController SlotView;
 
     partial void BuildGameLogic()
     {
@@ -36,7 +35,6 @@ public partial class Scene
             Set(c, "coinsLabel", label);
             Set(c, "odometer", Create<ResizebleOdometer>("CoinsOdometer", c.gameObject, true, o => Set(o, "label", label)));
         });
-        LevelPopupView.CoinsChanged += CoinsView.UpdateView;
         DiamondsView = Create<DiamondsController>("LevelBar", null, true, d =>
         {
             Set(d, "animationDuration", 1f);
@@ -60,7 +58,6 @@ public partial class Scene
                 Set(b, "valueLabel", Art.Label("ExpLabel", b.gameObject));
             }));
         });
-        DiamondsView.Initialize(GameContext.GameLogic.Diamonds);
         WinPopupView = Create<WinPopup>("WinPopup", null, true, w =>
         {
             Set(w, "bigWinSplash", Art.Splash<AnimatedWinPopup>("BigWin", w.gameObject));
@@ -127,46 +124,22 @@ public partial class Scene
         });
     }
 
-    // The slot machine's buttons: a spin (the turn as the slot plays it), bet up and down, the gift coins.
+    // The slot machine's buttons and labels, as its scene holds them.
     void BuildSlot()
     {
-        var slot = new GameObject("Slot");
-        var logic = GameContext.GameLogic;
-        var winLabel = Art.Label("WinLabel", slot);
-        var giftLabel = Art.Label("GiftLabel", slot);
-        BetLabel = Art.Label("BetLabel", slot);
-        BetLabel.text = logic.Bet.Value.ToString();
-        logic.Bet.LevelChanged += () => BetLabel.text = logic.Bet.Value.ToString();
-        Art.Button("SpinButton", slot, () =>
+        SlotView = Create<SlotController>("Slot", null, true, slot =>
         {
-            if (logic.Coins.Value < logic.Bet.Value)
-            {
-                return;
-            }
-            logic.Spin(false);
-            logic.Coins.ProcessTurn();
-            logic.Coins.FinishOperation(logic.Coins.StartCoinsWin());
-            winLabel.text = logic.LastWin.value.ToString();
-            CoinsView.UpdateView();
-            DiamondsView.ShowCardsAnimations(logic.LastWin);
-            DiamondsView.ShowDiamondsMovingFromSpinButton(new GameWinRecord { value = logic.Bet.BetLevel + 1 });
-            if (logic.LastWin.value >= 20 * logic.Bet.Value)
-            {
-                WinPopupView.Show(GameClassWin.cwBig, logic.LastWin.value);
-            }
-            DiamondsView.CheckNewLevel();
-            Offers.OffersManager.Instance.EnterToEverySpinLocation();
-        });
-        Art.Button("NextBetButton", slot, () => logic.Bet.SetNextLevel());
-        Art.Button("PrevBetButton", slot, () => logic.Bet.SetPrevLevel());
-        Art.Button("GiftButton", slot, () =>
-        {
-            if (logic.Coins.IsGiftCoins)
-            {
-                logic.Coins.TakeGiftCoins();
-                CoinsView.UpdateView();
-            }
-            giftLabel.text = logic.Coins.GiftTimeString;
+            var go = slot.gameObject;
+            slot.spinButton = Art.Button("SpinButton", go, null);
+            slot.nextBetButton = Art.Button("NextBetButton", go, null);
+            slot.prevBetButton = Art.Button("PrevBetButton", go, null);
+            slot.giftButton = Art.Button("GiftButton", go, null);
+            slot.betLabel = Art.Label("BetLabel", go);
+            slot.winLabel = Art.Label("WinLabel", go);
+            slot.giftLabel = Art.Label("GiftLabel", go);
+            slot.coinsView = CoinsView;
+            slot.diamondsView = DiamondsView;
+            slot.winPopup = WinPopupView;
         });
     }
 

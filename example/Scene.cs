@@ -11,9 +11,9 @@ public partial class Scene
         get { return Path.Combine(AppContext.BaseDirectory, "Resources"); }
     }
 
-    public static Scene Build(string dataPath)
+    public static Scene Build(string dataPath, string resourcesPath = null)
     {
-        Engine.Reset(ResourcesPath, dataPath);
+        Engine.Reset(resourcesPath ?? ResourcesPath, dataPath);
         var scene = new Scene();
         scene.BuildCore();
         scene.BuildGameLogic();

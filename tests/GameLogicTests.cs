@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using BaseGameLogic;
 using GameLogic;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -65,7 +64,7 @@ public class GameLogicTests
         Assert.Equal(20, bet.MaxBet);
         Assert.False(bet.IsAllowPrevBetLevel);
         Engine.Click("NextBetButton");
-        Assert.Equal("20", scene.BetLabel.text);
+        Assert.Equal("20", Part<UILabel>(scene.SlotView, "BetLabel").text);
         Assert.Equal(2, bet.CrystalPrice);
         Assert.False(bet.IsAllowNextBetLevel);
         Engine.Click("NextBetButton");
@@ -75,44 +74,33 @@ public class GameLogicTests
         Assert.Equal(50, bet.MaxBet);
         Assert.True(bet.IsAllowNextBetLevel);
         Engine.Click("NextBetButton");
-        Assert.Equal("50", scene.BetLabel.text);
+        Assert.Equal("50", Part<UILabel>(scene.SlotView, "BetLabel").text);
         Engine.Click("PrevBetButton");
-        Assert.Equal("20", scene.BetLabel.text);
+        Assert.Equal("20", Part<UILabel>(scene.SlotView, "BetLabel").text);
     }
 
     [Fact]
-    public void SpinPaysTheBetAndTheWinAndAddsExperienceWhenItsOperationsFinish()
+    public void SpinButtonPaysTheBetAndTheWinAndASpinTheCoinsCantPayChangesNothing()
     {
-        TestScene.Start();
+        var scene = TestScene.Start();
         var logic = GameContext.GameLogic;
+        var coinsLabel = Part<UILabel>(scene.CoinsView, "CoinsLabel");
+        GameLogicAdapter.SetCoins(9);
+        Engine.Click("SpinButton");
+        Assert.Equal(0, logic.Turn);
+        logic.Fee.reset();
+        Assert.Equal(9, logic.Coins.Value);
+
+        GameLogicAdapter.SetCoins(5000);
         do
         {
-            logic.Spin(false);
+            // A level's coins bonus, taken when its popup opens, shows from the next spin on.
+            long coins = logic.Coins.Value;
+            Engine.Click("SpinButton");
+            Assert.Equal((coins - 10 + logic.LastWin.value).ToString(), coinsLabel.text);
         }
         while (logic.LastWin.value == 0);
-        int turns = logic.Turn;
-        long win = logic.LastWin.value;
-        Assert.Equal(win, logic.Coins.CurrentWin);
-        Assert.Equal(5000, logic.Coins.Value);
-
-        logic.Coins.ProcessTurn();
-        Assert.Equal(5000 - 10 * turns, logic.Coins.Value);
-        int winId = logic.Coins.StartCoinsWin();
-        logic.Coins.FinishOperation(winId);
-        logic.Coins.FinishOperation(winId);
-        Assert.Equal(0, logic.Coins.StartCoinsWin());
-        long seen = logic.Coins.Value;
-        Assert.Equal(5000 - 10 * turns + win, seen);
-        logic.Diamonds.FinishOperation(logic.Diamonds.StartExpFromSpin());
-        Assert.Equal(turns, logic.Diamonds.Value);
-        logic.Diamonds.FinishOperation(logic.Diamonds.StartExpFromCards());
-        Assert.True(logic.Diamonds.Value > turns);
-
-        // Now the player sees what the manager has.
-        long exp = logic.Diamonds.Value;
-        logic.Fee.reset();
-        Assert.Equal(seen + (logic.Diamonds.CurrentLevel > 1 ? 1000 : 0), logic.Coins.Value);
-        Assert.Equal(exp, logic.Diamonds.Value);
+        Assert.Equal(logic.LastWin.value.ToString(), Part<UILabel>(scene.SlotView, "WinLabel").text);
 
         // The winning cells are 3 to 5 equal symbols from the left of a row.
         var winning = logic.LastWin.cells.Where(cell => cell.win).GroupBy(cell => cell.row).ToList();
@@ -122,6 +110,34 @@ public class GameLogicTests
             Assert.InRange(row.Count(), 3, 5);
             Assert.Equal(Enumerable.Range(0, row.Count()), row.Select(cell => cell.col));
         }
+    }
+
+    [Fact]
+    public void WinClassIsFiveOfAKindElseByTheWinsMultipleOfTheBetAndShowsItsSplash()
+    {
+        var scene = TestScene.StartWith("{}", "{ \"bigWins\": [2, 5, 10] }");
+        var logic = GameContext.GameLogic;
+        do
+        {
+            Engine.Click("SpinButton");
+        }
+        while (logic.LastWin.classWin == null);
+        var splashes = new[] { "BigWinView", "MegaWinView", "UltraWinView", "FiveOfAKindView" };
+        Assert.True(Part<Transform>(scene.WinPopupView, splashes[(int)logic.LastWin.classWin]).gameObject.activeSelf);
+
+        var seen = new HashSet<GameClassWin?>();
+        for (int i = 0; i < 2000; i++)
+        {
+            logic.Coins.Buy(10);
+            logic.Spin(true);
+            var win = logic.LastWin;
+            bool fiveOfAKind = win.cells.Where(cell => cell.win).GroupBy(cell => cell.row).Any(row => row.Count() == 5);
+            GameClassWin? expected = fiveOfAKind ? GameClassWin.cw5OfKind : win.value >= 100 ? GameClassWin.cwUltraBig
+                : win.value >= 50 ? GameClassWin.cwExtraBig : win.value >= 20 ? GameClassWin.cwBig : null;
+            Assert.Equal(expected, win.classWin);
+            seen.Add(expected);
+        }
+        Assert.Equal(5, seen.Count);
     }
 
     [Fact]
@@ -155,16 +171,15 @@ public class GameLogicTests
     [Fact]
     public void LevelBarAnimatesDiamondsAndOpensTheLevelPopupOncePerLevel()
     {
-        var scene = TestScene.Start();
+        // No offer pauses the game after a spin.
+        var scene = TestScene.StartWith("{ \"EverySpinAd\": 1000 }");
         var logic = GameContext.GameLogic;
         var bar = scene.DiamondsView;
         do
         {
-            logic.Spin(false);
+            Engine.Click("SpinButton");
         }
         while (logic.LastWin.value == 0);
-        bar.ShowCardsAnimations(logic.LastWin);
-        bar.ShowDiamondsMovingFromSpinButton(new GameWinRecord { value = 1 });
         foreach (var cell in logic.LastWin.cells)
         {
             Assert.Equal(cell.win, Part<Animation>(bar, "CardDiamonds" + (2 - cell.row) + cell.col).isPlaying);
@@ -265,7 +280,8 @@ public class GameLogicTests
     [Fact]
     public void WinSplashesShowTheValueAndReportTheClassWhenTheyHide()
     {
-        var scene = TestScene.Start();
+        // No offers for wins follow the hides.
+        var scene = TestScene.StartWith("{ \"Offers\": { \"scenarios\": { \"BigWin\": [] } } }");
         var popup = scene.WinPopupView;
         var hidden = new List<GameClassWin>();
         popup.HideWinPopup += (sender, e) => hidden.Add(e.ClassWin);

@@ -65,6 +65,7 @@ public class OffersTests
     {
         var manager = Start();
         Assert.Equal(new[] { "store", "ads", "social" }, manager.AssetBundles);
+        Assert.Equal(1, Count("SELECT COUNT(*) FROM sessions"));
 
         Click("BuyCoinsButton");
 
@@ -128,7 +129,6 @@ public class OffersTests
         Click("ConnectClose");
         OffersManager.Instance.EnterToOfferLocation(ScenarioLocation.EverySpin);
         Engine.Run(1f);
-        Click("VideoClose");
         Assert.Equal(0, Count("SELECT COUNT(*) FROM offer_displays WHERE offer IN ('starter_pack', 'interstitial')"));
         Assert.Equal(1f, Time.timeScale);
     }
@@ -199,16 +199,14 @@ public class OffersTests
     }
 
     [Fact]
-    public void InterstitialClickCountsAsConvertedAndDoubleWinUsesTheCoinsContext()
+    public void InterstitialClickCountsAsConverted()
     {
         var manager = Start();
-        manager.EnterToOfferLocation(ScenarioLocation.EverySpin, 1000);
+        manager.EnterToOfferLocation(ScenarioLocation.EverySpin);
         Engine.Run(1f);
-        Click("StarterClose");
-        Assert.Equal("Watch a video to win 1000 more coins", Label("VideoReward"));
         AdNetworks.AdUnit.Clicks = true;
 
-        Click("VideoClose");
+        Click("StarterClose");
         Engine.Run(1f);
 
         Assert.Equal(1, Count("SELECT COUNT(*) FROM offer_displays WHERE offer = 'interstitial' AND converted = 1"));
@@ -225,7 +223,6 @@ public class OffersTests
         Assert.True(Shown("StarterClock"));
         Assert.False(Shown("StarterOrdinary"));
         Click("StarterClose");
-        Click("VideoClose");
         Engine.Run(1f);
 
         Assert.StartsWith("9:5", Label("TimerLabel"));
@@ -257,7 +254,6 @@ public class OffersTests
         manager.EnterToOfferLocation(ScenarioLocation.EverySpin);
         Engine.Run(1f);
         Click("StarterClose");
-        Click("VideoClose");
         Engine.Run(1f);
         RestartWithTimeOfferStarted(598);
         Assert.True(Shown("TimerIcon"));
@@ -267,25 +263,50 @@ public class OffersTests
         Assert.Equal("", PersistenceManager.GetString("TimeOffer", null));
     }
 
-    [Fact]
-    public void TouchesQueueTheShareOfferAndSessionsAreRecorded()
+    // Spins until a big win; each splash hides before the next spin. Returns the win.
+    private static long BigWin()
     {
-        var manager = Start();
-        Assert.Equal(1, Count("SELECT COUNT(*) FROM sessions"));
-        manager.EnterToOfferLocation(ScenarioLocation.EverySpin);
-        Engine.Run(1f);
-        Click("StarterClose");
-        Assert.False(Shown("ShareClose"));
-        Click("VideoClose");
-        Engine.Run(1f);
+        BaseGameLogic.GameWinRecord win;
+        do
+        {
+            Click("SpinButton");
+            win = GameContext.GameLogic.LastWin;
+            if (win.classWin != null)
+                Engine.Run(3f);
+        }
+        while (win.classWin != GameLogic.GameClassWin.cwBig);
+        return win.value;
+    }
 
+    [Fact]
+    public void BigWinsOfferTheDoubleWinVideoAndAfterTouchesTheShareAsFarAsFacebookAllows()
+    {
+        // Every win is big but five of a kind; no spin enters EverySpin.
+        TestScene.StartWith("{ \"EverySpinAd\": 1000 }", "{ \"bigWins\": [1, 1000, 1000] }");
+        dataPath = Application.persistentDataPath;
         for (var touch = 0; touch < 10; touch++)
-            manager.RegisterTouch(touch);
-        manager.EnterToOfferLocation(ScenarioLocation.EverySpin);
-        Engine.Run(1f);
-        Click("StarterClose");
+            Click("PrevBetButton");
 
-        Assert.True(Shown("ShareClose"));
+        var win = BigWin();
+        Assert.True(Shown("ShareButton"));
+        Click("ShareClose");
+        Assert.Equal($"Watch a video to win {win} more coins", Label("VideoReward"));
+        var balance = GameLogicAdapter.GameBalance;
+        Click("VideoWatch");
+        Engine.Run(1f);
+        Assert.Equal(balance + win, GameLogicAdapter.GameBalance);
+        Click("ConfirmOk");
+
+        win = BigWin();
+        balance = GameLogicAdapter.GameBalance;
+        Click("ShareButton");
+        Assert.Contains($"Big Win of {win} coins", Assert.Single(Facebook.Unity.FB.Victories).Value);
+        Assert.Equal(balance + win, GameLogicAdapter.GameBalance);
+        Click("ConfirmOk");
+
+        BigWin();
+        Assert.False(Shown("ShareButton"));
+        Assert.Equal(1, Count("SELECT COUNT(*) FROM offer_displays WHERE offer = 'share_win' AND location = 'BigWin' AND converted = 1"));
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System.IO;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 
 // Builds the scene as the example does, in a data folder of its own.
@@ -16,5 +17,29 @@ public static class TestScene
         var scene = Scene.Build(dataPath ?? NewDataPath());
         Engine.Step();
         return scene;
+    }
+
+    // Starts with a copy of the shipped Resources whose tag config and game config ("exp") take these JSON values.
+    public static Scene StartWith(string tagConfig, string gameConfig = "{}")
+    {
+        var resources = NewDataPath();
+        foreach (var file in Directory.GetFiles(Scene.ResourcesPath, "*", SearchOption.AllDirectories))
+        {
+            var copy = Path.Combine(resources, Path.GetRelativePath(Scene.ResourcesPath, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(copy));
+            File.Copy(file, copy);
+        }
+        Merge(Path.Combine(resources, "TagConfig.json"), tagConfig);
+        Merge(Path.Combine(resources, "config", "exp.bytes"), gameConfig);
+        var scene = Scene.Build(NewDataPath(), resources);
+        Engine.Step();
+        return scene;
+    }
+
+    static void Merge(string file, string values)
+    {
+        var json = JObject.Parse(File.ReadAllText(file));
+        json.Merge(JObject.Parse(values), new JsonMergeSettings { MergeArrayHandling = MergeArrayHandling.Replace });
+        File.WriteAllText(file, json.ToString());
     }
 }

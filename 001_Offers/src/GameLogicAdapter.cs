@@ -111,15 +111,28 @@ public class GameLogicAdapter
         }
     }
 
-    /// <summary>
-    /// Spins once; forced, the player sees its coins and experience at once.
-    /// </summary>
-    public void Spin(bool force)
+    // The experience record of the last spin's line.
+    public GameWinRecord SpinLineExp
     {
-        LastWin = manager.spin();
+        get { return manager.getExpForSpinLine(); }
+    }
+
+    /// <summary>
+    /// Spins once; forced, the player sees its coins and experience at once. False when the coins
+    /// can't pay the bet: nothing changes.
+    /// </summary>
+    public bool Spin(bool force)
+    {
+        var win = manager.spin();
+        if (win == null)
+        {
+            return false;
+        }
+        LastWin = win;
         if (force)
         {
             Fee.reset();
         }
+        return true;
     }
 }

@@ -113,6 +113,7 @@ namespace Facebook.Unity
             {
                 victory = (++lastId).ToString();
                 Victories[victory] = form["object"];
+                Debug.Log("Facebook victory: " + form["object"]);
                 return new Dictionary<string, object> { { "id", victory } };
             }
             if (method == HttpMethod.POST && query == "/me/games.celebrate" && form.TryGetValue("victory", out victory) && Victories.ContainsKey(victory))

@@ -46,6 +46,7 @@ namespace UnityEngine
             coroutines.Clear();
             bundles.Clear();
             frame = 0;
+            Input.pressedFrame = 0;
             Time.Reset();
             OpenedUrls.Clear();
             QuitRequested = false;
@@ -147,7 +148,8 @@ namespace UnityEngine
             }
         }
 
-        // Clicks the UIButton on the active object with that name (runs its onClick; an exception is logged, as the engine does); false when there is none.
+        // Clicks the UIButton on the active object with that name (runs its onClick; an exception is logged, as the engine does) as a touch
+        // (Input sees it pressed on the next frame); false when there is none.
         public static bool Click(string objectName)
         {
             foreach (var go in objects.ToArray())
@@ -156,6 +158,7 @@ namespace UnityEngine
                 if (button != null && button.isEnabled)
                 {
                     Output.WriteLine("click " + objectName);
+                    Input.pressedFrame = frame + 1;
                     try
                     {
                         EventDelegate.Execute(button.onClick);

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: time, application, device, log and player preferences.
+// Stand-in for the Unity engine: time, touch input, application, device, log and player preferences.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -38,6 +38,17 @@ namespace UnityEngine
             deltaTime = frameTime * timeScale;
             unscaledNow += frameTime;
             now += deltaTime;
+        }
+    }
+
+    // The host's touch: Engine.Click presses the first button (the first finger) for the frame that follows it.
+    public static class Input
+    {
+        internal static int pressedFrame;
+
+        public static bool GetMouseButtonDown(int button)
+        {
+            return button == 0 && pressedFrame == Engine.frame;
         }
     }
 

@@ -30,6 +30,8 @@ namespace GameLogic
             public LevelConfig[] levels;
             // Per symbol the bet multiplier of 3, 4 and 5 equal symbols from the left of a row.
             public long[][] paytable;
+            // The bet multiples from which a win is big, extra big and ultra big.
+            public long[] bigWins;
         }
 
         private class Profile
@@ -50,6 +52,7 @@ namespace GameLogic
         private readonly Profile profile;
         private readonly Random random = new Random();
         private long currentWin;
+        private long spinLineExp;
         private int level;
         private bool moveToNextLevel;
 
@@ -251,13 +254,26 @@ namespace GameLogic
         }
 
         /// <summary>
-        /// Pays the bet, fills the grid at random, pays the paytable's wins of its rows and adds the
-        /// experience of the spin and of the winning cells.
+        /// The experience of the last spin's line (its bet level), as the level bar shows it.
+        /// </summary>
+        public GameWinRecord getExpForSpinLine()
+        {
+            return new GameWinRecord { value = spinLineExp };
+        }
+
+        /// <summary>
+        /// Pays the bet, fills the grid at random, pays the paytable's wins of its rows, gives the
+        /// win its class and adds the experience of the spin and of the winning cells. A bet the
+        /// coins can't pay is refused: null, and nothing changes.
         /// </summary>
         public GameWinRecord spin()
         {
-            moveToNextLevel = false;
             long bet = getBetValue();
+            if (profile.coins < bet)
+            {
+                return null;
+            }
+            moveToNextLevel = false;
             profile.coins -= bet;
             coinsLoss += bet;
             profile.turn++;
@@ -288,17 +304,29 @@ namespace GameLogic
                         record.cells[row * Columns + col].win = true;
                     }
                     winCells += count;
+                    if (count == Columns)
+                    {
+                        record.classWin = GameClassWin.cw5OfKind;
+                    }
+                }
+            }
+            for (int i = 0; i < config.bigWins.Length && record.classWin != GameClassWin.cw5OfKind; i++)
+            {
+                if (record.value >= config.bigWins[i] * bet)
+                {
+                    // cwBig, cwExtraBig and cwUltraBig follow each other.
+                    record.classWin = GameClassWin.cwBig + i;
                 }
             }
             currentWin = record.value;
             profile.coins += currentWin;
             coinsWin += currentWin;
 
-            long spinExp = profile.betLevel + 1;
+            spinLineExp = profile.betLevel + 1;
             long diamondExp = winCells * getCurrentCrystalPriceExp();
-            expSpin += spinExp;
+            expSpin += spinLineExp;
             expDiamond += diamondExp;
-            exp.addExp(spinExp + diamondExp);
+            exp.addExp(spinLineExp + diamondExp);
             save();
             return record;
         }

@@ -322,8 +322,9 @@ namespace Offers
                             DebugPanel.Print($"Offer {currentOffer.Id} ad don't ready", DebugPanelGroup.Offers);
                         return result;
 
+                    // At a big win, the social offer shares it as far as Facebook allows.
                     case OfferCategory.Social:
-                        return true;
+                        return currentLocation != ScenarioLocation.BigWin || FacebookManager.Instance.CanShareWin;
                 }
             }
             else

@@ -5,6 +5,7 @@ namespace Offers
         EverySpin,
         Tray,
         SuccessfulPurchase,
-        BuyCoins
+        BuyCoins,
+        BigWin
     }
 }
