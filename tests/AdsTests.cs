@@ -9,7 +9,8 @@ using TapjoyUnity;
 using UnityEngine;
 using Xunit;
 
-// The ad networks on their AdProviderView test screen ("<type>View", buttons "<type>/<what>"), opened by its button.
+// The ad networks on their AdProviderView test screen ("<type>View", buttons "<type>/<what>"), opened by its button
+// once the game's own providers have started.
 public class AdsTests : IDisposable
 {
     private readonly string dataPath = Path.Combine(Path.GetTempPath(), "ads-" + Guid.NewGuid().ToString("N"));
@@ -18,6 +19,7 @@ public class AdsTests : IDisposable
     {
         Directory.CreateDirectory(dataPath);
         Scene.Build(dataPath);
+        Engine.Step();
         Engine.Click("AdProviders");
     }
 
@@ -101,6 +103,26 @@ public class AdsTests : IDisposable
     }
 
     [Fact]
+    public void AShowWithNothingLoadedReportsItsFailureAndClosesSoTheSoundComesBack()
+    {
+        Engine.Run(1);
+        var log = new StringWriter();
+        Engine.Output = log;
+        var closes = 0;
+        Provider("ChartBoost").CloseAd += (sender, e) => closes++;
+
+        Engine.Click("ChartBoost/ShowInterstitial");
+        Engine.Click("ChartBoost/ShowInterstitial");
+        Engine.Run(0.5f);
+
+        Engine.Output = Console.Out;
+        Assert.Contains("Chartboost: DidFailToLoadInterstitial", log.ToString());
+        Assert.Equal(2, closes);
+        Assert.True(ApplicationManager.CanQuitOnPause);
+        Assert.True(AudioManager.Instance.Sound);
+    }
+
+    [Fact]
     public void ChartboostRetriesEverySecondThirtyTimesThenEveryTwoMinutes()
     {
         AdUnit.Fails = true;
@@ -116,6 +138,8 @@ public class AdsTests : IDisposable
     [InlineData("ChartBoost")]
     [InlineData("Appnext")]
     [InlineData("Applovin")]
+    [InlineData("Vungle")]
+    [InlineData("UnityAds")]
     public void WithoutNetworkTheLoadWaitsForItsReturn(string type)
     {
         Application.internetReachability = NetworkReachability.NotReachable;

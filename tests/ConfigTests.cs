@@ -88,7 +88,8 @@ public class ConfigTests
     {
         var log = new StringWriter();
         Engine.Output = log;
-        TestScene.Start();
+        var dataPath = TestScene.NewDataPath();
+        TestScene.Start(dataPath);
         Assert.True(OneSignal.Registered);
         Assert.Equal(Configuration.Instance.oneSignalAppId, OneSignal.AppId);
         Assert.Equal(SystemInfo.deviceUniqueIdentifier, OneSignal.Tags["DeviceUniqueIdentifier"]);
@@ -102,6 +103,12 @@ public class ConfigTests
         OneSignal.OpenNotification(new Dictionary<string, object> { { "AddLevel", "2" }, { "AddCoins", "lots" } });
         Assert.Equal(6, GameLogicAdapter.CurrentLevel);
         Assert.Contains("Failed to read oneSignal's Notification message", log.ToString());
+        Assert.Contains("OneSignal_NotificationReceived", log.ToString());
+
+        // The player id stays with the install.
+        var userId = OneSignalManager.UserId;
+        TestScene.Start(dataPath);
+        Assert.Equal(userId, OneSignalManager.UserId);
         Engine.Output = Console.Out;
     }
 

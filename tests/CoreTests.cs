@@ -2,6 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
+using Microsoft.Data.Sqlite;
 using UnityEngine;
 using Xunit;
 
@@ -23,31 +25,58 @@ public class CoreTests
         Assert.Equal(2, ApplicationManager.Instance.Day);
     }
 
+    private static long Count(string sql)
+    {
+        using (var connection = new SqliteConnection("Data Source=" + Path.Combine(Application.persistentDataPath, "offers.db")))
+        {
+            connection.Open();
+            var command = connection.CreateCommand();
+            command.CommandText = sql;
+            return Convert.ToInt64(command.ExecuteScalar());
+        }
+    }
+
     [Fact]
-    public void SessionsFollowStartAndPause()
+    public void PauseEndsTheSessionAndQuitsUnlessAnAdShowsAndResumeStartsANewOne()
     {
         Scene.Build(TestScene.NewDataPath());
         var events = new List<string>();
         ApplicationManager.Instance.SessionStart += () => events.Add("start");
         ApplicationManager.Instance.SessionEnd += () => events.Add("end");
+        Engine.Run(1f);
+        Engine.Click("AdProviders");
+        Engine.Run(1f);
 
-        Engine.Step();
-        ApplicationManager.CanQuitOnPause = false;
+        Engine.Click("UnityAds/ShowInterstitial");
         Engine.Pause(true);
-        Engine.Pause(false);
-
-        Assert.Equal(new[] { "start", "end", "start" }, events);
         Assert.False(Engine.QuitRequested);
-    }
-
-    [Fact]
-    public void PauseQuitsWhileQuitOnPauseIsAllowed()
-    {
-        TestScene.Start();
-
+        Engine.Pause(false);
+        Engine.Run(0.5f);
         Engine.Pause(true);
 
         Assert.True(Engine.QuitRequested);
+        Assert.Equal(new[] { "start", "end", "start", "end" }, events);
+        Assert.Equal(2, Count("SELECT COUNT(*) FROM sessions WHERE end IS NOT NULL"));
+    }
+
+    [Fact]
+    public void TheHostsInputsReachTheGameAndTheEndOfInputEndsTheSession()
+    {
+        var dataPath = TestScene.NewDataPath();
+        var log = new StringWriter();
+        Engine.Output = log;
+        Console.SetIn(new StringReader("push AddCoins=250 SetLevel=3\npush AddCoins=lots\nnetwork off\n"));
+
+        Program.Main(new[] { dataPath });
+
+        Engine.Output = Console.Out;
+        Assert.Equal(3, GameLogicAdapter.CurrentLevel);
+        // Levels 2 and 3 pay their coins bonus.
+        Assert.Equal(5000 + 1000 + 2000 + 250, GameLogicAdapter.GameBalance);
+        Assert.Contains("Failed to read oneSignal's Notification message", log.ToString());
+        Assert.Equal(NetworkReachability.NotReachable, Application.internetReachability);
+        Assert.True(Engine.QuitRequested);
+        Assert.Equal(1, Count("SELECT COUNT(*) FROM sessions WHERE end IS NOT NULL"));
     }
 
     [Fact]

@@ -153,6 +153,30 @@ public class FacebookTests
     }
 
     [Fact]
+    public void OfflineTheConnectOfferFailsWithTheCoinsKeptAndSharesFail()
+    {
+        TestScene.Start();
+        var coins = GameLogicAdapter.GameBalance;
+        var results = new List<bool>();
+        FacebookManager.Instance.ShareFinished += results.Add;
+        var action = new FacebookConnectAction(OfferData("FacebookConnectButton"), new[] { OfferButton("FacebookConnectButton") },
+            new ProductInfo { virtual_product_is = 10 });
+        action.Processed += (sender, e) => results.Add(e.Succesfull);
+        action.Show();
+        Application.internetReachability = NetworkReachability.NotReachable;
+
+        Engine.Click("FacebookConnectButton");
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        FacebookManager.Instance.Connect("test", 100);
+        Application.internetReachability = NetworkReachability.NotReachable;
+        FacebookManager.Instance.ShareLevel();
+
+        Assert.Equal(new[] { false, false }, results);
+        Assert.Equal(coins, GameLogicAdapter.GameBalance);
+        Assert.Empty(FB.Victories);
+    }
+
+    [Fact]
     public void ShareWinOfferAddsItsCoinsOnShare()
     {
         TestScene.Start();

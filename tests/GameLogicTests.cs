@@ -275,6 +275,9 @@ public class GameLogicTests
         scene.DiamondsView.CheckNewLevel();
         Assert.True(Part<UIToggle>(popup, "ShareToggle").gameObject.activeSelf);
         Assert.True(Part<UIToggle>(popup, "ShareToggle").value);
+        Engine.Click("ShareToggle");
+        Engine.Click("LevelOkButton");
+        Assert.Empty(Facebook.Unity.FB.Victories);
     }
 
     [Fact]

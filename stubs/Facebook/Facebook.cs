@@ -1,5 +1,6 @@
 // Stand-in for the Facebook SDK for Unity (Facebook.Unity): init, publish login, app activation and a small
-// in-memory Graph API with the games.victory / games.celebrate objects the game shares. Nothing goes to a network.
+// in-memory Graph API with the games.victory / games.celebrate objects the game shares. Nothing goes to a network;
+// with the device off line, login and graph requests answer an error.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -55,6 +56,12 @@ namespace Facebook.Unity
         public static readonly Dictionary<string, string> Victories = new Dictionary<string, string>();
 
         private static int lastId;
+        private const string NoInternet = "The Internet connection appears to be offline";
+
+        private static bool Offline
+        {
+            get { return Application.internetReachability == NetworkReachability.NotReachable; }
+        }
 
         static FB()
         {
@@ -76,16 +83,17 @@ namespace Facebook.Unity
 
         public static void LogInWithPublishPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
         {
-            IsLoggedIn = IsLoggedIn || LoginAnswer == Answer.Accept;
-            var result = MakeResult(LoginAnswer, "Login refused", new Dictionary<string, object> { { "permissions", string.Join(",", permissions) } });
+            var answer = Offline ? Answer.Refuse : LoginAnswer;
+            IsLoggedIn = IsLoggedIn || answer == Answer.Accept;
+            var result = MakeResult(answer, Offline ? NoInternet : "Login refused", new Dictionary<string, object> { { "permissions", string.Join(",", permissions) } });
             Debug.Log("Facebook login as " + UserName + ": " + result.RawResult);
             callback(result);
         }
 
         public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback, IDictionary<string, string> formData = null)
         {
-            var outcome = IsLoggedIn ? GraphAnswer : Answer.Refuse;
-            var error = IsLoggedIn ? "Request refused" : "An active access token is required";
+            var outcome = IsLoggedIn && !Offline ? GraphAnswer : Answer.Refuse;
+            var error = Offline ? NoInternet : IsLoggedIn ? "Request refused" : "An active access token is required";
             Dictionary<string, object> answer = null;
             if (outcome == Answer.Accept)
             {

@@ -1,5 +1,5 @@
 // Stand-in for NGUI (the UI kit): labels print their text to the console (when it changes or they are shown), buttons
-// print their name in brackets when they are shown and are clicked by the host (Engine.Click).
+// and toggles print their name in brackets when they are shown and are clicked by the host (Engine.Click).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -55,7 +55,14 @@ public class UIButton : MonoBehaviour
 
 public class UIToggle : MonoBehaviour
 {
+    // The host's click flips it.
     public bool value { get; set; }
+
+    // Shown, the toggle is printed as "[NAME]", the name the host clicks it by.
+    protected void OnEnable()
+    {
+        Engine.Output.WriteLine("[" + name + "]");
+    }
 }
 
 public class EventDelegate

@@ -1,14 +1,15 @@
 // Stand-in for the OneSignal push notifications SDK: init keeps the handlers, registering and tags are kept as
-// state, IdsAvailable calls back with an id generated for this device; the host or a test delivers an opened
-// notification with OpenNotification. Nothing goes to a push service.
+// state, IdsAvailable calls back with the player id made for this install (kept in the data folder); the host or a
+// test delivers a notification that the user opens with OpenNotification. Nothing goes to a push service.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 public class OneSignal
 {
+    static NotificationReceived notificationReceived;
     static NotificationOpened notificationOpened;
-    static string playerId;
 
     public static string AppId { get; private set; }
     public static bool Registered { get; private set; }
@@ -18,8 +19,8 @@ public class OneSignal
     {
         Engine.OnReset(() =>
         {
+            notificationReceived = null;
             notificationOpened = null;
-            playerId = null;
             AppId = null;
             Registered = false;
             Tags.Clear();
@@ -42,10 +43,12 @@ public class OneSignal
 
     public static void IdsAvailable(IdsAvailableCallback inIdsAvailableDelegate)
     {
-        if (playerId == null)
+        var file = Path.Combine(Application.persistentDataPath, "onesignal_player_id");
+        if (!File.Exists(file))
         {
-            playerId = Guid.NewGuid().ToString();
+            File.WriteAllText(file, Guid.NewGuid().ToString());
         }
+        var playerId = File.ReadAllText(file);
         inIdsAvailableDelegate(playerId, "push-token-" + playerId);
     }
 
@@ -54,23 +57,29 @@ public class OneSignal
         Tags[tagName] = tagValue;
     }
 
-    // The user opened a notification that carries this additional data.
+    // A notification that carries this additional data is received, then the user opens it.
     public static void OpenNotification(Dictionary<string, object> additionalData)
     {
+        var notification = new OSNotification { payload = new OSNotificationPayload { additionalData = additionalData } };
+        if (notificationReceived != null)
+        {
+            notificationReceived(notification);
+        }
         if (notificationOpened != null)
         {
-            var payload = new OSNotificationPayload { additionalData = additionalData };
-            notificationOpened(new OSNotificationOpenedResult { notification = new OSNotification { payload = payload } });
+            notificationOpened(new OSNotificationOpenedResult { notification = notification });
         }
     }
 
     public class UnityBuilder
     {
         internal string appId;
+        NotificationReceived received;
         NotificationOpened opened;
 
         public UnityBuilder HandleNotificationReceived(NotificationReceived inNotificationReceivedDelegate)
         {
+            received = inNotificationReceivedDelegate;
             return this;
         }
 
@@ -83,6 +92,7 @@ public class OneSignal
         public void EndInit()
         {
             AppId = appId;
+            notificationReceived = received;
             notificationOpened = opened;
         }
     }

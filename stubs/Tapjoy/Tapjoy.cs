@@ -1,6 +1,7 @@
-// Stand-in for the Tapjoy SDK: Connect, the currency balance (0 unless a test credits it) and its spending answer
-// through the static events on the next frame; a request fails with no internet or when AdUnit.Fails is set. A
-// placement's content is ready after RequestContent and is dismissed the frame after ShowContent.
+// Stand-in for the Tapjoy SDK: Connect, the currency balance (0 unless the host or a test credits it) and its
+// spending answer through the static events on the next frame; a request fails with no internet or when
+// AdUnit.Fails is set. A placement's content is ready after RequestContent and is dismissed once ShowContent has
+// played it.
 using System;
 using AdNetworks;
 using UnityEngine;
@@ -37,7 +38,7 @@ namespace TapjoyUnity
 
         public static bool IsConnected { get; private set; }
 
-        // Currency the user earned on the network (offers done on the wall), as a test grants it.
+        // Currency the user earned on the network (offers done on the wall), as the host or a test grants it.
         public static void Credit(int amount)
         {
             balance += amount;

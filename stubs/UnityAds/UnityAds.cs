@@ -1,6 +1,6 @@
 // Stand-in for the Unity Ads SDK: Initialize loads each placement through AdUnit and the SDK loads it again after
-// each show; OnReady / OnError tell how a load went, a shown ad raises OnFinish on the next frame with
-// whether the ad was clicked.
+// each show and when the network is back; OnReady / OnError tell how a load went, a shown ad raises OnFinish once
+// it has played, with whether the ad was clicked.
 using System;
 using System.Collections.Generic;
 using AdNetworks;
@@ -30,7 +30,7 @@ public static class UnityAds
         foreach (var placementId in placementIds)
         {
             var id = placementId;
-            var unit = new AdUnit();
+            var unit = new AdUnit { ReloadsWhenOnline = true };
             unit.Loaded += () =>
             {
                 if (OnReady != null) OnReady(id);

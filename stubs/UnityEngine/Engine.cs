@@ -148,20 +148,29 @@ namespace UnityEngine
             }
         }
 
-        // Clicks the UIButton on the active object with that name (runs its onClick; an exception is logged, as the engine does) as a touch
-        // (Input sees it pressed on the next frame); false when there is none.
+        // Clicks the UIButton (runs its onClick; an exception is logged, as the engine does) or the UIToggle (flips its value) on
+        // the active object with that name as a touch (Input sees it pressed on the next frame); false when there is none.
         public static bool Click(string objectName)
         {
             foreach (var go in objects.ToArray())
             {
                 var button = go.name == objectName && go.activeInHierarchy ? go.GetComponent<UIButton>() : null;
-                if (button != null && button.isEnabled)
+                var toggle = go.name == objectName && go.activeInHierarchy ? go.GetComponent<UIToggle>() : null;
+                if (button != null && button.isEnabled || toggle != null)
                 {
                     Output.WriteLine("click " + objectName);
                     Input.pressedFrame = frame + 1;
                     try
                     {
-                        EventDelegate.Execute(button.onClick);
+                        if (toggle != null)
+                        {
+                            toggle.value = !toggle.value;
+                            Output.WriteLine(objectName + ": " + (toggle.value ? "on" : "off"));
+                        }
+                        else
+                        {
+                            EventDelegate.Execute(button.onClick);
+                        }
                     }
                     catch (Exception e)
                     {
@@ -197,6 +206,7 @@ namespace UnityEngine
         // Sends OnApplicationPause(paused) to every component.
         public static void Pause(bool paused)
         {
+            Output.WriteLine("OnApplicationPause " + paused);
             foreach (var component in ActiveComponents())
             {
                 Send(component, "OnApplicationPause", paused);

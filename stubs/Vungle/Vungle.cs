@@ -1,6 +1,7 @@
-// Stand-in for the Vungle SDK: init loads one ad through AdUnit (adPlayableEvent tells when it can play) and
-// loads the next after each one finishes; playAdWithOptions raises onAdStartedEvent, then onAdFinishedEvent on the
-// next frame. With logging enabled the SDK reports what it does through onLogEvent.
+// Stand-in for the Vungle SDK: init loads one ad through AdUnit (adPlayableEvent tells when it can play), loads
+// the next after each one finishes and loads again when the network is back; playAdWithOptions raises
+// onAdStartedEvent, then onAdFinishedEvent once the ad has played. With logging enabled the SDK reports what it does
+// through onLogEvent.
 using System;
 using System.Collections.Generic;
 using AdNetworks;
@@ -29,7 +30,7 @@ public static class Vungle
         onLogEvent = null;
         onAdStartedEvent = null;
         logEnable = false;
-        advert = new AdUnit();
+        advert = new AdUnit { ReloadsWhenOnline = true };
         advert.Loaded += () => Playable(true);
         advert.LoadFailed += error => Playable(false);
         advert.Displayed += () =>

@@ -142,8 +142,9 @@ namespace Offers
 				case ProviderType.Vungle:
 					return new VungleManager();
 
+				// A listener of its own, so the SDK's messages reach this screen.
 				case ProviderType.Applovin:
-					return new ApplovinManager();
+					return new ApplovinManager("ApplovinViewListener");
 
 				case ProviderType.ChartBoost:
 					return new ChartboostManager();

@@ -11,6 +11,7 @@ namespace Offers
     public class ApplovinManager : IAdProvider
     {
         private const string LISTENER_NAME = "ApplovinListener";
+        private readonly string listenerName;
         private ApplovinListener listener;
         public event EventHandler AdStarted;
         public event EventHandler<AdClosedEventArgs> CloseAd;
@@ -29,6 +30,14 @@ namespace Offers
         }
 
         public string StateMassage { get; private set; }
+
+        /// <summary>
+        /// The SDK sends its messages to the listener registered last, under its object's name.
+        /// </summary>
+        public ApplovinManager(string listenerName = LISTENER_NAME)
+        {
+            this.listenerName = listenerName;
+        }
 
         public bool CanShowInterstitial()
         {
@@ -55,8 +64,8 @@ namespace Offers
         /// </summary>
         public void Initialize()
         {
-            CreateListener(LISTENER_NAME);
-            AppLovin.SetUnityAdListener(LISTENER_NAME);
+            CreateListener(listenerName);
+            AppLovin.SetUnityAdListener(listenerName);
             Configuration configuration = Configuration.Instance;
             AppLovin.SetSdkKey(configuration.applovinSdkKey);
             AppLovin.InitializeSdk();
