@@ -5,6 +5,8 @@ using UnityEngine;
 // icon, the buy-coins button, and the blank placeholder prefabs of the bundles the "Offers" tag names.
 public partial class Scene
 {
+    public BuyCoinsController BuyCoinsView;
+
     partial void BuildOffers()
     {
         Create<PaymentManager>("PaymentManager");
@@ -27,7 +29,7 @@ public partial class Scene
             Set(manager, "waitIcon", waitIcon);
         });
         var buyCoinsButton = Create<UIButton>("BuyCoinsButton");
-        Create<BuyCoinsController>("BuyCoinsController", null, true, controller => controller.buyCoinsButton = buyCoinsButton);
+        BuyCoinsView = Create<BuyCoinsController>("BuyCoinsController", null, true, controller => controller.buyCoinsButton = buyCoinsButton);
 
         var confirm = OfferPrefab("ConfirmPopup", "ConfirmOk", "ConfirmReward");
         Bundle("offers/store.bundle", confirm,

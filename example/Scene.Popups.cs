@@ -2,7 +2,9 @@ using System.Reflection;
 using UnityEngine;
 
 // The popups' part of the scene: rate, rate-us, notification, wheel-of-fortune bonus game, internet check, exit and
-// downloading popups, each closed until the game opens it (RatePopup.Show, NotificationPopup.Show(coins, bonus) ...).
+// downloading popups, each closed until the game opens it: the gift coins open the notification, the store with no
+// internet the internet check, a game's loading the downloading popup; the buttons "RateButton" and "ExitButton" open
+// the rate and exit popups (wired in the scene, as the editor wires a button).
 public partial class Scene
 {
     public RatePopup RatePopupView;
@@ -37,6 +39,7 @@ public partial class Scene
             Set(p, "buttonYes", Art.Button("LikeYes", rate, null));
             Set(p, "buttonNo", Art.Button("LikeNo", rate, null));
             var whatChange = Art.Child("WhatChange", view);
+            whatChange.SetActive(false);
             Set(p, "whatChange", whatChange);
             Set(p, "whatChangeSubmitButton", Art.Button("FixSubmit", whatChange, null));
             Set(p, "whatChangeNoButton", Art.Button("FixNo", whatChange, null));
@@ -50,7 +53,10 @@ public partial class Scene
             Set(p, "additionalCoins", Art.Label("NotificationBonusLabel", youGotBonus.gameObject));
             Set(p, "coinsOdometer", Create<ResizebleOdometer>("NotificationOdometer", youGotBonus.gameObject, true,
                 o => Set(o, "label", Art.Label("NotificationCoinsLabel", o.gameObject))));
-            Set(p, "okButton", Art.Button("NotificationOk", youGotBonus.gameObject, null));
+            // The OK button shows once the coins are counted.
+            var okButton = Art.Button("NotificationOk", youGotBonus.gameObject, null);
+            okButton.gameObject.SetActive(false);
+            Set(p, "okButton", okButton);
         });
         WheelPopupView = Create<WheelOfFortuneBonusGamePopup>("WheelOfFortunePopup", null, false, p => BonusGame(p, "Wheel"));
         Set(MinigamesView, "wheelOfFortunePopup", WheelPopupView);
@@ -58,7 +64,14 @@ public partial class Scene
             p => Set(p, "okButton", Art.Button("InternetOk", p.gameObject, null)));
         ExitPopupView = Create<ExitConfirmationPopup>("ExitConfirmationPopup", null, true,
             p => Set(p, "yesButton", Art.Button("ExitYes", AnimatedView(p), null)));
-        DownloadingPopupView = Create<GameIsBeingDownloadedPopup>("GameIsBeingDownloadedPopup", null, false);
+        DownloadingPopupView = Create<GameIsBeingDownloadedPopup>("GameIsBeingDownloadedPopup", null, false,
+            p => Art.Label("DownloadingText", p.gameObject).text = "The game is being downloaded");
+
+        SlotView.notificationPopup = NotificationPopupView;
+        BuyCoinsView.checkInternetConnectionPopup = InternetPopupView;
+        Set(ScenesManager.Instance, "downloadingPopup", DownloadingPopupView);
+        Art.Button("RateButton", null, RatePopupView.Show);
+        Art.Button("ExitButton", null, ExitPopupView.Show);
     }
 
     // The popup's view, closed, with its show and hide clips.

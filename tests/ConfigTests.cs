@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Xml.Serialization;
@@ -149,19 +150,21 @@ public class ConfigTests
     }
 
     [Fact]
-    public void ConfiguredBundlesArePreloadedInTheLanguageTheySupport()
+    public void ConfiguredBundlesArePreloadedAtStartInTheLanguageTheySupportSoTheirOffersShow()
     {
-        TestScene.Start();
-        string locale = SlibBridge.Instance.GetLocale();
-        Scene.Set(ResourcesManager.Instance, "tagConfig", JObject.Parse("{\"AssetBundles\":{\"LocalizationAssetBundles\":[" +
-            "{\"Name\":\"texts\",\"Path\":\"texts_{0}\",\"Languages\":\"zz," + locale + "\"},{\"Name\":\"voices\",\"Path\":\"voices_{0}\",\"Languages\":\"zz\"}]}}"));
-        Engine.AddAssetBundle("texts_" + locale);
-        Engine.AddAssetBundle("voices_zz");
-        var bundles = new AssetsBundlesManager();
+        var resources = TestScene.ResourcesWith("{ \"AssetBundles\": { \"AssetBundles\": [{ \"Name\": \"store\", \"Path\": \"offers/store.bundle\" }], " +
+            "\"LocalizationAssetBundles\": [{ \"Name\": \"texts\", \"Path\": \"texts_{0}\", \"Languages\": \"zz,en," +
+            CultureInfo.CurrentCulture.TwoLetterISOLanguageName + "\" }] } }");
+        Scene.Build(TestScene.NewDataPath(), resources);
+        Engine.AddAssetBundle("texts_" + SlibBridge.Instance.GetLocale());
+        Engine.Run(0.5f);
+        var bundles = ResourcesManager.Instance.assetsBundlesManager;
 
-        Assert.True(bundles.IsNeedToPreloadAssetBundle("http://localhost/texts.bundle"));
-        Assert.True(bundles.LoadAssetBundle("texts") && bundles.LoadAssetBundle("voices"));
-        Assert.False(bundles.IsNeedToPreloadAssetBundle("texts"));
+        Assert.False(bundles.IsNeedToPreloadAssetBundle("http://localhost/texts.bundle"));
+        Assert.False(bundles.IsNeedToPreloadAssetBundle("offers/store.bundle"));
+        Engine.Click("BuyCoinsButton");
+        Engine.Run(1f);
+        Assert.NotNull(GameObject.Find("StoreClose"));
     }
 
     [Fact]

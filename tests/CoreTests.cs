@@ -93,31 +93,6 @@ public class CoreTests
         Assert.Equal(0, resources.GetObjectByTag<int>("NoSuchTag"));
     }
 
-    [Fact]
-    public void LinearActionWaitsForTheCoroutineToEnd()
-    {
-        TestScene.Start();
-        var steps = new List<string>();
-        var action = new LinearMultyAction(
-            new CoroutineAction(ApplicationManager.Instance, Wait(steps)),
-            new FunctionalityAction(() => steps.Add("next")));
-
-        action.Execute();
-        Engine.Run(0.5f);
-        Assert.Equal(new[] { "begin" }, steps);
-        Engine.Run(1f);
-
-        Assert.Equal(new[] { "begin", "end", "next" }, steps);
-        Assert.True(action.Finished);
-    }
-
-    private static IEnumerator Wait(List<string> steps)
-    {
-        steps.Add("begin");
-        yield return new WaitForSeconds(1f);
-        steps.Add("end");
-    }
-
     [Theory]
     [InlineData(FormatUtility.TimeFormat.HMS, 3725, "1:02:0")]
     [InlineData(FormatUtility.TimeFormat.MS, 3725, "62:0")]

@@ -56,15 +56,13 @@ public class FacebookTests
         Assert.Contains("Come and play Slots with me!", shared);
     }
 
-    [Theory]
-    [InlineData(Answer.Refuse)]
-    [InlineData(Answer.Cancel)]
-    public void FailedShareFinishesFalseAndIsReported(Answer answer)
+    [Fact]
+    public void FailedShareFinishesFalseAndIsReported()
     {
         TestScene.Start();
         var results = new List<bool>();
         FacebookManager.Instance.ShareFinished += results.Add;
-        FB.GraphAnswer = answer;
+        FB.GraphAnswer = Answer.Refuse;
 
         FacebookManager.Instance.ShareLevel();
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using DarkTonic.MasterAudio;
 using GameLogic;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -289,12 +290,14 @@ public class GameLogicTests
         var hidden = new List<GameClassWin>();
         popup.HideWinPopup += (sender, e) => hidden.Add(e.ClassWin);
         popup.Show(GameClassWin.cwUltraBig, 500);
+        Assert.Contains("UltraWin", MasterAudio.PlayingSounds);
         Engine.Run(1.1f);
         Assert.Equal("500", Part<UILabel>(popup, "UltraWinValue").text);
         Assert.Empty(hidden);
         Engine.Run(3f);
         Assert.Equal(new[] { GameClassWin.cwUltraBig }, hidden);
         Assert.False(Part<Transform>(popup, "UltraWinView").gameObject.activeSelf);
+        Assert.DoesNotContain("UltraWin", MasterAudio.PlayingSounds);
 
         popup.Show(GameClassWin.cwBig, 100);
         popup.ForceHide();

@@ -235,6 +235,13 @@ public class OffersTests
         Click("StarterClose");
         Assert.True(Shown("TimerIcon"));
 
+        // Left in the tray, the icon hides when the time is up and the offer is cleared.
+        var saved = PersistenceManager.GetString("TimeOffer", "");
+        RestartWithTimeOfferStarted(598);
+        Assert.True(Engine.RunUntil(() => !Shown("TimerIcon"), 100f));
+        Assert.Equal("", PersistenceManager.GetString("TimeOffer", null));
+
+        PersistenceManager.SetString("TimeOffer", saved);
         RestartWithTimeOfferStarted(598);
         Assert.True(Shown("TimerIcon"));
         Click("TimerButton");
@@ -244,22 +251,6 @@ public class OffersTests
         Click("StarterClose");
 
         Assert.False(Shown("TimerIcon"));
-        Assert.Equal("", PersistenceManager.GetString("TimeOffer", null));
-    }
-
-    [Fact]
-    public void TimerIconHidesAtZeroAndTheOfferIsCleared()
-    {
-        var manager = Start();
-        manager.EnterToOfferLocation(ScenarioLocation.EverySpin);
-        Engine.Run(1f);
-        Click("StarterClose");
-        Engine.Run(1f);
-        RestartWithTimeOfferStarted(598);
-        Assert.True(Shown("TimerIcon"));
-
-        Assert.True(Engine.RunUntil(() => !Shown("TimerIcon"), 100f));
-
         Assert.Equal("", PersistenceManager.GetString("TimeOffer", null));
     }
 

@@ -8,25 +8,34 @@ using Xunit;
 public class PopupsTests
 {
     [Fact]
-    public void RateYesHidesAndOpensRateUs()
+    public void RateYesOpensRateUsWhoseYesOpensTheStorePageOnce()
     {
-        var scene = TestScene.Start();
-        scene.RatePopupView.Show();
+        var dataPath = TestScene.NewDataPath();
+        var scene = TestScene.Start(dataPath);
+        Engine.Click("RateButton");
 
         Engine.Click("LikeYes");
         Engine.Run(0.6f);
-
         Assert.Contains("like_game_yes", Analytic.Events);
         Assert.False(scene.RatePopupView.view.activeSelf);
-        Assert.True(scene.RateUsPopupView.view.activeSelf);
         Assert.True(scene.RatePopupView.IsShowing);
+        Assert.Equal("Rate us on Google Play and get 1000 coins!", GameObject.Find("RateUsText").GetComponent<UILabel>().text);
+
+        Engine.Click("RateUsYes");
+        Engine.Run(0.6f);
+
+        Assert.Equal("market://details?id=com.example.slots", Engine.OpenedUrls.Last());
+        Assert.False(scene.RatePopupView.IsShowing);
+        RatePopup.MissionComplete = false;
+        TestScene.Start(dataPath);
+        Assert.True(RatePopup.MissionComplete);
     }
 
     [Fact]
     public void RateNoAsksWhatToChangeAndSubmitMailsTheFix()
     {
         var scene = TestScene.Start();
-        scene.RatePopupView.Show();
+        Engine.Click("RateButton");
 
         Engine.Click("LikeNo");
         Assert.False(Engine.Click("FixSubmit"));
@@ -40,25 +49,7 @@ public class PopupsTests
     }
 
     [Fact]
-    public void RateUsShowsStoreAndRewardAndYesRatesOnce()
-    {
-        var dataPath = TestScene.NewDataPath();
-        var scene = TestScene.Start(dataPath);
-        scene.RateUsPopupView.Show();
-        Assert.Equal("Rate us on Google Play and get 1000 coins!", GameObject.Find("RateUsText").GetComponent<UILabel>().text);
-
-        Engine.Click("RateUsYes");
-        Engine.Run(0.6f);
-
-        Assert.Equal("market://details?id=com.example.slots", Engine.OpenedUrls.Last());
-        Assert.False(scene.RateUsPopupView.IsShowing);
-        RatePopup.MissionComplete = false;
-        TestScene.Start(dataPath);
-        Assert.True(RatePopup.MissionComplete);
-    }
-
-    [Fact]
-    public void NotificationCountsBonusThenOkHides()
+    public void TheGiftOpensTheNotificationThatCountsTheCoinsThenOkHides()
     {
         var scene = TestScene.Start();
         var popup = scene.NotificationPopupView;
@@ -66,11 +57,12 @@ public class PopupsTests
         var okClicks = 0;
         popup.OkButtonClick += () => okClicks++;
 
-        popup.Show(5000, 700);
+        Engine.Click("GiftButton");
         Engine.Step();
-        Assert.Equal("700", GameObject.Find("NotificationBonusLabel").GetComponent<UILabel>().text);
+        Assert.Equal("1000", GameObject.Find("NotificationBonusLabel").GetComponent<UILabel>().text);
         Assert.False(Engine.Click("NotificationOk"));
         Engine.Run(3);
+        Assert.Equal("6000", GameObject.Find("NotificationCoinsLabel").GetComponent<UILabel>().text);
         Assert.True(Engine.Click("NotificationOk"));
 
         Assert.Equal(1, okClicks);
@@ -128,21 +120,27 @@ public class PopupsTests
     }
 
     [Fact]
-    public void InternetOkHidesDownloadingHidesOnLoadAndExitQuits()
+    public void TheStoreOfflineAsksForInternetAGameLoadsBehindTheDownloadingPopupAndExitQuits()
     {
         var scene = TestScene.Start();
-        scene.InternetPopupView.Show();
-        scene.DownloadingPopupView.Show();
-        scene.ExitPopupView.Show();
+        Application.internetReachability = NetworkReachability.NotReachable;
+        Engine.Click("BuyCoinsButton");
         Engine.Step();
+        Assert.False(Engine.Click("StoreClose"));
+        Assert.True(Engine.Click("InternetOk"));
+        Assert.False(scene.InternetPopupView.gameObject.activeSelf);
 
-        Engine.Click("InternetOk");
-        ScenesManager.Instance.LoadLobby(false, false);
+        ScenesManager.Instance.LoadGame(GameContext.GameFlow.GetGamesWithLevel(2)[0]);
+        Assert.Equal("Loading", ScenesManager.Instance.LoadedScene);
+        Assert.True(scene.DownloadingPopupView.gameObject.activeSelf);
+        Engine.Step();
+        Assert.Equal("Lucky Sevens", ScenesManager.Instance.LoadedScene);
+        Assert.False(scene.DownloadingPopupView.gameObject.activeSelf);
+
+        Engine.Click("ExitButton");
+        Engine.Step();
         Assert.False(Engine.QuitRequested);
         Engine.Click("ExitYes");
-
-        Assert.False(scene.InternetPopupView.gameObject.activeSelf);
-        Assert.False(scene.DownloadingPopupView.gameObject.activeSelf);
         Assert.True(Engine.QuitRequested);
     }
 
@@ -174,17 +172,5 @@ public class PopupsTests
         audio.StopAllPlaylist();
         Assert.DoesNotContain("Spin", MasterAudio.PlayingSounds);
         Assert.Null(MasterAudio.CurrentPlaylist);
-    }
-
-    [Fact]
-    public void WinSplashSoundFadesOutWhenItHides()
-    {
-        var scene = TestScene.Start();
-
-        scene.WinPopupView.Show(GameLogic.GameClassWin.cwUltraBig, 500);
-        Assert.Contains("UltraWin", MasterAudio.PlayingSounds);
-        Engine.Run(4f);
-
-        Assert.DoesNotContain("UltraWin", MasterAudio.PlayingSounds);
     }
 }

@@ -22,6 +22,13 @@ public static class TestScene
     // Starts with a copy of the shipped Resources whose tag config and game config ("exp") take these JSON values.
     public static Scene StartWith(string tagConfig, string gameConfig = "{}")
     {
+        var scene = Scene.Build(NewDataPath(), ResourcesWith(tagConfig, gameConfig));
+        Engine.Step();
+        return scene;
+    }
+
+    public static string ResourcesWith(string tagConfig, string gameConfig = "{}")
+    {
         var resources = NewDataPath();
         foreach (var file in Directory.GetFiles(Scene.ResourcesPath, "*", SearchOption.AllDirectories))
         {
@@ -31,9 +38,7 @@ public static class TestScene
         }
         Merge(Path.Combine(resources, "TagConfig.json"), tagConfig);
         Merge(Path.Combine(resources, "config", "exp.bytes"), gameConfig);
-        var scene = Scene.Build(NewDataPath(), resources);
-        Engine.Step();
-        return scene;
+        return resources;
     }
 
     static void Merge(string file, string values)

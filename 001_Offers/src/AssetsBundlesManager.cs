@@ -31,6 +31,15 @@ public class AssetsBundlesManager
         return true;
     }
 
+    /// <summary>
+    /// Loads every configured bundle, as the game does at start.
+    /// </summary>
+    public void PreloadAssetBundles()
+    {
+        foreach (var data in ConfiguredBundles)
+            LoadAssetBundle(data.Name);
+    }
+
     public void UnloadBundle(string assetBundle)
     {
         var name = GetAssetBundleNameByUrl(assetBundle, 0);
@@ -64,11 +73,14 @@ public class AssetsBundlesManager
         return System.IO.Path.GetFileNameWithoutExtension(url);
     }
 
+    private List<AssetBundleData> ConfiguredBundles
+    {
+        get { return configuredBundles ?? (configuredBundles = LoadConfiguration()); }
+    }
+
     private AssetBundleData GetConfiguredBundle(string name)
     {
-        if (configuredBundles == null)
-            configuredBundles = LoadConfiguration();
-        return configuredBundles.Find(data => data.Name == name);
+        return ConfiguredBundles.Find(data => data.Name == name);
     }
 
     private static List<AssetBundleData> LoadConfiguration()

@@ -2,7 +2,8 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 
 /// <summary>
-/// Gives the tag config (Resources/TagConfig.json: one JSON object, tag -> value), resources and the asset bundles.
+/// Gives the tag config (Resources/TagConfig.json: one JSON object, tag -> value), resources and the asset bundles,
+/// whose configured ones it preloads at start.
 /// </summary>
 public class ResourcesManager : BaseGenericSingleton<ResourcesManager>, ITagConfigProvider
 {
@@ -19,6 +20,11 @@ public class ResourcesManager : BaseGenericSingleton<ResourcesManager>, ITagConf
     {
         tagConfig = JObject.Parse(Resources.Load<TextAsset>("TagConfig").text);
         assetsBundlesManager = new AssetsBundlesManager();
+    }
+
+    protected void Start()
+    {
+        assetsBundlesManager.PreloadAssetBundles();
     }
 
     public bool TryGetObjectByTag<T>(string tag, out T value)

@@ -1,13 +1,19 @@
 using System;
+using System.Collections;
 using Slots.GameFlow;
+using UnityEngine;
 
 /// <summary>
-/// Knows the loaded scene: the lobby at start, then the lobby or a game. The switch itself is the engine's.
+/// Knows the loaded scene: the lobby at start, then the lobby or a game. The switch itself is the engine's; a
+/// game's scene loads behind the Loading scene while the downloading popup shows.
 /// </summary>
 public class ScenesManager : BaseGenericSingleton<ScenesManager>
 {
     private const string LOBBY_SCENE = "Lobby";
     private const string LOADING_SCENE = "Loading";
+
+    [SerializeField]
+    protected GameIsBeingDownloadedPopup downloadingPopup;
 
     public event Action LevelLoaded;
     public event Action LevelStartLoading;
@@ -40,7 +46,15 @@ public class ScenesManager : BaseGenericSingleton<ScenesManager>
 
     public void LoadGame(Game game)
     {
-        LoadScene(game.Name);
+        downloadingPopup.Show();
+        LoadScene(LOADING_SCENE);
+        StartCoroutine(LoadSceneNextFrame(game.Name));
+    }
+
+    private IEnumerator LoadSceneNextFrame(string scene)
+    {
+        yield return null;
+        LoadScene(scene);
     }
 
     private void LoadScene(string scene)

@@ -4,8 +4,9 @@ using Offers;
 using UnityEngine;
 
 /// <summary>
-/// The slot's buttons and labels: a spin, the next and previous bet, the gift coins. A spin joins the coins
-/// view, the level bar, the win splashes and the offers; a big win's splash hiding enters the offers for wins.
+/// The slot's buttons and labels: a spin, the next and previous bet, the gift coins (shown in the notification
+/// popup). A spin joins the coins view, the level bar, the win splashes and the offers; a big win's splash hiding
+/// enters the offers for wins.
 /// </summary>
 public class SlotController : MonoBehaviour
 {
@@ -19,6 +20,7 @@ public class SlotController : MonoBehaviour
     public CoinsController coinsView;
     public DiamondsController diamondsView;
     public WinPopup winPopup;
+    public NotificationPopup notificationPopup;
 
     private GameLogicAdapter logic;
     private long shownWin;
@@ -73,8 +75,9 @@ public class SlotController : MonoBehaviour
     {
         if (logic.Coins.IsGiftCoins)
         {
-            logic.Coins.TakeGiftCoins();
+            var gift = logic.Coins.TakeGiftCoins();
             coinsView.UpdateView();
+            notificationPopup.Show(logic.Coins.Value, gift);
         }
         giftLabel.text = logic.Coins.GiftTimeString;
     }
