@@ -1,9 +1,7 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using Microsoft.Data.Sqlite;
 using UnityEngine;
 using Xunit;
 
@@ -23,17 +21,6 @@ public class CoreTests
 
         Assert.Equal(2, ApplicationManager.Instance.LaunchNumber);
         Assert.Equal(2, ApplicationManager.Instance.Day);
-    }
-
-    private static long Count(string sql)
-    {
-        using (var connection = new SqliteConnection("Data Source=" + Path.Combine(Application.persistentDataPath, "offers.db")))
-        {
-            connection.Open();
-            var command = connection.CreateCommand();
-            command.CommandText = sql;
-            return Convert.ToInt64(command.ExecuteScalar());
-        }
     }
 
     [Fact]
@@ -56,7 +43,7 @@ public class CoreTests
 
         Assert.True(Engine.QuitRequested);
         Assert.Equal(new[] { "start", "end", "start", "end" }, events);
-        Assert.Equal(2, Count("SELECT COUNT(*) FROM sessions WHERE end IS NOT NULL"));
+        Assert.Equal(2, TestScene.Count("SELECT COUNT(*) FROM sessions WHERE end IS NOT NULL"));
     }
 
     [Fact]
@@ -76,7 +63,7 @@ public class CoreTests
         Assert.Contains("Failed to read oneSignal's Notification message", log.ToString());
         Assert.Equal(NetworkReachability.NotReachable, Application.internetReachability);
         Assert.True(Engine.QuitRequested);
-        Assert.Equal(1, Count("SELECT COUNT(*) FROM sessions WHERE end IS NOT NULL"));
+        Assert.Equal(1, TestScene.Count("SELECT COUNT(*) FROM sessions WHERE end IS NOT NULL"));
     }
 
     [Fact]

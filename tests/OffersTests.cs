@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using Billing;
-using Microsoft.Data.Sqlite;
 using Newtonsoft.Json.Linq;
 using Offers;
 using TapjoyUnity;
@@ -39,17 +37,6 @@ public class OffersTests
         return GameObject.Find(name).GetComponent<UILabel>().text;
     }
 
-    private long Count(string sql)
-    {
-        using (var connection = new SqliteConnection("Data Source=" + Path.Combine(dataPath, "offers.db")))
-        {
-            connection.Open();
-            var command = connection.CreateCommand();
-            command.CommandText = sql;
-            return Convert.ToInt64(command.ExecuteScalar());
-        }
-    }
-
     // The saved time offer (600 s) started that many seconds ago, then the game starts again.
     private void RestartWithTimeOfferStarted(int secondsAgo)
     {
@@ -65,7 +52,7 @@ public class OffersTests
     {
         var manager = Start();
         Assert.Equal(new[] { "store", "ads", "social" }, manager.AssetBundles);
-        Assert.Equal(1, Count("SELECT COUNT(*) FROM sessions"));
+        Assert.Equal(1, TestScene.Count("SELECT COUNT(*) FROM sessions"));
 
         Click("BuyCoinsButton");
 
@@ -80,7 +67,7 @@ public class OffersTests
         Assert.False(Shown("ConnectClose"));
         Assert.Equal(1f, Time.timeScale);
         Assert.False(Shown("WaitIcon"));
-        Assert.Equal(4, Count("SELECT COUNT(*) FROM offer_displays WHERE location = 'BuyCoins' AND user_action = 2"));
+        Assert.Equal(4, TestScene.Count("SELECT COUNT(*) FROM offer_displays WHERE location = 'BuyCoins' AND user_action = 2"));
     }
 
     [Fact]
@@ -100,8 +87,8 @@ public class OffersTests
 
         Assert.False(Shown("StoreBuy"));
         Assert.True(Shown("VideoWatch"));
-        Assert.Equal(1, Count("SELECT COUNT(*) FROM purchases WHERE product = 'coins_medium' AND success = 0"));
-        Assert.Equal(1, Count("SELECT COUNT(*) FROM offer_displays WHERE offer = 'store' AND converted = 2 AND product = 'coins_medium'"));
+        Assert.Equal(1, TestScene.Count("SELECT COUNT(*) FROM purchases WHERE product = 'coins_medium' AND success = 0"));
+        Assert.Equal(1, TestScene.Count("SELECT COUNT(*) FROM offer_displays WHERE offer = 'store' AND converted = 2 AND product = 'coins_medium'"));
         Click("VideoClose");
         Click("WallClose");
         Click("ConnectClose");
@@ -117,7 +104,7 @@ public class OffersTests
         Click("ConfirmOk");
         Assert.True(Shown("ConnectClose"));
         Click("ConnectClose");
-        Assert.Equal(1, Count("SELECT COUNT(*) FROM offer_displays WHERE location = 'SuccessfulPurchase'"));
+        Assert.Equal(1, TestScene.Count("SELECT COUNT(*) FROM offer_displays WHERE location = 'SuccessfulPurchase'"));
         Assert.Equal(1f, Time.timeScale);
 
         // A payer gets the store's first tier, no starter pack and no interstitial.
@@ -129,7 +116,7 @@ public class OffersTests
         Click("ConnectClose");
         OffersManager.Instance.EnterToOfferLocation(ScenarioLocation.EverySpin);
         Engine.Run(1f);
-        Assert.Equal(0, Count("SELECT COUNT(*) FROM offer_displays WHERE offer IN ('starter_pack', 'interstitial')"));
+        Assert.Equal(0, TestScene.Count("SELECT COUNT(*) FROM offer_displays WHERE offer IN ('starter_pack', 'interstitial')"));
         Assert.Equal(1f, Time.timeScale);
     }
 
@@ -209,7 +196,7 @@ public class OffersTests
         Click("StarterClose");
         Engine.Run(1f);
 
-        Assert.Equal(1, Count("SELECT COUNT(*) FROM offer_displays WHERE offer = 'interstitial' AND converted = 1"));
+        Assert.Equal(1, TestScene.Count("SELECT COUNT(*) FROM offer_displays WHERE offer = 'interstitial' AND converted = 1"));
         Assert.Equal(1f, Time.timeScale);
     }
 
@@ -274,7 +261,6 @@ public class OffersTests
     {
         // Every win is big but five of a kind; no spin enters EverySpin.
         TestScene.StartWith("{ \"EverySpinAd\": 1000 }", "{ \"bigWins\": [1, 1000, 1000] }");
-        dataPath = Application.persistentDataPath;
         for (var touch = 0; touch < 10; touch++)
             Click("PrevBetButton");
 
@@ -297,7 +283,7 @@ public class OffersTests
 
         BigWin();
         Assert.False(Shown("ShareButton"));
-        Assert.Equal(1, Count("SELECT COUNT(*) FROM offer_displays WHERE offer = 'share_win' AND location = 'BigWin' AND converted = 1"));
+        Assert.Equal(1, TestScene.Count("SELECT COUNT(*) FROM offer_displays WHERE offer = 'share_win' AND location = 'BigWin' AND converted = 1"));
     }
 
     [Fact]
@@ -315,7 +301,7 @@ public class OffersTests
         Assert.Contains(Analytic.Events, e => e.StartsWith("Failed to load offer offers/social.bundle"));
         Assert.Equal(1f, Time.timeScale);
 
-        Count("DROP TABLE purchases");
+        TestScene.Count("DROP TABLE purchases");
         Click("BuyCoinsButton");
 
         Assert.Contains(Analytic.Events, e => e.StartsWith("Error on EnterToOfferLocation Location: BuyCoins"));

@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using Microsoft.Data.Sqlite;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 
@@ -39,6 +41,18 @@ public static class TestScene
         Merge(Path.Combine(resources, "TagConfig.json"), tagConfig);
         Merge(Path.Combine(resources, "config", "exp.bytes"), gameConfig);
         return resources;
+    }
+
+    // The integer a query answers from the offers database of the running game.
+    public static long Count(string sql)
+    {
+        using (var connection = new SqliteConnection("Data Source=" + Path.Combine(Application.persistentDataPath, "offers.db")))
+        {
+            connection.Open();
+            var command = connection.CreateCommand();
+            command.CommandText = sql;
+            return Convert.ToInt64(command.ExecuteScalar());
+        }
     }
 
     static void Merge(string file, string values)
