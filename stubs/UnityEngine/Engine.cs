@@ -154,8 +154,12 @@ namespace UnityEngine
         {
             foreach (var go in objects.ToArray())
             {
-                var button = go.name == objectName && go.activeInHierarchy ? go.GetComponent<UIButton>() : null;
-                var toggle = go.name == objectName && go.activeInHierarchy ? go.GetComponent<UIToggle>() : null;
+                if (go.name != objectName || !go.activeInHierarchy)
+                {
+                    continue;
+                }
+                var button = go.GetComponent<UIButton>();
+                var toggle = go.GetComponent<UIToggle>();
                 if (button != null && button.isEnabled || toggle != null)
                 {
                     Output.WriteLine("click " + objectName);
