@@ -4,7 +4,7 @@ using UnityEngine;
 // The popups' part of the scene: rate, rate-us, notification, wheel-of-fortune bonus game, internet check, exit and
 // downloading popups, each closed until the game opens it: the gift coins open the notification, the store with no
 // internet the internet check, a game's loading the downloading popup; the buttons "RateButton" and "ExitButton" open
-// the rate and exit popups (wired in the scene, as the editor wires a button).
+// the rate and exit popups, and "ExitNo" closes the exit popup (wired in the scene, as the editor wires a button).
 public partial class Scene
 {
     public RatePopup RatePopupView;
@@ -62,8 +62,12 @@ public partial class Scene
         Set(MinigamesView, "wheelOfFortunePopup", WheelPopupView);
         InternetPopupView = Create<CheckInternetConnectionPopup>("CheckInternetConnectionPopup", null, false,
             p => Set(p, "okButton", Art.Button("InternetOk", p.gameObject, null)));
-        ExitPopupView = Create<ExitConfirmationPopup>("ExitConfirmationPopup", null, true,
-            p => Set(p, "yesButton", Art.Button("ExitYes", AnimatedView(p), null)));
+        ExitPopupView = Create<ExitConfirmationPopup>("ExitConfirmationPopup", null, true, p =>
+        {
+            var view = AnimatedView(p);
+            Set(p, "yesButton", Art.Button("ExitYes", view, null));
+            Art.Button("ExitNo", view, p.Hide);
+        });
         DownloadingPopupView = Create<GameIsBeingDownloadedPopup>("GameIsBeingDownloadedPopup", null, false,
             p => Art.Label("DownloadingText", p.gameObject).text = "The game is being downloaded");
 

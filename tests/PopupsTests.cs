@@ -21,14 +21,26 @@ public class PopupsTests
         Assert.True(scene.RatePopupView.IsShowing);
         Assert.Equal("Rate us on Google Play and get 1000 coins!", GameObject.Find("RateUsText").GetComponent<UILabel>().text);
 
+        var coins = GameContext.GameLogic.Coins.Value;
         Engine.Click("RateUsYes");
         Engine.Run(0.6f);
 
         Assert.Equal("market://details?id=com.example.slots", Engine.OpenedUrls.Last());
+        Assert.Equal((coins + 1000).ToString(), GameObject.Find("CoinsLabel").GetComponent<UILabel>().text);
         Assert.False(scene.RatePopupView.IsShowing);
         RatePopup.MissionComplete = false;
         TestScene.Start(dataPath);
         Assert.True(RatePopup.MissionComplete);
+
+        // The reward is paid once: rating again opens the store page and adds nothing.
+        coins = GameContext.GameLogic.Coins.Value;
+        Engine.OpenedUrls.Clear();
+        Engine.Click("RateButton");
+        Engine.Click("LikeYes");
+        Engine.Run(0.6f);
+        Engine.Click("RateUsYes");
+        Assert.Equal("market://details?id=com.example.slots", Engine.OpenedUrls.Single());
+        Assert.Equal(coins, GameContext.GameLogic.Coins.Value);
     }
 
     [Fact]

@@ -66,6 +66,10 @@ public class RateUsPopup : AnimatedPopup
     private void Yes()
     {
         Analytic.SendEvent("rate_in_store_yes");
+        if (!RatePopup.MissionComplete)
+        {
+            GameLogicAdapter.AddCoins(reward);
+        }
         RatePopup.MissionComplete = true;
         SlibBridge.LaunchRater();
         Hide();
