@@ -80,7 +80,7 @@ public class AdsTests : IDisposable
         Assert.False(ApplicationManager.CanQuitOnPause);
         Engine.Run(0.5f);
         Assert.True(ApplicationManager.CanQuitOnPause);
-        Assert.Equal(new[] { false, true }, clicks.GetRange(0, 2));
+        Assert.Equal(new[] { false, true }, clicks);
         Assert.Equal(provider.StateMassage, Label(type, "stateLabel"));
         Assert.Throws<NotSupportedException>(() => provider.ShowOfferWall());
     }

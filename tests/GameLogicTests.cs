@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using DarkTonic.MasterAudio;
 using GameLogic;
 using Newtonsoft.Json.Linq;
@@ -311,10 +312,19 @@ public class GameLogicTests
         Engine.Run(0.6f);
         Assert.False(Part<Transform>(popup, "FreeSpinsOutroView").gameObject.activeSelf);
         Assert.Equal(new[] { GameClassWin.cwUltraBig, GameClassWin.cwBig, GameClassWin.cw5OfKind, GameClassWin.cw5OfKind }, hidden);
+
+        // Without an animator the button hides the view at once.
+        var outro = Part<PopupWithButton>(popup, "FreeSpinsOutro");
+        typeof(AnimatedWinPopup).GetField("animator", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(outro, null);
+        popup.FreeSpinsOutro(40);
+        Engine.Click("FreeSpinsOutroButton");
+        Engine.Step();
+        Assert.False(Part<Transform>(popup, "FreeSpinsOutroView").gameObject.activeSelf);
+        Assert.Equal(5, hidden.Count);
     }
 
     [Fact]
-    public void DebugPanelPrintsAddsCoinsSpinsToTheNextLevelsAndOpensTheBonusGame()
+    public void DebugPanelPrintsAddsCoinsSpinsToTheNextLevelAndOpensTheBonusGame()
     {
         var scene = TestScene.Start();
         for (int i = 0; i < 25; i++)
@@ -331,8 +341,7 @@ public class GameLogicTests
 
         Engine.Click("NextLevelButton");
         var logic = GameContext.GameLogic;
-        Assert.Equal(1000, logic.Turn);
-        Assert.True(logic.Diamonds.CurrentLevel > 1);
+        Assert.Equal(2, logic.Diamonds.CurrentLevel);
         Assert.Equal(logic.Diamonds.CurrentLevel.ToString(), Part<UILabel>(scene.DiamondsView, "LevelLabel").text);
         Assert.Equal(logic.Coins.Value.ToString(), Part<UILabel>(scene.CoinsView, "CoinsLabel").text);
 

@@ -140,6 +140,10 @@ public class OffersTests
         Click("BuyCoinsButton");
         Click("StoreClose");
         Assert.Equal($"Watch a video for {reward} coins", Label("VideoReward"));
+        // An ad of the same network closed on the ad networks' screen pays nothing.
+        Click("AdProviders");
+        Click("UnityAds/ShowInterstitial");
+        Assert.Equal(balance, GameLogicAdapter.GameBalance);
 
         Click("VideoWatch");
         Engine.Run(1f);
@@ -163,7 +167,9 @@ public class OffersTests
         Click("VideoClose");
         Tapjoy.Credit(300);
 
-        Click("WallOpen");
+        // The player presses the button again as the wall closes.
+        while (GameLogicAdapter.GameBalance == balance && Engine.Click("WallOpen"))
+            Engine.Step();
         Engine.Run(1f);
 
         Assert.Equal(balance + 300, GameLogicAdapter.GameBalance);

@@ -172,6 +172,7 @@ public class PopupsTests
         Assert.Equal(1, PlayerPrefs.GetInt(AudioManager.SFX_KEY));
         AudioManager.PauseSound();
         AudioManager.PauseSound();
+        Assert.Equal(new[] { 1, 1 }, new[] { PlayerPrefs.GetInt(AudioManager.MUSIC_KEY, 1), PlayerPrefs.GetInt(AudioManager.SFX_KEY, 1) });
         Assert.Equal(new float[] { 0, 0 }, new[] { MasterAudio.PlaylistMasterVolume, MasterAudio.MasterVolumeLevel });
         AudioManager.RestoreSound();
 

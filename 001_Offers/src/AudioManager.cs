@@ -62,8 +62,8 @@ public class AudioManager : BaseGenericSingleton<AudioManager>
             paused = true;
             wasMusic = instance.Music;
             wasSound = instance.Sound;
-            instance.Music = false;
-            instance.Sound = false;
+            instance.SetMusic(false, false);
+            instance.SetSFX(false, false);
         }
     }
 

@@ -54,7 +54,7 @@ public class DebugPanel : MonoBehaviour
             int level = diamonds.CurrentLevel;
             int iteration = 0;
 
-            while (diamonds.CurrentLevel == level || diamonds.CurrentLevel < 200)
+            while (diamonds.CurrentLevel == level && diamonds.CurrentLevel < 200)
             {
                 if (coins.Value < 4 * GameContext.GameLogic.Bet.Value)
                 {

@@ -6,6 +6,14 @@ public class GameIsBeingDownloadedPopup : Popup
         ScenesManager.Instance.LevelLoaded += SceneLoadingController_LevelLoaded;
     }
 
+    private void OnDestroy()
+    {
+        if (ScenesManager.Instance != null)
+        {
+            ScenesManager.Instance.LevelLoaded -= SceneLoadingController_LevelLoaded;
+        }
+    }
+
     /// <summary>
     /// Hides on any scene load except the one named "Loading".
     /// </summary>

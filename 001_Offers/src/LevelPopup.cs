@@ -260,6 +260,7 @@ public class LevelPopup : MonoBehaviour
         if (gameBundle != null)
         {
             assetsBundlesManager.UnloadBundle(gameBundle);
+            gameBundle = null;
         }
         OnHided();
     }

@@ -64,8 +64,12 @@ public class PopupWithButton : AnimatedWinPopup
         {
             AudioManager.PlaySound(soundKeyForHiding);
         }
-        var animationLength = animator[hideAnimationClipName].length;
-        animator.Play(hideAnimationClipName);
+        var animationLength = 0f;
+        if (animator != null)
+        {
+            animationLength = animator[hideAnimationClipName].length;
+            animator.Play(hideAnimationClipName);
+        }
         MasterAudio.FadeOutAllOfSound(soundKey, animationLength);
         yield return new WaitForSeconds(animationLength);
         view.SetActive(false);

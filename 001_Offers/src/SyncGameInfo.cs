@@ -36,6 +36,8 @@ public class SyncGameInfo : IDisposable
 
 	private IEnumerator loadCoroutine;
 
+	private IEnumerator loadStep;
+
 	private WWW splashWWW;
 
 	private MonoBehaviour contextBehaviour;
@@ -48,6 +50,10 @@ public class SyncGameInfo : IDisposable
 		if (loadCoroutine != null)
 		{
 			contextBehaviour.StopCoroutine(loadCoroutine);
+		}
+		if (loadStep != null)
+		{
+			contextBehaviour.StopCoroutine(loadStep);
 		}
 		if (iconWWW != null)
 		{
@@ -137,8 +143,10 @@ public class SyncGameInfo : IDisposable
 	{
 		// Yielding on the started coroutine makes the splash wait until the icon step has
 		// finished.
-		yield return contextBehaviour.StartCoroutine(LoadIcon(defaultTexture));
-		yield return contextBehaviour.StartCoroutine(LoadSplash(defaultSplash));
+		loadStep = LoadIcon(defaultTexture);
+		yield return contextBehaviour.StartCoroutine(loadStep);
+		loadStep = LoadSplash(defaultSplash);
+		yield return contextBehaviour.StartCoroutine(loadStep);
 
 		Logger.Log("Preload finished", "ADVERTIZER");
 	}

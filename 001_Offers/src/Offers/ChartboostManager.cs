@@ -162,21 +162,19 @@ namespace Offers
         }
 
         /// <summary>
-        /// A click closes the ad in this class's state at once. The later didClose then reports the
-        /// close again and requests another cache.
+        /// A click is only noted; the later didClose reports the close with it and requests another
+        /// cache.
         /// </summary>
         private void Chartboost_DidClickInterstitial(CBLocation obj)
         {
             LogMessage("Chartboost: DidClickInterstitial");
             wasClick = true;
-            CloseInterstitial(wasClick);
         }
 
         private void Chartboost_DidClickRewardedVideo(CBLocation obj)
         {
             LogMessage("Chartboost: DidClickRewardedVideo");
             wasClick = true;
-            CloseRewarded(wasClick);
         }
 
         private void Chartboost_DidCloseInterstitial(CBLocation obj)

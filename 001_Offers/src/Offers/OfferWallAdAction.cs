@@ -18,6 +18,8 @@ namespace Offers
 
 		public override void Show()
 		{
+			// Removed first, so a wall shown again adds the handler once.
+			provider.CloseOfferWall -= Provider_CloseOfferWall;
 			provider.CloseOfferWall += Provider_CloseOfferWall;
 			provider.ShowOfferWall();
 		}

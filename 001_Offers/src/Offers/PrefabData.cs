@@ -14,7 +14,17 @@ namespace Offers
 		/// </summary>
 		public bool Equals(PrefabData other)
 		{
-			return aseetBundleUrl.Equals(other.aseetBundleUrl);
+			return other != null && aseetBundleUrl.Equals(other.aseetBundleUrl);
+		}
+
+		public override bool Equals(object obj)
+		{
+			return Equals(obj as PrefabData);
+		}
+
+		public override int GetHashCode()
+		{
+			return aseetBundleUrl.GetHashCode();
 		}
 	}
 }

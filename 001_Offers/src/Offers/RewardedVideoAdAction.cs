@@ -12,10 +12,6 @@ namespace Offers
 			this.coinsContext = coinsContext;
 
 			if (provider != null) {
-				// Subscribed in the constructor, so any ad close from this provider, even a
-				// non-rewarded one, pays the reward while this action lives.
-				provider.CloseAd += Provider_CloseRewardedVideo;
-
 				InitializeReward();
 				InitializeButton(Constants.ContextKeys.BUTTON_ID, ShowVideo);
 				InitializeLabelText(reward);
@@ -77,6 +73,10 @@ namespace Offers
 
 		private void ShowVideo()
 		{
+			// Subscribed when the video is shown, so only the close of a video shown here pays the
+			// reward, once per show.
+			provider.CloseAd -= Provider_CloseRewardedVideo;
+			provider.CloseAd += Provider_CloseRewardedVideo;
         	provider.ShowRewardedVideo();
         }
 	}

@@ -13,9 +13,6 @@ namespace Offers
 			this.winSize = winSize;
 
 			facebook = FacebookManager.Instance;
-			// The handler is subscribed on construction, so a share finished from elsewhere also
-			// completes this action.
-			facebook.ShareFinished += FacebookManager_ShareFinished;
 			InitializeButton(Constants.ContextKeys.BUTTON_ID, Share);
 		}
 
@@ -45,6 +42,9 @@ namespace Offers
 			if (!wasShared) {
 				wasShared = true;
 
+				// Subscribed on the button's share only, so a share finished elsewhere doesn't
+				// complete this action.
+				facebook.ShareFinished += FacebookManager_ShareFinished;
 				facebook.ShareWin(winSize, coinsContext);
 			}
 		}

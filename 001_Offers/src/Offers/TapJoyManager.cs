@@ -240,8 +240,8 @@ namespace Offers
                     // Reward is set before the spend response arrives. If the spend fails, Reward
                     // is reset to 0, so currency still held on the server is never granted on the
                     // client.
-                    Tapjoy.SpendCurrency(balance);
                     Reward = balance;
+                    Tapjoy.SpendCurrency(balance);
                 }
                 else
                 {
