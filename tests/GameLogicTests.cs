@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using DarkTonic.MasterAudio;
 using GameLogic;
 using Newtonsoft.Json.Linq;
@@ -315,7 +314,7 @@ public class GameLogicTests
 
         // Without an animator the button hides the view at once.
         var outro = Part<PopupWithButton>(popup, "FreeSpinsOutro");
-        typeof(AnimatedWinPopup).GetField("animator", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(outro, null);
+        Scene.Set(outro, "animator", null);
         popup.FreeSpinsOutro(40);
         Engine.Click("FreeSpinsOutroButton");
         Engine.Step();
