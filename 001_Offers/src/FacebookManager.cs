@@ -97,7 +97,7 @@ public class FacebookManager : BaseGenericSingleton<FacebookManager>
 	/// <param name="connectPrize">Connect prize.</param>
 	public void Connect(string location, long connectPrize)
 	{
-		if (supportFacebook && supportFacebook)
+		if (supportFacebook)
 		{
 			if (connectAction != null)
 			{

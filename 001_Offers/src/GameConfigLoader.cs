@@ -67,8 +67,7 @@ public class GameConfigLoader
     {
         JSONDataSerializer serializer = new JSONDataSerializer();
 
-        T data = serializer.Deserialize<T>(text);
-        return data;
+        return serializer.Deserialize<T>(text);
     }
 
     void ReportError(string errror)
@@ -80,8 +79,7 @@ public class GameConfigLoader
     int GetLastConfigVersion()
     {
         int assignedVersion = Configuration.Instance.gameConfigVersion;
-        int lastConfigVersion = PersistenceManager.GetInt(LAST_CONFIG_VERSION_KEY, assignedVersion);
-        return lastConfigVersion;
+        return PersistenceManager.GetInt(LAST_CONFIG_VERSION_KEY, assignedVersion);
     }
 
     IEnumerator LoadConfig(string configFolder, string configVersionsFileName)

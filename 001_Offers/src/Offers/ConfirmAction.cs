@@ -7,10 +7,9 @@ namespace Offers
     {
         public ConfirmAction(ActionData data, UIElement[] elements, long reward) : base(data, elements)
         {
-            var reward2 = reward;
             // Values above 10 get group separators, for example 10500 becomes "10,500". Smaller
             // values avoid the zero padding of "0,0".
-            var text = reward2 > 10 ? reward2.ToString("0,0") : reward2.ToString();
+            var text = reward > 10 ? reward.ToString("0,0") : reward.ToString();
             InitializeLabel("LabelId", text);
         }
     }

@@ -28,7 +28,7 @@ namespace Offers
 			// A click counts as both the user action and the conversion; closing without a click
 			// reports 0 and 0.
 			int clicked = FormatUtility.ToInt(e.WasClick);
-        	OnProcessed(new OfferActionEventArgs((ProductInfo)null, clicked, clicked));
+        	OnProcessed(new OfferActionEventArgs(null, clicked, clicked));
 		}
 	}
 }

@@ -39,9 +39,7 @@ namespace Offers
 			UIElement uiElement = GetUIElementById(id);
 
 			if (uiElement != null) {
-				GameObject go = uiElement.gameObject;
-
-				return go;
+				return uiElement.gameObject;
 			}
 
 			return null;
@@ -102,13 +100,11 @@ namespace Offers
 				if (uiElement != null) {
 					// Throws if the element has no component of type T in itself or its children,
 					// including inactive ones.
-					T component = uiElement.GetComponentsInChildren<T>(true)[0];
-
-					return component;
+					return uiElement.GetComponentsInChildren<T>(true)[0];
 				}
 			}
 
-			return (T)null;
+			return null;
 		}
 
 		protected UIButton InitializeButton(string keyId, EventDelegate.Callback callback)

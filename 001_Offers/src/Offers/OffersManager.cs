@@ -261,8 +261,7 @@ namespace Offers
             if (PaymentManager.Instance.PurchaseCount > 0)
                 return false;
 
-            var result = adProvider.CanShowInterstitial();
-            return result;
+            return adProvider.CanShowInterstitial();
         }
 
         private bool CanShowAd(AdData data, IAdProvider adProvider)
@@ -403,8 +402,7 @@ namespace Offers
         private void CheckTapJoyInitialReward()
         {
             IAdProvider adProvider;
-            var hasTapJoy = adProviders.TryGetValue("TapJoy", out adProvider);
-            if (hasTapJoy)
+            if (adProviders.TryGetValue("TapJoy", out adProvider))
             {
                 // The cast relies on the "TapJoy" key only ever holding a TapJoyManager.
                 var joyManager = (TapJoyManager) adProvider;

@@ -46,7 +46,7 @@ namespace Offers
 			object result;
 
 			if (data.context.TryGetValue(Constants.ContextKeys.LABEL_TEXT, out result)) {
-				string text = (string)(result);
+				string text = (string)result;
 
 				InitializeLabel(Constants.ContextKeys.LABEL_ID, string.Format(text, rewardValue));
 			}
