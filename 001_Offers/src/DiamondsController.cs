@@ -120,8 +120,8 @@ public class DiamondsController : MonoBehaviour
 
     private IEnumerator ShowCardsAnimationsCoroutine(GameWinRecord gameWinRecord)
     {
-        int diamonds = this.diamonds.StartExpFromCards();
-        if (diamonds > 0)
+        int operationId = this.diamonds.StartExpFromCards();
+        if (operationId > 0)
         {
             float animationRate = this.diamonds.RateForDiamond;
 
@@ -139,7 +139,7 @@ public class DiamondsController : MonoBehaviour
             diamondsFX.Play(true);
             // Experience is applied only after the delay, so the bar and label change when the
             // effect plays.
-            this.diamonds.FinishOperation(diamonds);
+            this.diamonds.FinishOperation(operationId);
         }
 
         // Runs even when no experience was gained.
@@ -148,8 +148,8 @@ public class DiamondsController : MonoBehaviour
 
     private IEnumerator ShowMovingFromSpinCoroutine()
     {
-        int diamonds = this.diamonds.StartExpFromSpin();
-        if (diamonds > 0)
+        int operationId = this.diamonds.StartExpFromSpin();
+        if (operationId > 0)
         {
             float animationRate = this.diamonds.RateForSpin;
 
@@ -157,7 +157,7 @@ public class DiamondsController : MonoBehaviour
             yield return new WaitForSeconds(delayBeforeFX);
             AudioManager.PlaySound("exp-appear");
             diamondsFX.Play(true);
-            this.diamonds.FinishOperation(diamonds);
+            this.diamonds.FinishOperation(operationId);
             UpdateView();
             yield return new WaitForSeconds(animationDuration);
         }

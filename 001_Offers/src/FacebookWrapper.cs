@@ -59,11 +59,11 @@ public class FacebookWrapper
 		// Blocks quit-on-pause while the login window is open; Fb_Login restores it.
 		ApplicationManager.CanQuitOnPause = false;
 
-		var readPermissions = new List<string>();
+		var publishPermissions = new List<string>();
 		// Publish permission is needed for the share posts made by Share.
-		readPermissions.Add("publish_actions");
+		publishPermissions.Add("publish_actions");
 
-		FB.LogInWithPublishPermissions(readPermissions, Fb_Login);
+		FB.LogInWithPublishPermissions(publishPermissions, Fb_Login);
 	}
 
 	/// <summary>
@@ -82,8 +82,8 @@ public class FacebookWrapper
 		og["title"] = contentTitle;
 		og["image"] = photoUrl;
 		og["description"] = contentDescription;
-		JSONDataSerializer jSONDataSerializer = new JSONDataSerializer();
-		string ogJson = jSONDataSerializer.Serialize(og);
+		JSONDataSerializer serializer = new JSONDataSerializer();
+		string ogJson = serializer.Serialize(og);
 		var form = new Dictionary<string, string>();
 		form["object"] = ogJson;
 		// Sharing takes two steps: create a games.victory object, then post games.celebrate with

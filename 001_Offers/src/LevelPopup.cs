@@ -371,11 +371,11 @@ public class LevelPopup : MonoBehaviour
     {
         // The game scene loads only after this popup has fully hidden.
         var steps = new CoroutineAction(PopupsManager.Instance, Hide());
-        var loadLobby = new FunctionalityAction(() =>
+        var loadGame = new FunctionalityAction(() =>
         {
             ScenesManager.Instance.LoadGame(game);
         });
-        var linearAction = new LinearMultyAction(steps, loadLobby);
+        var linearAction = new LinearMultyAction(steps, loadGame);
         linearAction.Execute();
     }
 

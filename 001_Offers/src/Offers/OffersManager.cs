@@ -872,7 +872,7 @@ namespace Offers
             {
                 var timerData = timeOffer.TimerData;
                 var action = actions[0];
-                var ordinalBlock = action.GetGameObjectById(timerData.ordinaryBlockId);
+                var ordinaryBlock = action.GetGameObjectById(timerData.ordinaryBlockId);
                 var clockBlock = action.GetGameObjectById(timerData.clockBlockId);
                 var clockBlockTimeIsUp = action.GetGameObjectById(timerData.clockBlockTimeIsUpId);
                 // The first action must contain the timer label element, with a UILabel under it.
@@ -881,9 +881,9 @@ namespace Offers
 
                 // The clock block is switched on only when an ordinary block exists. clockBlock is
                 // assumed present in that case.
-                if (ordinalBlock != null)
+                if (ordinaryBlock != null)
                 {
-                    ordinalBlock.SetActive(false);
+                    ordinaryBlock.SetActive(false);
                     clockBlock.SetActive(true);
                 }
                 int lastTimeLeft = 0;

@@ -88,9 +88,9 @@ namespace Offers
 
         public void Initialize()
         {
-            var youIdOosApp =  Configuration.Instance.vungleId;
+            var appId = Configuration.Instance.vungleId;
             // The same id is passed in all three id positions.
-            Vungle.init(youIdOosApp, youIdOosApp, youIdOosApp);
+            Vungle.init(appId, appId, appId);
             Vungle.setLogEnable(true);
             // The handlers are added on every call, so calling Initialize twice raises each event
             // twice.
