@@ -22,7 +22,7 @@ namespace Offers
 			// An already connected player is reported as converted at once, but no coins are added
 			// on this path.
 			if (facebook.Connected) {
-				OnProcessed(new OfferActionEventArgs(prize, 1, 1));
+				OnProcessed(new OfferActionEventArgs(prize, OfferUserAction.SelectedHitZone, OfferConverted.YES));
 			} else {
 				InitializeButton(Constants.ContextKeys.BUTTON_ID, Connect);
 				InitializeLabel(Constants.ContextKeys.LABEL_ID, prize.ToString());
@@ -44,9 +44,9 @@ namespace Offers
 			if (success) {
 				AddCoins(prize);
 
-				OnProcessed(new OfferActionEventArgs(prize, 1, 1));
+				OnProcessed(new OfferActionEventArgs(prize, OfferUserAction.SelectedHitZone, OfferConverted.YES));
 			} else {
-				OnProcessed(new OfferActionEventArgs(0, 1, 0));
+				OnProcessed(new OfferActionEventArgs(0, OfferUserAction.SelectedHitZone, 0));
 			}
 		}
 

@@ -30,7 +30,7 @@ namespace Offers
 		public bool Succesfull {
 			// Only the pair 1 and 1 counts as success, so a value of 2 in either field is not
 			// successful.
-			get { return UserAction == 1 && Converted == 1; }
+			get { return UserAction == OfferUserAction.SelectedHitZone && Converted == OfferConverted.YES; }
 		}
 
 		public long GetPrize()

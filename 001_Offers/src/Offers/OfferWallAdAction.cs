@@ -33,7 +33,7 @@ namespace Offers
 			if (coins > 0) {
 				AddCoins(coins);
 
-				OnProcessed(new OfferActionEventArgs(coins, 1, 1));
+				OnProcessed(new OfferActionEventArgs(coins, OfferUserAction.SelectedHitZone, OfferConverted.YES));
 			} else {
 				OnProcessed(new OfferActionEventArgs(coins, 0, 0));
 			}

@@ -38,7 +38,7 @@ namespace Offers
 		{
         	AddCoins(reward);
 
-			OnProcessed(new OfferActionEventArgs(rewardForEvent, 1, 1));
+			OnProcessed(new OfferActionEventArgs(rewardForEvent, OfferUserAction.SelectedHitZone, OfferConverted.YES));
 		}
 
 		private void InitializeLabelText(int rewardValue)

@@ -30,9 +30,9 @@ namespace Offers
 			if (success) {
 				AddCoins(coinsContext);
 
-            	OnProcessed(new OfferActionEventArgs(coinsContext, 1, 1));
+            	OnProcessed(new OfferActionEventArgs(coinsContext, OfferUserAction.SelectedHitZone, OfferConverted.YES));
 			} else {
-            	OnProcessed(new OfferActionEventArgs(0, 1, 0));
+            	OnProcessed(new OfferActionEventArgs(0, OfferUserAction.SelectedHitZone, 0));
 			}
 		}
 		
