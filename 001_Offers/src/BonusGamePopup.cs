@@ -9,8 +9,6 @@ public class BonusGamePopup : Popup
 {
     private const string SYNC_GAME_INFO_TAG = "SyncGameInfo";
 
-    private const string STORE_PAGE_URL = "market://details?id=";
-
     [SerializeField]
     protected UIButton closeButton;
 
@@ -54,7 +52,7 @@ public class BonusGamePopup : Popup
     {
         if (syncInfo != null)
         {
-            Application.OpenURL(STORE_PAGE_URL + syncInfo.id);
+            Application.OpenURL(SlibBridge.STORE_PAGE_URL + syncInfo.id);
         }
     }
 

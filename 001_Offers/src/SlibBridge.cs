@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class SlibBridge : BaseGenericSingleton<SlibBridge>
 {
-    private const string STORE_PAGE_URL = "market://details?id=";
+    public const string STORE_PAGE_URL = "market://details?id=";
 
     public static string GetPackageName()
     {
