@@ -11,21 +11,12 @@ using Xunit;
 
 // The ad networks on their AdProviderView test screen ("<type>View", buttons "<type>/<what>"), opened by its button
 // once the game's own providers have started.
-public class AdsTests : IDisposable
+public class AdsTests
 {
-    private readonly string dataPath = Path.Combine(Path.GetTempPath(), "ads-" + Guid.NewGuid().ToString("N"));
-
     public AdsTests()
     {
-        Directory.CreateDirectory(dataPath);
-        Scene.Build(dataPath);
-        Engine.Step();
+        TestScene.Start();
         Engine.Click("AdProviders");
-    }
-
-    public void Dispose()
-    {
-        Directory.Delete(dataPath, true);
     }
 
     private static T Field<T>(object target, string name)
